@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Web;
+using System.Web.Mvc;
+using AlvoFen.Models;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Web.Script.Serialization;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+
+namespace AlvoFen.Areas.Welfare.Controllers
+{
+    public partial class ReportController : Controller
+    {
+        public async Task<ActionResult> FormNutrition6(int contract, int restaurant, int year,
+            int month)
+        {
+            var startDate = Statics.GetMonthDate(year, month).Item1;
+            var endDate = Statics.GetMonthDate(year, month).Item2;
+            var list = await _unitOfWork.GetRepository<TblFoodReservation>().Get(a =>
+                a.Contract == contract && a.Restaurant == restaurant && a.Date >= startDate &&
+                a.Date <= endDate && a.Food != -1 && a.TblFoodReservationGroup.Temp == false &&
+                a.TblFoodReservationGroup.Remove == false, includeProperties:
+                @"TblFood,TblMeal,
+                                            TblContract.TblContractPriceSeries,
+                                            TblContract.TblContractPriceSeries.TblContractPriceSeriesFoods,
+                                            TblContract.TblContractPriceSeries.TblContractPriceSeriesFoods.TblContractFood
+                                            ");
+            if (!list.Any())
+            {
+                TempData["errorToast"] = "در بازه زمانی انتخاب شده هیچ داده ای وجود ندارد.";
+                return PartialView("_Message");
+            }
+            IEnumerable<FoodsReport6> foodsReports = list.GroupBy(a => new
+            {
+                a.Date,
+                a.Meal
+            }).Select(a => new FoodsReport6
+            {
+                Date = a.First().Date,
+                Meal = a.First().Meal,
+                MealTitle = a.First().TblMeal.Title,
+                Count = a.Distinct().Count()
+            });
+
+            List<FoodsReport6> foodsReports2 = new List<FoodsReport6>();
+            foreach (var meal in foodsReports.Select(a => a.Meal).Distinct())
+            {
+                int i = 1;
+                foreach (var foodsReport in foodsReports.Where(a => a.Meal == meal))
+                {
+                    foodsReport.Line = i++;
+                    foodsReports2.Add(foodsReport);
+                }
+            }
+
+
+            var db = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.Id == contract,
+                includeProperties: "TblContractor");
+            TblRestaurant rest = await _unitOfWork.GetRepository<TblRestaurant>().GetFirst(a => a.Id == restaurant);
+            dm<string, int, string, string, string> p = new dm<string, int, string, string, string>(
+                Statics.MonthName(month),
+                year, db.Title, db.TblContractor.Title, rest.Title
+            );
+            bd<List<FoodsReport6>, dm<string, int, string, string, string>> bd =
+                new bd<List<FoodsReport6>, dm<string, int, string, string, string>>(foodsReports2, p);
+            TempData["res"] = new JavaScriptSerializer().Serialize(bd);
+
+            return PartialView();
+        }
+    }
+}

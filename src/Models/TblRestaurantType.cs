@@ -1,0 +1,20 @@
+namespace AlvoFen.Models
+{
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations;
+
+    [MetadataType(typeof(RestaurantTypeMetadata))]
+    public partial class TblRestaurantType
+    {
+        public TblRestaurantType()
+        {
+            TblRestaurants = new HashSet<TblRestaurant>();
+        }
+    
+        public byte Id { get; set; }
+        public string Title { get; set; }
+        public string Des { get; set; }
+    
+        public virtual ICollection<TblRestaurant> TblRestaurants { get; set; }
+    }
+}

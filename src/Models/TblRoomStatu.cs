@@ -1,0 +1,21 @@
+namespace AlvoFen.Models
+{
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations;
+
+    [MetadataType(typeof(RoomStatusMetadata))]
+    public partial class TblRoomStatu
+    {
+        public TblRoomStatu()
+        {
+            TblRooms = new HashSet<TblRoom>();
+        }
+    
+        public byte Id { get; set; }
+        public string Title { get; set; }
+        public string Des { get; set; }
+        public string Color { get; set; }
+    
+        public virtual ICollection<TblRoom> TblRooms { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace AlvoFen.Models
+{
+    public partial class TblFlightDefaultTariff
+    {
+        public int Id { get; set; }
+        public int Price { get; set; }
+        public int Under2 { get; set; }
+        public int Under12 { get; set; }
+        public int CancellationFee3DaysAgo { get; set; }
+        public int CancellationFee24HoursAgo { get; set; }
+        public int CancellationFeeLessThan24HoursAgo { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace AlvoFen.Models
+{
+    public partial class tblPermissibleRanx
+    {
+        public int ID { get; set; }
+        public Nullable<int> monthID { get; set; }
+        public Nullable<int> startDay { get; set; }
+        public Nullable<int> endDay { get; set; }
+        public Nullable<int> userID { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace AlvoFen.Models
+{
+    public partial class TblPersonStatu
+    {
+        public byte Id { get; set; }
+        public string Title { get; set; }
+        public string Des { get; set; }
+    }
+}
