@@ -1,5 +1,4 @@
 using MD.PersianDateTime;
-using AlvoFen.Helpers;
 using AlvoFen.Implementations;
 using AlvoFen.Models;
 using System;

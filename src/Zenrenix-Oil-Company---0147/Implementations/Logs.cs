@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using AlvoFen.Models;
-using Resources;
+using AlvoFen.Resources;
 
 namespace AlvoFen.Implementations
 {

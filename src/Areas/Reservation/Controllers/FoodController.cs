@@ -7,12 +7,10 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using MD.PersianDateTime;
 using Newtonsoft.Json;
-using AlvoFen.BasicInformation.ViewModels;
 using AlvoFen.Interfaces;
 using AlvoFen.Models;
 using AlvoFen.Repository;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Export;
 
 namespace AlvoFen.Areas.Reservation.Controllers
 {

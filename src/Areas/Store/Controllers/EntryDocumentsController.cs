@@ -32,7 +32,7 @@ namespace AlvoFen.Areas.Store.Controllers
         [Authorize(Roles = "249")]
         public ActionResult Index()
         {
-            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: ""), "Id", "Name");
+            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: null), "Id", "Name");
             return View();
         }
 
@@ -226,8 +226,8 @@ namespace AlvoFen.Areas.Store.Controllers
         [Authorize(Roles = "250")]
         public ActionResult Create()
         {
-            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: ""), "Id", "Name");
-            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: ""), "Id", "Title");
+            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: null), "Id", "Name");
+            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: null), "Id", "Title");
             return View();
         }
 
@@ -270,8 +270,8 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
-            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: ""), "Id", "Name");
-            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: ""), "Id", "Title");
+            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: null), "Id", "Name");
+            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: null), "Id", "Title");
             return View(entity);
         }
 
@@ -287,8 +287,8 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 return HttpNotFound();
             }
-            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: ""), "Id", "Name", document.DocumentType);
-            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: ""), "Id", "Title", document.Agents);
+            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: null), "Id", "Name", document.DocumentType);
+            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: null), "Id", "Title", document.Agents);
             return View(document);
         }
 
@@ -741,7 +741,7 @@ namespace AlvoFen.Areas.Store.Controllers
 
         public string pp()
         {
-            var old = new negahdashtEntities().tblReqGoods.OrderBy(a => a.ID).Select(a => a.goodID ?? 0).ToList();
+            var old = new negahdashtEntities().tblReqGoods.OrderBy(a => a.ID).Select(a => a.goodID ?? 0L).ToList();
             var n = new dbEntities().TblProducts.Select(a => a.Id).ToList();
             IEnumerable<long> excludList = old.Except(n);
             return string.Join(",", excludList);

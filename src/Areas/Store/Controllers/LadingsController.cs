@@ -3,7 +3,6 @@ using Microsoft.Ajax.Utilities;
 using AlvoFen.Implementations;
 using AlvoFen.Interfaces;
 using AlvoFen.Models;
-using AlvoFen.Repositories;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using AlvoFen.Helpers;
 using AlvoFen.Models;
 
 namespace AlvoFen.Areas.Welfare.Controllers

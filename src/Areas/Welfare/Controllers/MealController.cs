@@ -1,4 +1,3 @@
-using AlvoFen.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,14 +3,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
     using MD.PersianDateTime;
     using Microsoft.Ajax.Utilities;
     using Newtonsoft.Json;
-    using AlvoFen.CommonLibrary;
     using AlvoFen.Controllers;
     using AlvoFen.Interfaces;
     using AlvoFen.Models;
-    using AlvoFen.ViewModel;
     using Stimulsoft.Report;
     using Stimulsoft.Report.Mvc;
-    using Stimulsoft.Report.Web;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -19,7 +16,6 @@ namespace AlvoFen.Areas.Welfare.Controllers
     using System.Net.Http;
     using System.Threading.Tasks;
     using System.Web;
-    using System.Web.Http;
     using System.Web.Mvc;
 
     public partial class ReportController : Controller
@@ -131,6 +127,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
         private class FoodsReport6
         {
+            public DateTime Date { get; set; }
             public int Line { get; set; }
             public string Title { get; set; }
             public long Price { get; set; }

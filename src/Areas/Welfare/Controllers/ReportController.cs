@@ -11,7 +11,6 @@ using MD.PersianDateTime;
 using AlvoFen.Interfaces;
 using AlvoFen.Models;
 using AlvoFen.Resources;
-using AlvoFen.Utilities;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Mvc;

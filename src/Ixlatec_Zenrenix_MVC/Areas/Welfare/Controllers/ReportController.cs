@@ -9,7 +9,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web.Script.Serialization;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Components;
 
 namespace AlvoFen.Areas.Welfare.Controllers
 {

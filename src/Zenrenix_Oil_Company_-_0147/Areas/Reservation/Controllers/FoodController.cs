@@ -8,7 +8,7 @@ using AlvoFen.Models;
 namespace AlvoFen.Areas.Reservation.Controllers
 {
     [Authorize]
-    public class FoodController : Controller
+    public partial class FoodController : Controller
     {
 
         private readonly dbEntities _db;

@@ -112,8 +112,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 FoodTitle=a.TblFood?.Title,a.Food,
                 a.Meal,
                 MealTitle=a.TblMeal?.Title,
-                a.User,
-                a.Time
+                a.User
             }).ToList();
 
            var graph = data!=null? data.GroupBy(a => a.OptionTitle).Select(a => new {Title=a.FirstOrDefault().OptionTitle , Count=a.Count() }) : null;

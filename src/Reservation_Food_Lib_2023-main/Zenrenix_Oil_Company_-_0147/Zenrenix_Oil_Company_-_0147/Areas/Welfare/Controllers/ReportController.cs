@@ -25,7 +25,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 TempData["errorToast"] = "در بازه زمانی انتخاب شده هیچ داده ای وجود ندارد.";
                 return PartialView("_Message");
             }
-            var data =dbData.GroupBy(g => new {g.Person,g.Meal}).Select(a => new { Id = a.First().TblPerson.Id, NationalCode = a.First().TblPerson.NationalCode, PersonnelCode = a.First().TblPerson.PersonnelCode, Name = a.First().TblPerson.Name, Family = a.First().TblPerson.Family, a.First().Meal, MealName = a.First().TblMeal.Title, Count = a.Count(), Sum = a.Sum(b => (b.Quantity - b.NoFood) * b.Price) });
+            var data =dbData.GroupBy(g => new {g.Person,g.Meal}).Select(a => new { Id = a.First().TblPerson.Id, NationalCode = a.First().TblPerson.NationalCode, PersonnelCode = a.First().TblPerson.PersonnelCode, Name = a.First().TblPerson.Name, Family = a.First().TblPerson.Family, a.First().Meal, MealName = a.First().TblMeal.Title, Count = a.Count(), Sum = a.Sum(b => b.TblContract.TblContractPriceSeries.Where(w => b.Date >= w.FromDate && b.Date <= w.ToDate).Sum(p => p.TblContractPriceSeriesFoods.Where(w => w.TblContractFood.Food == b.Food).Sum(s => s.Price))) });
             foreach (var item in data)
             {
                 var noFood = new { item.Id, item.NationalCode, item.PersonnelCode, item.Name, item.Family, Meal = 100000, MealName = "مبلغ", Count = item.Sum, Sum = 0 };

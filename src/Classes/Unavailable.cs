@@ -1,0 +1,12 @@
+namespace AlvoFen.Classes
+{
+    public enum Person
+    {
+        Unavailable = -2
+    }
+
+    public enum Contract
+    {
+        Unavailable = -1
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="AlvoFen.MvcApplication" Language="C#" %>

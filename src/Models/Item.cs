@@ -1,0 +1,8 @@
+namespace AlvoFen.Models
+{
+    public class Item
+    {
+        public int Id { get; set; }
+        public string Title { get; set; }
+    }
+}

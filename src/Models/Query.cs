@@ -1,0 +1,7 @@
+namespace AlvoFen.Models
+{
+    public partial class Query
+    {
+        public int ID { get; set; }
+    }
+}

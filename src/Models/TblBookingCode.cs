@@ -1,0 +1,6 @@
+namespace AlvoFen.Models
+{
+    public partial class TblBookingCode
+    {
+    }
+}

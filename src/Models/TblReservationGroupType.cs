@@ -1,0 +1,8 @@
+namespace AlvoFen.Models
+{
+    public enum TblReservationGroupType
+    {
+        Letter = 2,
+        Delayed = 5
+    }
+}
