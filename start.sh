@@ -15,7 +15,8 @@ RUN=${RUN:-/tmp/alvofen-$PORT}
 mkdir -p "$RUN"
 
 if [ "${SKIP_BUILD:-0}" != 1 ]; then
-  dotnet build "$web/AlvoFen.csproj" -nologo -v q >&2
+  mkdir -p "$web/obj"
+  flock "$web/obj/build.lock" dotnet build "$web/AlvoFen.csproj" -nologo -v q -clp:ErrorsOnly >&2
 fi
 for db in db log negahdasht; do
   [ -f "$DATA/$db.db" ] || sqlite3 "$DATA/$db.db" < "$web/App_Data/$db.sql"
