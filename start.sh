@@ -12,7 +12,7 @@ FCGI_PORT=${FCGI_PORT:-$((PORT + 1))}
 BOOKING_PORT=${BOOKING_PORT:-5081}
 DATA=$(mkdir -p "${DATA:-$web/App_Data}" && cd "${DATA:-$web/App_Data}" && pwd)
 RUN=${RUN:-/tmp/alvofen-$PORT}
-mkdir -p "$RUN"
+mkdir -p "$RUN/tmp"
 
 if [ "${SKIP_BUILD:-0}" != 1 ]; then
   mkdir -p "$web/obj"
@@ -48,7 +48,7 @@ http {
 }
 CONF
 
-ALVOFEN_DATA=$DATA fastcgi-mono-server4 /applications=/:"$web"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" > "$RUN/fastcgi.log" 2>&1 &
+TMPDIR=$RUN/tmp ALVOFEN_DATA=$DATA fastcgi-mono-server4 /applications=/:"$web"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" > "$RUN/fastcgi.log" 2>&1 &
 fcgi=$!
 nginx -c "$RUN/nginx.conf" &
 web_server=$!
