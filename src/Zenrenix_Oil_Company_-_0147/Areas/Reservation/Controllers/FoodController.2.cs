@@ -175,7 +175,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
 
 
             var list = reservation
-                .GroupBy(g => new { g.Date, g.ItemNumber })
+                .GroupBy(g => new { g.Date, g.ItemNumber, g.Person })
                 .Select(a => new TempModel
                 {
                     DateEn = a.First().Date,
