@@ -43,10 +43,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
             var (data, recordsFiltered, recordsTotal) = await _unitOfWork.GetRepository<TblFoodReservation>().GetOrdered(null,
                                                                                             sort, @"TblPerson,
-                                        TblOfficeDepartment,
-                                        TblOfficeDepartment.TblOffice,
                                         TblRestaurant,
-                                        TblFoodReservationStatu,
                                         TblFood,
                                         TblMeal,
                                         TblFoodReservationGroup.TblUser.TblPerson,
@@ -77,10 +74,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
             var (data, recordsFiltered, recordsTotal) = await _unitOfWork.GetRepository<TblFoodReservation>().GetOrdered(null,
                                                                                             sort, @"TblPerson,
-                                        TblOfficeDepartment,
-                                        TblOfficeDepartment.TblOffice,
                                         TblRestaurant,
-                                        TblFoodReservationStatu,
                                         TblFood,
                                         TblMeal,
                                         TblFoodReservationGroup.TblUser.TblPerson,

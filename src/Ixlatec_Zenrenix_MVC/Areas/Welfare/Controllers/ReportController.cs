@@ -70,5 +70,17 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
             return PartialView();
         }
+
+        public ActionResult GetFormNutrition6()
+        {
+            var report = StiReport.CreateNewReport();
+            report.Load(Server.MapPath("~/Content/Reports/FormNutrition6.mrt"));
+            var ds = Stimulsoft.Base.StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
+            report.Dictionary.Databases.Clear();
+            report.Dictionary.DataSources.Clear();
+            report.RegData(ds);
+            report.Dictionary.Synchronize();
+            return Stimulsoft.Report.Mvc.StiMvcViewer.GetReportResult(report);
+        }
     }
 }
