@@ -640,3 +640,22 @@ VALUES (-1, 'بدون پیمان', -1, '', '2000-01-01 00:00:00', '2000-01-01 00
 -- stores -2 (an office), -1 (a person), 0 (none); product status 1 (sound)
 INSERT INTO TblStore (Id, Title, Des) VALUES (-2, 'اداره', ''), (-1, 'شخص', ''), (0, '-', '');
 INSERT INTO TblProductStatu (Id, Title) VALUES (1, 'سالم');
+
+-- welfare: bed and room statuses, room types, the surveys the code names (1: a food reservation, Poll's 2, 4: travel);
+-- one answer per user, survey, question, restaurant, meal and date (PollSave reports a repeated one)
+INSERT INTO TblBedStatu (Id, Title, Des, Color) VALUES (1, 'آزاد', '', 'green'), (2, 'رزرو شده', '', 'blue'), (3, 'اشغال', '', 'red'),
+(4, 'در حال نظافت', '', 'orange'), (5, 'در انتظار تحویل', '', 'yellow'), (6, 'در دست تعمیر', '', 'gray'), (7, 'غیرقابل استفاده', '', 'black');
+INSERT INTO TblRoomStatu (Id, Title, Des, Color) VALUES (1, 'فعال', '', 'green'), (2, 'غیرفعال', '', 'gray'), (3, 'در دست تعمیر', '', 'orange');
+INSERT INTO TblRoomType (Id, Title, Des) VALUES (1, 'یک تخته', ''), (2, 'دو تخته', ''), (3, 'سه تخته', ''), (4, 'سوئیت', '');
+INSERT INTO TblSurvey (Id, Title, Status) VALUES (1, 'نظرسنجی غذای رزرو شده', 1), (2, 'نظرسنجی رستوران ها', 1), (4, 'نظرسنجی خدمات امور مسافرت', 1);
+CREATE UNIQUE INDEX IX_TblSurveyResponse ON TblSurveyResponse ([User], Survey, Question, Restaurant, Meal, Date);
+
+-- store: units, categories, entry document types, agents, stores 1 and 2 (both held by admin), product statuses
+INSERT INTO TblProductUnit (Id, Title) VALUES (1, 'عدد'), (2, 'کیلوگرم'), (3, 'لیتر'), (4, 'متر'), (5, 'بسته');
+INSERT INTO TblCategory1 (Id, Title) VALUES (1, 'مصرفی'), (2, 'اموال');
+INSERT INTO TblCategory2 (Id, Title) VALUES (1, 'عمومی'), (2, 'اداری'), (3, 'فنی');
+INSERT INTO TblDocumentType (Id, Name, Des) VALUES (1, 'خرید', ''), (2, 'برگشت از مصرف', ''), (3, 'انتقال بین انبارها', '');
+INSERT INTO TblAgent (Id, Title, Des, Status) VALUES (1, 'کارپرداز', '', 1);
+INSERT INTO TblStore (Id, Title, Des) VALUES (1, 'انبار مرکزی', ''), (2, 'انبار اموال', '');
+INSERT INTO TblStoreUser (Id, [User], Store) VALUES (1, 1, 1), (2, 1, 2);
+INSERT INTO TblProductStatu (Id, Title) VALUES (2, 'معیوب'), (3, 'اسقاط');

@@ -44,9 +44,9 @@ namespace AlvoFen.Areas.Store.Controllers
                 && (model.Store.Contains(-3) || model.Store.Contains(a.TblProduct.Store))
                 && (model.FromStore == -1 || a.TblEntryDocument.Store == model.FromStore)
                 && (model.FromPerson == null || a.TblEntryDocument.ToPerson == model.FromPerson)
-                && (model.FromOffice == null || a.TblEntryDocument.FromOffice == model.FromOffice)
+                && (model.FromOffice == null || a.TblEntryDocument.ToOffice == model.FromOffice)
                 && (model.FromOfficeDepartment == null ||
-                    a.TblEntryDocument.FromOfficeDepartment == model.FromOfficeDepartment)
+                    a.TblEntryDocument.ToOfficeDepartment == model.FromOfficeDepartment)
                 && (string.IsNullOrEmpty(model.Des) || a.Des.Contains(model.Des))
                 && (string.IsNullOrEmpty(model.Title) || a.TblProduct.Title.Contains(model.Title))
                 && a.Remove == false
@@ -128,9 +128,9 @@ namespace AlvoFen.Areas.Store.Controllers
                 && (model.Store.Contains(-3) || model.Store.Contains(a.TblProduct.Store))
                 && (model.FromStore == -1 || a.TblEntryDocument.Store == model.FromStore)
                 && (model.FromPerson == null || a.TblEntryDocument.ToPerson == model.FromPerson)
-                && (model.FromOffice == null || a.TblEntryDocument.FromOffice == model.FromOffice)
+                && (model.FromOffice == null || a.TblEntryDocument.ToOffice == model.FromOffice)
                 && (model.FromOfficeDepartment == null ||
-                    a.TblEntryDocument.FromOfficeDepartment == model.FromOfficeDepartment)
+                    a.TblEntryDocument.ToOfficeDepartment == model.FromOfficeDepartment)
                 && (string.IsNullOrEmpty(model.Des) || a.Des.Contains(model.Des))
                 && (string.IsNullOrEmpty(model.Title) || a.TblProduct.Title.Contains(model.Title))
                 && a.Remove == false

@@ -333,6 +333,8 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 TempData["errorToast"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
+            ViewBag.DocumentType = new SelectList(_unitOfWork.GetRepository<TblDocumentType>().GetSync(orderBy: null), "Id", "Name", entity.DocumentType);
+            ViewBag.Agents = new SelectList(_unitOfWork.GetRepository<TblAgent>().GetSync(a => a.Status, orderBy: null), "Id", "Title", entity.Agents);
             return View(entity);
         }
 
