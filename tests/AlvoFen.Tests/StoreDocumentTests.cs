@@ -1,0 +1,196 @@
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace AlvoFen.Tests
+{
+    /// <summary>J20 exit documents and J21 bills of lading (Store area). Rows 4000-4999, 100 per test.</summary>
+    [Collection("App")]
+    public class StoreDocumentTests
+    {
+        private readonly AppFixture _app;
+
+        public StoreDocumentTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        // Store b, products b+1 (plain, threshold 2) and b+2 (asset, code AC-b), person b; entry document b+1 brings
+        // 5 of b+1 and one b+2 into store b; exit document b+2 (draft) from store b to person b.
+        private void Seed(int b)
+        {
+            _app.Sql($@"INSERT INTO TblStore (Id, Title, Des) VALUES ({b}, 'انبار {b}', '');
+INSERT INTO TblProductUnit (Id, Title) VALUES ({b}, 'عدد');
+INSERT INTO TblProduct (Id, Title, Category1, Category2, Unit, Store, Threshold, Requestable, Repairable, Show, Remove, Des) VALUES
+ ({b + 1}, 'کاغذ {b}', 0, 0, {b}, {b}, 2, 1, 0, 0, 0, ''), ({b + 2}, 'رایانه {b}', 0, 0, {b}, {b}, 0, 1, 0, 1, 0, '');
+INSERT INTO TblPerson (Id, Name, Family, NationalCode, PersonnelCode, FamilyRelationship, BirthDate, OfficeDepartment, [Group], Disable, Retierd, ShiftWorker, DayWorker, FoodReservAccess)
+ VALUES ({b}, 'علی', 'رضایی {b}', '{b}', 'P{b}', 0, '1980-01-01 00:00:00', 1, 1, 0, 0, 0, 0, 0);
+INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, Store, FromStore, ToPerson, [User], Count, Temp, Type, Remove) VALUES
+ ({b + 1}, '2024-04-01 10:00:00', '2024-04-01 00:00:00', '1', 1, {b}, 0, NULL, 1, 0, 0, 1, 0),
+ ({b + 2}, '2024-04-02 10:00:00', '2024-04-02 00:00:00', '2', 1, -1, {b}, {b}, 1, 0, 1, 0, 0);
+INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, Exit, Count, Date, Status) VALUES
+ ({b + 1}, {b + 1}, {b + 1}, '', 0, 0, 5, '2024-04-01 10:00:00', 1), ({b + 2}, {b + 1}, {b + 2}, 'AC-{b}', 0, 0, 1, '2024-04-01 10:00:00', 1);");
+        }
+
+        // Seed, then exit document b+2 holds lines b+3 (2 of b+1) and b+4 (b+2, its code) and is no draft;
+        // bill of lading b+3 (draft, to person b, office 1) holds the lines named in onBill.
+        private void SeedBill(int b, string onBill)
+        {
+            Seed(b);
+            _app.Sql($@"UPDATE TblEntryDocument SET Temp = 0 WHERE Id = {b + 2};
+INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, Exit, Count, Date, Status) VALUES
+ ({b + 3}, {b + 2}, {b + 1}, '', 0, 1, 2, '2024-04-02 10:00:00', 1), ({b + 4}, {b + 2}, {b + 2}, 'AC-{b}', 0, 1, 1, '2024-04-02 10:00:00', 1);
+INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Store, Number, Remove, IsCancel, Temp, Lock, RequestDate) VALUES
+ ({b + 3}, '2024-04-03 10:00:00', {b}, 1, 0, 1, 0, 'B{b}', 0, 0, 1, 0, '2024-04-03 00:00:00');
+UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
+        }
+
+        private static Task<JToken> Post(HttpClient client, string url, params (string, string)[] fields)
+        {
+            return client.PostAsync(url, AppFixture.Form(fields)).ContinueWith(t => AppFixture.Json(t.Result)).Unwrap();
+        }
+
+        private static Task<JToken> AddProduct(HttpClient client, int b, int product, string count, string code)
+        {
+            return Post(client, "/Store/ExitDocuments/AddProduct", ("product", product.ToString()), ("count", count),
+                ("id", (b + 2).ToString()), ("code", code), ("name", "کالا"), ("countStore", b.ToString()));
+        }
+
+        private static async Task<string> Token(HttpClient client, string page)
+        {
+            return Regex.Match(await client.GetStringAsync(page), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public async Task ExitDocumentTakesProductsListsAndPrints()
+        {
+            Seed(4100);
+            var client = _app.SignIn();
+            Assert.Contains("/Store/ExitDocuments/List", await client.GetStringAsync("/Store/ExitDocuments"));
+            Assert.Contains("/Store/ExitDocuments/AddProduct", await client.GetStringAsync("/Store/ExitDocuments/Edit/4102"));
+
+            var added = await AddProduct(client, 4100, 4101, "2", "");
+            Assert.True((bool)added["Result"], (string)added["Msg"]);
+            Assert.Equal("2|1|0", _app.Sql("SELECT Count, Exit, (SELECT Temp FROM TblEntryDocument WHERE Id = 4102) FROM TblEntryDocumentProduct WHERE EntryDocument = 4102;"));
+
+            var list = await Post(client, "/Store/ExitDocuments/List", ("Product", "4101"), ("draw", "1"), ("start", "0"), ("length", "10"));
+            Assert.Equal(4102, (long)list["data"].Single()["Id"]);
+            var lines = await Post(client, "/Store/ExitDocuments/ListProduct?id=4102", ("draw", "1"));
+            Assert.Equal("کاغذ 4100", (string)lines["data"].Single()["ProductName"]);
+
+            Assert.Contains("/Store/ExitDocuments/GetReport1", await client.GetStringAsync("/Store/ExitDocuments/ReportItems/4102"));
+            var report = await client.GetStringAsync("/Store/ExitDocuments/GetReport1");
+            Assert.Contains("NReport1", report);
+            Assert.Contains("کاغذ 4100", report);
+            Assert.Contains("رضایی 4100", report);
+        }
+
+        [Fact]
+        public async Task AddProductChecksStockThresholdAndAssetCodes()
+        {
+            Seed(4200);
+            var client = _app.SignIn();
+            var beyond = await AddProduct(client, 4200, 4201, "6", "");
+            Assert.False((bool)beyond["Result"]);
+            Assert.Contains("موجودی", (string)beyond["Msg"]);
+
+            var toThreshold = await AddProduct(client, 4200, 4201, "3", "");
+            Assert.True((bool)toThreshold["Result"]);
+            Assert.Contains("آستانه", (string)toThreshold["MsgWarning"]);
+
+            var noCode = await AddProduct(client, 4200, 4202, "1", "");
+            Assert.Contains("رمز اموال", (string)noCode["Msg"]);
+            var otherProducts = await AddProduct(client, 4200, 4201, "1", "AC-4200");
+            Assert.False((bool)otherProducts["Result"]);
+            Assert.Contains("کالای دیگری", (string)otherProducts["Msg"]);
+            Assert.True((bool)(await AddProduct(client, 4200, 4202, "1", "AC-4200"))["Result"]);
+
+            Assert.Equal("4201|3\n4202|1", _app.Sql("SELECT Product, Count FROM TblEntryDocumentProduct WHERE EntryDocument = 4202 ORDER BY Product;"));
+        }
+
+        [Fact]
+        public async Task BillOfLadingTakesLinesAndDocumentsAndPrints()
+        {
+            SeedBill(4300, "0");
+            var client = _app.SignIn();
+            Assert.Contains("/Store/Ladings/List", await client.GetStringAsync("/Store/Ladings"));
+            Assert.Contains("/Store/Ladings/AddExitDocument", await client.GetStringAsync("/Store/Ladings/Edit/4303"));
+
+            Assert.True((bool)(await Post(client, "/Store/Ladings/AddProduct", ("entryProductId", "4303"), ("ladings", "4303")))["Result"]);
+            Assert.Equal("0", _app.Sql("SELECT Temp FROM TblBillOfLading WHERE Id = 4303;"));
+            var document = await Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303"));
+            Assert.True((bool)document["Result"], (string)document["Msg"]);
+            Assert.False((bool)(await Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303")))["Result"]);
+
+            var list = await Post(client, "/Store/Ladings/List", ("Id", "4303"), ("draw", "1"), ("start", "0"), ("length", "10"));
+            Assert.Equal("B4300", (string)list["data"].Single()["col10"]);
+            Assert.Equal(new[] { 4304L, 4303L }, (await Post(client, "/Store/Ladings/ListProduct/4303", ("draw", "1")))["data"].Select(a => (long)a["Id"]));
+
+            Assert.True((bool)(await Post(client, "/Store/Ladings/RemoveProduct", ("entryProductId", "4304")))["Result"]);
+            Assert.Equal("", _app.Sql("SELECT Lading FROM TblEntryDocumentProduct WHERE Id = 4304;"));
+            Assert.Contains("B4300", await client.GetStringAsync("/Store/Ladings/Details/4303"));
+
+            Assert.Contains("/Store/Ladings/GetReport1\"", await client.GetStringAsync("/Store/Ladings/ReportItems/4303"));
+            var report = await client.GetStringAsync("/Store/Ladings/GetReport1");
+            Assert.Contains("NReport2", report);
+            Assert.Contains("کاغذ 4300", report);
+        }
+
+        [Fact]
+        public async Task PrintedBillIsLockedAndRefusesChanges()
+        {
+            SeedBill(4400, "4403");
+            var client = _app.SignIn();
+            Assert.Contains("/Store/Ladings/GetReport1A5", await client.GetStringAsync("/Store/Ladings/ReportItems/4403?type=A5"));
+            Assert.Contains("NReport2A5", await client.GetStringAsync("/Store/Ladings/GetReport1A5"));
+            Assert.Equal("1", _app.Sql("SELECT Lock FROM TblBillOfLading WHERE Id = 4403;"));
+
+            foreach (var (url, field, value) in new[] { ("AddProduct", "entryProductId", "4404"), ("AddExitDocument", "document", "4402"), ("RemoveProduct", "entryProductId", "4403") })
+            {
+                var refused = await Post(client, "/Store/Ladings/" + url, (field, value), ("ladings", "4403"));
+                Assert.False((bool)refused["Result"]);
+                Assert.Contains("قفل", (string)refused["Msg"]);
+            }
+            Assert.Equal("4403|4403\n4404|", _app.Sql("SELECT Id, Lading FROM TblEntryDocumentProduct WHERE Id IN (4403, 4404) ORDER BY Id;"));
+        }
+
+        [Fact]
+        public async Task DeletingABillArchivesAndFreesItsLines()
+        {
+            SeedBill(4500, "4503, 4504");
+            var client = _app.SignIn();
+            var deleted = await Post(client, "/Store/Ladings/Delete", ("id", "4503"));
+            Assert.True((bool)deleted["Result"]);
+            Assert.Equal("1", _app.Sql("SELECT Remove FROM TblBillOfLading WHERE Id = 4503;"));
+            Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblEntryDocumentProduct WHERE Lading = 4503;"));
+            Assert.Equal("4501|2\n4502|1", _app.Sql("SELECT Product, Count FROM TblLandingRemoveProduct WHERE Lading = 4503 AND EntryDocument = 4502 ORDER BY Product;"));
+            Assert.Equal(2, (await Post(client, "/Store/Ladings/ListProduct2/4503", ("draw", "1")))["data"].Count());
+
+            _app.Sql("INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Store, Remove, IsCancel, Temp, Lock) VALUES (4505, '2024-04-03 10:00:00', 4500, 1, 0, 1, 0, 0, 0, 1, 0);");
+            var token = await Token(client, "/Store/Ladings/_Delete/4505");
+            var confirmed = await client.PostAsync("/Store/Ladings/DeleteConfirmed", AppFixture.Form(("__RequestVerificationToken", token), ("Id", "4505")));
+            Assert.Equal(HttpStatusCode.Redirect, confirmed.StatusCode);
+            Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblBillOfLading WHERE Id = 4505;"));
+        }
+
+        [Fact]
+        public async Task CreatingADocumentOrBillEndsAtTheExpiryRedirect()
+        {
+            var client = _app.SignIn();
+            var exit = await client.PostAsync("/Store/ExitDocuments/Create", AppFixture.Form(("__RequestVerificationToken", await Token(client, "/Store/ExitDocuments/Create")),
+                ("FromStore", "4600"), ("Store", "-1"), ("ToPerson", "4600"), ("DocumentType", "1"), ("RequestDate", "2024-04-05"), ("Des", "expiry-4600")));
+            var bill = await client.PostAsync("/Store/Ladings/Create", AppFixture.Form(("__RequestVerificationToken", await Token(client, "/Store/Ladings/Create")),
+                ("ToPerson", "4600"), ("Office", "1"), ("RequestDate", "2024-04-05"), ("Des", "expiry-4600")));
+            foreach (var response in new[] { exit, bill })
+            {
+                Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+                Assert.Equal("/", response.Headers.Location.ToString());
+            }
+            Assert.Equal("0|0", _app.Sql("SELECT (SELECT COUNT(*) FROM TblEntryDocument WHERE Des = 'expiry-4600'), (SELECT COUNT(*) FROM TblBillOfLading WHERE Des = 'expiry-4600');"));
+        }
+    }
+}
