@@ -144,10 +144,10 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 {
                     try
                     {
-                        HttpResponseMessage response = await client.GetAsync(apiUrl);
+                        HttpResponseMessage response = client.GetAsync(apiUrl).GetAwaiter().GetResult();
                         response.EnsureSuccessStatusCode();
 
-                        if ((await response.Content.ReadAsStringAsync()).Contains("false"))
+                        if (response.Content.ReadAsStringAsync().GetAwaiter().GetResult().Contains("false"))
                         {
                             TempData["errorMessage"] = string.Format(Public.ErrorMessage, "برای شرکت در نظرسنجی باید از خدمات امور مسافرت استفاده کرده باشید");
                             return Redirect("/");
