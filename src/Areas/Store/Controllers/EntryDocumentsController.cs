@@ -696,6 +696,7 @@ namespace AlvoFen.Areas.Store.Controllers
                     }
                     count++;
                 }
+                db.SaveChanges();
                 return count + "---" + result;
             }
             catch (DbEntityValidationException e)
