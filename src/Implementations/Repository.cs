@@ -151,7 +151,7 @@ namespace AlvoFen.Implementations
             _set.Add(entity);
             var result = Save(new[] { entity });
             if (log)
-                Logs.InsertLog("افزودن " + typeof(TEntity).Name, Newtonsoft.Json.JsonConvert.SerializeObject(_context.Entry(entity).CurrentValues.ToObject()), typeof(TEntity).Name, result.Item1, user);
+                Logs.InsertLog("افزودن " + typeof(TEntity).Name, result.Item2, typeof(TEntity).Name, result.Item1, user);
             return result;
         }
 
