@@ -4,8 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -98,6 +100,19 @@ namespace AlvoFen.Tests
             var text = await response.Content.ReadAsStringAsync();
             Assert.True(response.IsSuccessStatusCode, text);
             return JToken.Parse(text);
+        }
+
+        /// <summary>Posts a form and reads the JSON it answers.</summary>
+        public static async Task<JToken> Post(HttpClient client, string url, params (string, string)[] fields)
+        {
+            return await Json(await client.PostAsync(url, Form(fields)));
+        }
+
+        /// <summary>A page's form posted to the action with the page's anti-forgery token.</summary>
+        public static async Task<HttpResponseMessage> Submit(HttpClient client, string page, string action, params (string, string)[] fields)
+        {
+            var token = Regex.Match(await client.GetStringAsync(page), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            return await client.PostAsync(action, Form(fields.Concat(new[] { ("__RequestVerificationToken", token) }).ToArray()));
         }
 
         /// <summary>Runs SQL with sqlite3 on one of the program's databases (db, log, negahdasht) and returns its output.</summary>

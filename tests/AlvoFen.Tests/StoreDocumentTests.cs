@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -48,23 +47,11 @@ INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Stor
  ({b + 3}, '2024-04-03 10:00:00', {b}, 1, 0, 1, 0, 'B{b}', 0, 0, 1, 0, '2024-04-03 00:00:00');
 UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
         }
-
-        private static Task<JToken> Post(HttpClient client, string url, params (string, string)[] fields)
-        {
-            return client.PostAsync(url, AppFixture.Form(fields)).ContinueWith(t => AppFixture.Json(t.Result)).Unwrap();
-        }
-
         private static Task<JToken> AddProduct(HttpClient client, int b, int product, string count, string code)
         {
-            return Post(client, "/Store/ExitDocuments/AddProduct", ("product", product.ToString()), ("count", count),
+            return AppFixture.Post(client, "/Store/ExitDocuments/AddProduct", ("product", product.ToString()), ("count", count),
                 ("id", (b + 2).ToString()), ("code", code), ("name", "کالا"), ("countStore", b.ToString()));
         }
-
-        private static async Task<string> Token(HttpClient client, string page)
-        {
-            return Regex.Match(await client.GetStringAsync(page), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-        }
-
         [Fact]
         public async Task ExitDocumentTakesProductsListsAndPrints()
         {
@@ -77,9 +64,9 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
             Assert.True((bool)added["Result"], (string)added["Msg"]);
             Assert.Equal("2|1|0", _app.Sql("SELECT Count, Exit, (SELECT Temp FROM TblEntryDocument WHERE Id = 4102) FROM TblEntryDocumentProduct WHERE EntryDocument = 4102;"));
 
-            var list = await Post(client, "/Store/ExitDocuments/List", ("Product", "4101"), ("draw", "1"), ("start", "0"), ("length", "10"));
+            var list = await AppFixture.Post(client, "/Store/ExitDocuments/List", ("Product", "4101"), ("draw", "1"), ("start", "0"), ("length", "10"));
             Assert.Equal(4102, (long)list["data"].Single()["Id"]);
-            var lines = await Post(client, "/Store/ExitDocuments/ListProduct?id=4102", ("draw", "1"));
+            var lines = await AppFixture.Post(client, "/Store/ExitDocuments/ListProduct?id=4102", ("draw", "1"));
             Assert.Equal("کاغذ 4100", (string)lines["data"].Single()["ProductName"]);
 
             Assert.Contains("/Store/ExitDocuments/GetReport1", await client.GetStringAsync("/Store/ExitDocuments/ReportItems/4102"));
@@ -120,17 +107,17 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
             Assert.Contains("/Store/Ladings/List", await client.GetStringAsync("/Store/Ladings"));
             Assert.Contains("/Store/Ladings/AddExitDocument", await client.GetStringAsync("/Store/Ladings/Edit/4303"));
 
-            Assert.True((bool)(await Post(client, "/Store/Ladings/AddProduct", ("entryProductId", "4303"), ("ladings", "4303")))["Result"]);
+            Assert.True((bool)(await AppFixture.Post(client, "/Store/Ladings/AddProduct", ("entryProductId", "4303"), ("ladings", "4303")))["Result"]);
             Assert.Equal("0", _app.Sql("SELECT Temp FROM TblBillOfLading WHERE Id = 4303;"));
-            var document = await Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303"));
+            var document = await AppFixture.Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303"));
             Assert.True((bool)document["Result"], (string)document["Msg"]);
-            Assert.False((bool)(await Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303")))["Result"]);
+            Assert.False((bool)(await AppFixture.Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303")))["Result"]);
 
-            var list = await Post(client, "/Store/Ladings/List", ("Id", "4303"), ("draw", "1"), ("start", "0"), ("length", "10"));
+            var list = await AppFixture.Post(client, "/Store/Ladings/List", ("Id", "4303"), ("draw", "1"), ("start", "0"), ("length", "10"));
             Assert.Equal("B4300", (string)list["data"].Single()["col10"]);
-            Assert.Equal(new[] { 4304L, 4303L }, (await Post(client, "/Store/Ladings/ListProduct/4303", ("draw", "1")))["data"].Select(a => (long)a["Id"]));
+            Assert.Equal(new[] { 4304L, 4303L }, (await AppFixture.Post(client, "/Store/Ladings/ListProduct/4303", ("draw", "1")))["data"].Select(a => (long)a["Id"]));
 
-            Assert.True((bool)(await Post(client, "/Store/Ladings/RemoveProduct", ("entryProductId", "4304")))["Result"]);
+            Assert.True((bool)(await AppFixture.Post(client, "/Store/Ladings/RemoveProduct", ("entryProductId", "4304")))["Result"]);
             Assert.Equal("", _app.Sql("SELECT Lading FROM TblEntryDocumentProduct WHERE Id = 4304;"));
             Assert.Contains("B4300", await client.GetStringAsync("/Store/Ladings/Details/4303"));
 
@@ -151,7 +138,7 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
 
             foreach (var (url, field, value) in new[] { ("AddProduct", "entryProductId", "4404"), ("AddExitDocument", "document", "4402"), ("RemoveProduct", "entryProductId", "4403") })
             {
-                var refused = await Post(client, "/Store/Ladings/" + url, (field, value), ("ladings", "4403"));
+                var refused = await AppFixture.Post(client, "/Store/Ladings/" + url, (field, value), ("ladings", "4403"));
                 Assert.False((bool)refused["Result"]);
                 Assert.Contains("قفل", (string)refused["Msg"]);
             }
@@ -163,16 +150,15 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
         {
             SeedBill(4500, "4503, 4504");
             var client = _app.SignIn();
-            var deleted = await Post(client, "/Store/Ladings/Delete", ("id", "4503"));
+            var deleted = await AppFixture.Post(client, "/Store/Ladings/Delete", ("id", "4503"));
             Assert.True((bool)deleted["Result"]);
             Assert.Equal("1", _app.Sql("SELECT Remove FROM TblBillOfLading WHERE Id = 4503;"));
             Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblEntryDocumentProduct WHERE Lading = 4503;"));
             Assert.Equal("4501|2\n4502|1", _app.Sql("SELECT Product, Count FROM TblLandingRemoveProduct WHERE Lading = 4503 AND EntryDocument = 4502 ORDER BY Product;"));
-            Assert.Equal(2, (await Post(client, "/Store/Ladings/ListProduct2/4503", ("draw", "1")))["data"].Count());
+            Assert.Equal(2, (await AppFixture.Post(client, "/Store/Ladings/ListProduct2/4503", ("draw", "1")))["data"].Count());
 
             _app.Sql("INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Store, Remove, IsCancel, Temp, Lock) VALUES (4505, '2024-04-03 10:00:00', 4500, 1, 0, 1, 0, 0, 0, 1, 0);");
-            var token = await Token(client, "/Store/Ladings/_Delete/4505");
-            var confirmed = await client.PostAsync("/Store/Ladings/DeleteConfirmed", AppFixture.Form(("__RequestVerificationToken", token), ("Id", "4505")));
+            var confirmed = await AppFixture.Submit(client, "/Store/Ladings/_Delete/4505", "/Store/Ladings/DeleteConfirmed", ("Id", "4505"));
             Assert.Equal(HttpStatusCode.Redirect, confirmed.StatusCode);
             Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblBillOfLading WHERE Id = 4505;"));
         }
@@ -181,10 +167,10 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
         public async Task CreatingADocumentOrBillEndsAtTheExpiryRedirect()
         {
             var client = _app.SignIn();
-            var exit = await client.PostAsync("/Store/ExitDocuments/Create", AppFixture.Form(("__RequestVerificationToken", await Token(client, "/Store/ExitDocuments/Create")),
-                ("FromStore", "4600"), ("Store", "-1"), ("ToPerson", "4600"), ("DocumentType", "1"), ("RequestDate", "2024-04-05"), ("Des", "expiry-4600")));
-            var bill = await client.PostAsync("/Store/Ladings/Create", AppFixture.Form(("__RequestVerificationToken", await Token(client, "/Store/Ladings/Create")),
-                ("ToPerson", "4600"), ("Office", "1"), ("RequestDate", "2024-04-05"), ("Des", "expiry-4600")));
+            var exit = await AppFixture.Submit(client, "/Store/ExitDocuments/Create", "/Store/ExitDocuments/Create",
+                ("FromStore", "4600"), ("Store", "-1"), ("ToPerson", "4600"), ("DocumentType", "1"), ("RequestDate", "2024-04-05"), ("Des", "expiry-4600"));
+            var bill = await AppFixture.Submit(client, "/Store/Ladings/Create", "/Store/Ladings/Create",
+                ("ToPerson", "4600"), ("Office", "1"), ("RequestDate", "2024-04-05"), ("Des", "expiry-4600"));
             foreach (var response in new[] { exit, bill })
             {
                 Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -29,16 +28,10 @@ INSERT INTO TblProduct (Id, Title, Category1, Category2, Unit, Store, Threshold,
 INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, Store, [User], Count, Temp, Type, Remove) VALUES
  ({b + 1}, '2024-04-01 10:00:00', '2024-04-01 00:00:00', 'R{b}', 1, {b}, 1, 0, 1, 1, 0);");
         }
-
-        private static async Task<JToken> Post(HttpClient client, string url, params (string, string)[] fields)
-        {
-            return await AppFixture.Json(await client.PostAsync(url, AppFixture.Form(fields)));
-        }
-
         // A table as site.js fills it: the DataTables parameters plus the filter form's fields.
         private static Task<JToken> Table(HttpClient client, string url, params (string, string)[] fields)
         {
-            return Post(client, url, fields.Concat(new[] { ("draw", "1"), ("start", "0"), ("length", "1000"),
+            return AppFixture.Post(client, url, fields.Concat(new[] { ("draw", "1"), ("start", "0"), ("length", "1000"),
                 ("columns[0][name]", "Id"), ("order[0][column]", "0"), ("order[0][dir]", "desc") }).ToArray());
         }
 
@@ -49,31 +42,23 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
 
         private static Task<JToken> AddProduct(HttpClient client, int document, int product, string count, string code)
         {
-            return Post(client, "/Store/EntryDocuments/AddProduct", ("id", document.ToString()), ("product", product.ToString()),
+            return AppFixture.Post(client, "/Store/EntryDocuments/AddProduct", ("id", document.ToString()), ("product", product.ToString()),
                 ("count", count), ("code", code), ("name", "کالا"), ("expiration", ""));
         }
-
-        private static async Task<HttpResponseMessage> Submit(HttpClient client, string page, string action, params (string, string)[] fields)
-        {
-            var html = await client.GetStringAsync(page);
-            var token = Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-            return await client.PostAsync(action, AppFixture.Form(fields.Concat(new[] { ("__RequestVerificationToken", token) }).ToArray()));
-        }
-
         [Fact]
         public async Task ProductIsCreatedWithPersianLettersEditedAndListed()
         {
             var client = _app.SignIn();
             Assert.Contains("/Store/Products/Items", await client.GetStringAsync("/Store/Products"));
             Assert.Contains("/Store/Products/ListForExitDocument", await client.GetStringAsync("/Store/Products/ModalItems2"));
-            var created = await Submit(client, "/Store/Products/Create", "/Store/Products/Create", ("Title", "كاغذ يادداشت 3001"),
+            var created = await AppFixture.Submit(client, "/Store/Products/Create", "/Store/Products/Create", ("Title", "كاغذ يادداشت 3001"),
                 ("Category1", "1"), ("Category2", "0"), ("Unit", "1"), ("Store", "1"), ("Threshold", "5"),
                 ("Requestable", "true"), ("Repairable", "false"), ("Show", "false"), ("Des", ""));
             Assert.Equal("/Store/Products", created.Headers.Location.ToString());
             _app.Sql("UPDATE TblProduct SET Id = 3001 WHERE Title = 'کاغذ یادداشت 3001';");
             Assert.Equal("1|1|5", _app.Sql("SELECT Category2, Unit, Threshold FROM TblProduct WHERE Id = 3001;"));
 
-            var edited = await Submit(client, "/Store/Products/Edit/3001", "/Store/Products/Edit/3001", ("Id", "3001"), ("Remove", "False"),
+            var edited = await AppFixture.Submit(client, "/Store/Products/Edit/3001", "/Store/Products/Edit/3001", ("Id", "3001"), ("Remove", "False"),
                 ("Title", "كاغذ A4 3001"), ("Category1", "2"), ("Category2", "1"), ("Unit", "5"), ("Store", "1"), ("Threshold", "2"),
                 ("Requestable", "false"), ("Repairable", "false"), ("Show", "false"), ("Des", "بسته ای"));
             Assert.Equal(HttpStatusCode.Redirect, edited.StatusCode);
@@ -92,15 +77,15 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
             _app.Sql(@"INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, [Exit], Count, Date, Status) VALUES
  (3101, 3101, 3101, '', 0, 0, 5, '2024-04-01 10:00:00', 1), (3102, 3101, 3102, 'A3102', 1, 0, 1, '2024-04-01 10:00:00', 1);");
             var client = _app.SignIn();
-            var refused = await Post(client, "/Store/Products/Delete", ("id", "3101"));
+            var refused = await AppFixture.Post(client, "/Store/Products/Delete", ("id", "3101"));
             Assert.False((bool)refused["Result"]);
             Assert.Contains("این کالا در سندی وجود دارد", (string)refused["Msg"]);
             Assert.Equal("0", _app.Sql("SELECT Remove FROM TblProduct WHERE Id = 3101;"));
 
             // a removed line, or a line of a removed document, does not hold the product
-            Assert.True((bool)(await Post(client, "/Store/Products/Delete", ("id", "3102")))["Result"]);
+            Assert.True((bool)(await AppFixture.Post(client, "/Store/Products/Delete", ("id", "3102")))["Result"]);
             _app.Sql("UPDATE TblEntryDocument SET Remove = 1 WHERE Id = 3101;");
-            Assert.True((bool)(await Post(client, "/Store/Products/Delete", ("id", "3101")))["Result"]);
+            Assert.True((bool)(await AppFixture.Post(client, "/Store/Products/Delete", ("id", "3101")))["Result"]);
             Assert.Equal("1|1", _app.Sql("SELECT group_concat(Remove, '|') FROM TblProduct WHERE Id IN (3101, 3102);"));
             var items = await AppFixture.Json(await client.GetAsync("/Store/Products/Items"));
             Assert.DoesNotContain(items, a => (int)a["Id"] > 3100 && (int)a["Id"] < 3103);
@@ -132,7 +117,7 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
 
             // removing every line makes it a draft again
             foreach (var id in lines.Select(a => (string)a["Id"]))
-                Assert.True((bool)(await Post(client, "/Store/EntryDocuments/DeleteProduct", ("id", id)))["Result"]);
+                Assert.True((bool)(await AppFixture.Post(client, "/Store/EntryDocuments/DeleteProduct", ("id", id)))["Result"]);
             Assert.Equal("1", _app.Sql("SELECT Temp FROM TblEntryDocument WHERE Id = 3201;"));
             Assert.Empty((await Table(client, "/Store/EntryDocuments/List", ("Product", "3201")))["data"]);
             Assert.Single((await Table(client, "/Store/EntryDocuments/List", ("Product", "3201"), ("Temp", "true")))["data"]);
@@ -146,13 +131,13 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
  (3302, '2024-04-01 10:00:00', '2024-04-01 00:00:00', 'R3302', 1, 3300, 1, 0, 1, 1, 0),
  (3303, '2024-04-01 10:00:00', '2024-04-01 00:00:00', 'R3303', 1, 3300, 1, 0, 1, 1, 0);");
             var client = _app.SignIn();
-            Assert.True((bool)(await Post(client, "/Store/EntryDocuments/Delete", ("id", "3301")))["Result"]);
+            Assert.True((bool)(await AppFixture.Post(client, "/Store/EntryDocuments/Delete", ("id", "3301")))["Result"]);
             var delete2 = await client.PostAsync("/Store/EntryDocuments/Delete2", AppFixture.Form(("id", "3302")));
             Assert.Equal("/Store/EntryDocuments", delete2.Headers.Location.ToString());
             Assert.Equal("1|1", _app.Sql("SELECT group_concat(Remove, '|') FROM TblEntryDocument WHERE Id IN (3301, 3302);"));
             Assert.Equal("False", await client.GetStringAsync("/Store/EntryDocuments/DoesRequestIdExist?requestId=R3301"));
 
-            var confirmed = await Submit(client, "/Store/EntryDocuments/_Delete/3303", "/Store/EntryDocuments/_DeleteConfirmed", ("Id", "3303"));
+            var confirmed = await AppFixture.Submit(client, "/Store/EntryDocuments/_Delete/3303", "/Store/EntryDocuments/_DeleteConfirmed", ("Id", "3303"));
             Assert.Equal("/Store/EntryDocuments", confirmed.Headers.Location.ToString());
             Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblEntryDocument WHERE Id = 3303;"));
         }
@@ -215,13 +200,13 @@ INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, [
         {
             Seed(3600);
             var client = _app.SignIn();
-            var created = await Submit(client, "/Store/EntryDocuments/Create", "/Store/EntryDocuments/Create", ("Store", "3600"), ("DocumentType", "1"),
+            var created = await AppFixture.Submit(client, "/Store/EntryDocuments/Create", "/Store/EntryDocuments/Create", ("Store", "3600"), ("DocumentType", "1"),
                 ("Agents", "1"), ("RequestId", "R3602"), ("RequestDate", "2024-04-01"), ("RequestReason", "خرید"), ("Des", ""));
             Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
             Assert.Equal("/", created.Headers.Location.ToString());
             Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblEntryDocument WHERE RequestId = 'R3602';"));
 
-            var edited = await Submit(client, "/Store/EntryDocuments/Edit/3601", "/Store/EntryDocuments/Edit/3601", ("Id", "3601"), ("DocumentType", "2"),
+            var edited = await AppFixture.Submit(client, "/Store/EntryDocuments/Edit/3601", "/Store/EntryDocuments/Edit/3601", ("Id", "3601"), ("DocumentType", "2"),
                 ("Agents", ""), ("RequestId", "R3603"), ("RequestDate", "2024-04-05"), ("RequestReason", "تغییر"), ("Des", ""));
             Assert.Equal(HttpStatusCode.Redirect, edited.StatusCode);
             Assert.Equal("/", edited.Headers.Location.ToString());

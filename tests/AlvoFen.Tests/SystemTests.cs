@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -26,13 +25,6 @@ namespace AlvoFen.Tests
             $" VALUES ({id}, '{name}', 'p', {id}, 0, 1, {group}, 1, 0, '2024-01-01 00:00:00', '2024-01-01 00:00:00');" +
             PersonColumns + $"({id}, 'نام{id}', 'خانواده{id}', 'N{id}', 'P{id}', 0, '1980-01-01 00:00:00', 1, 1, 0, 0, 0, 0, 1);";
 
-        // A page's form posted with its anti-forgery token.
-        private static async Task<HttpResponseMessage> Submit(HttpClient client, string page, params (string, string)[] fields)
-        {
-            var token = Regex.Match(await client.GetStringAsync(page), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-            return await client.PostAsync(page, AppFixture.Form(fields.Concat(new[] { ("__RequestVerificationToken", token) }).ToArray()));
-        }
-
         // A table as site.js fills it: the DataTables parameters plus the filter form's fields.
         private static async Task<JToken> Table(HttpClient client, string url, params (string, string)[] fields)
         {
@@ -53,16 +45,16 @@ namespace AlvoFen.Tests
         {
             var client = _app.SignIn();
             Assert.Contains("data-url=\"/Logs/List\"", await Text(client, "/Logs"));
-            var created = await Submit(client, "/Logs/Create", ("Title", "رویداد 6001"), ("Body", "متن"), ("Type", "T6001"), ("Result", "true"),
+            var created = await AppFixture.Submit(client, "/Logs/Create", "/Logs/Create", ("Title", "رویداد 6001"), ("Body", "متن"), ("Type", "T6001"), ("Result", "true"),
                 ("Device", "pc"), ("User", "1"), ("Time", "2019-05-01 10:00:00"));
             Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
             var id = _app.Sql("SELECT Id FROM Log WHERE Type = 'T6001';", "log");
             Assert.Contains("رویداد 6001", await Text(client, "/Logs/Details/" + id));
 
-            await Submit(client, "/Logs/Edit/" + id, ("Id", id), ("Title", "ویرایش 6001"), ("Body", "متن"), ("Type", "T6001"), ("Result", "false"),
+            await AppFixture.Submit(client, "/Logs/Edit/" + id, "/Logs/Edit/" + id, ("Id", id), ("Title", "ویرایش 6001"), ("Body", "متن"), ("Type", "T6001"), ("Result", "false"),
                 ("Device", "pc"), ("User", "1"), ("Time", "2019-05-01 10:00:00"));
             Assert.Equal("ویرایش 6001|0|2019-05-01 10:00:00", _app.Sql($"SELECT Title, Result, Time FROM Log WHERE Id = '{id}';", "log"));
-            Assert.Equal(HttpStatusCode.Redirect, (await Submit(client, "/Logs/Delete/" + id)).StatusCode);
+            Assert.Equal(HttpStatusCode.Redirect, (await AppFixture.Submit(client, "/Logs/Delete/" + id, "/Logs/Delete/" + id)).StatusCode);
             Assert.Equal("0", _app.Sql($"SELECT COUNT(*) FROM Log WHERE Id = '{id}';", "log"));
 
             // GetAscii without its string fails inside the action: the error filter logs it for the signed-in user.
@@ -102,7 +94,7 @@ namespace AlvoFen.Tests
             _app.Sql(User(6101, "box6101", 1));
             var client = _app.SignIn();
             Assert.Contains("data-url=\"/UserMessage/List\"", await Text(client, "/UserMessage"));
-            var sent = await Submit(client, "/UserMessage/Create", ("User", "6101"), ("CreateUser", "1"), ("Title", "پیام 6101"), ("Body", "سلام"),
+            var sent = await AppFixture.Submit(client, "/UserMessage/Create", "/UserMessage/Create", ("User", "6101"), ("CreateUser", "1"), ("Title", "پیام 6101"), ("Body", "سلام"),
                 ("CreateDate", "2024-03-01 10:00:00"), ("Status", "true"));
             Assert.Equal(HttpStatusCode.Redirect, sent.StatusCode);
             var id = _app.Sql("SELECT Id FROM TblUserMessage WHERE Title = 'پیام 6101' AND [User] = 6101 AND CreateUser = 1;");
@@ -111,10 +103,10 @@ namespace AlvoFen.Tests
 
             var edit = await Text(client, "/UserMessage/Edit/" + id);
             Assert.Contains("<option selected=\"selected\" value=\"6101\">", edit);
-            await Submit(client, "/UserMessage/Edit/" + id, ("Id", id), ("User", "6101"), ("CreateUser", "1"), ("Title", "پیام 6101 ویرایش"),
+            await AppFixture.Submit(client, "/UserMessage/Edit/" + id, "/UserMessage/Edit/" + id, ("Id", id), ("User", "6101"), ("CreateUser", "1"), ("Title", "پیام 6101 ویرایش"),
                 ("Body", "سلام"), ("CreateDate", "2024-03-01 10:00:00"), ("Status", "false"));
             Assert.Equal("پیام 6101 ویرایش|0", _app.Sql($"SELECT Title, Status FROM TblUserMessage WHERE Id = {id};"));
-            Assert.Equal(HttpStatusCode.Redirect, (await Submit(client, "/UserMessage/Delete/" + id)).StatusCode);
+            Assert.Equal(HttpStatusCode.Redirect, (await AppFixture.Submit(client, "/UserMessage/Delete/" + id, "/UserMessage/Delete/" + id)).StatusCode);
             Assert.Equal("0", _app.Sql($"SELECT COUNT(*) FROM TblUserMessage WHERE Id = {id};"));
         }
 

@@ -17,14 +17,6 @@ namespace AlvoFen.Tests
         {
             _app = app;
         }
-
-        private static async Task<HttpResponseMessage> PostForm(HttpClient client, string page, params (string, string)[] fields)
-        {
-            var html = await client.GetStringAsync(page);
-            var token = Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-            return await client.PostAsync(page, AppFixture.Form(fields.Concat(new[] { ("__RequestVerificationToken", token) }).ToArray()));
-        }
-
         private static (string, string)[] MealFields(string title, string start, string deactivation) => new[]
         {
             ("Title", title), ("StartTime", start), ("EndTime", "10:30"), ("ReservationEndTime", "09:00"), ("ReservationEndDay", "1"),
@@ -36,7 +28,7 @@ namespace AlvoFen.Tests
         public async Task MealIsCreatedListedEditedAndDeleted()
         {
             var client = _app.SignIn();
-            var created = await PostForm(client, "/Welfare/Meal/Create", MealFields("وعده آزمون ۵۰۰۰", "10:00", "2090-01-01"));
+            var created = await AppFixture.Submit(client, "/Welfare/Meal/Create", "/Welfare/Meal/Create", MealFields("وعده آزمون ۵۰۰۰", "10:00", "2090-01-01"));
             Assert.Equal("/Welfare/Meal", created.Headers.Location.OriginalString);
             var id = _app.Sql("SELECT Id FROM TblMeal WHERE Title = 'وعده آزمون ۵۰۰۰';");
             try
@@ -44,7 +36,7 @@ namespace AlvoFen.Tests
                 Assert.Equal("10:00:00|1", _app.Sql($"SELECT StartTime, Status FROM TblMeal WHERE Id = {id};"));
                 Assert.Contains("وعده آزمون ۵۰۰۰ با موفقیت ایجاد شد", await client.GetStringAsync("/Welfare/Meal"));
 
-                var edited = await PostForm(client, "/Welfare/Meal/Edit/" + id, MealFields("وعده آزمون ۵۰۰۱", "16:15", "2090-01-01").Concat(new[] { ("Id", id) }).ToArray());
+                var edited = await AppFixture.Submit(client, "/Welfare/Meal/Edit/" + id, "/Welfare/Meal/Edit/" + id, MealFields("وعده آزمون ۵۰۰۱", "16:15", "2090-01-01").Concat(new[] { ("Id", id) }).ToArray());
                 Assert.Equal(HttpStatusCode.Redirect, edited.StatusCode);
                 var list = await AppFixture.Json(await client.PostAsync("/Welfare/Meal/List", AppFixture.Form(("search[value]", "آزمون ۵۰۰۱"))));
                 var row = list["data"].Single();
@@ -57,7 +49,7 @@ namespace AlvoFen.Tests
                 Assert.Contains($"value=\"{id}\"", await client.GetStringAsync("/Welfare/Meal/ItemsSwitch"));
                 Assert.Equal("وعده آزمون ۵۰۰۱", await client.GetStringAsync("/Welfare/Meal/GetTitle/" + id));
 
-                var deleted = await PostForm(client, "/Welfare/Meal/Delete/" + id);
+                var deleted = await AppFixture.Submit(client, "/Welfare/Meal/Delete/" + id, "/Welfare/Meal/Delete/" + id);
                 Assert.Equal("/Welfare/Meal", deleted.Headers.Location.OriginalString);
                 Assert.Equal("0", _app.Sql($"SELECT COUNT(*) FROM TblMeal WHERE Id = {id};"));
             }
