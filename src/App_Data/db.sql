@@ -604,7 +604,7 @@ INSERT INTO TblOfficeDepartment (Id, Title, Office, Address, Tel, Body, Code) VA
 INSERT INTO TblPersonGroup (Id, Title, Des) VALUES (1, 'کارمند', ''), (4, 'قراردادی', ''), (5, 'پیمانکار', ''), (6, 'مهمان', ''), (8, 'راننده', '');
 -- person -2: an unnamed person of a request by count
 INSERT INTO TblPerson (Id, Name, Family, NationalCode, PersonnelCode, FamilyRelationship, BirthDate, OfficeDepartment, [Group], Disable, Retierd, ShiftWorker, DayWorker, FoodReservAccess)
-VALUES (-2, 'نفر', 'بدون نام', '', '', 0, '2000-01-01 00:00:00', 1, 1, 0, 0, 0, 0, 1),
+VALUES (-2, 'نفر', 'بدون نام', NULL, NULL, 0, '2000-01-01 00:00:00', 1, 1, 0, 0, 0, 0, 1),
        (1, 'مدیر', 'سامانه', '0000000000', '1', 0, '1980-01-01 00:00:00', 1, 1, 0, 0, 0, 0, 1);
 
 -- roles named in Authorize attributes, one group holding them all, one administrator (admin / admin)
@@ -642,13 +642,17 @@ INSERT INTO TblStore (Id, Title, Des) VALUES (-2, 'اداره', ''), (-1, 'شخ�
 INSERT INTO TblProductStatu (Id, Title) VALUES (1, 'سالم');
 
 -- welfare: bed and room statuses, room types, the surveys the code names (1: a food reservation, Poll's 2, 4: travel);
--- one answer per user, survey, question, restaurant, meal and date (PollSave reports a repeated one)
+-- one answer per user, survey, question, restaurant, meal and date (PollSave looks for "duplicate" in the refusal)
 INSERT INTO TblBedStatu (Id, Title, Des, Color) VALUES (1, 'آزاد', '', 'green'), (2, 'رزرو شده', '', 'blue'), (3, 'اشغال', '', 'red'),
 (4, 'در حال نظافت', '', 'orange'), (5, 'در انتظار تحویل', '', 'yellow'), (6, 'در دست تعمیر', '', 'gray'), (7, 'غیرقابل استفاده', '', 'black');
 INSERT INTO TblRoomStatu (Id, Title, Des, Color) VALUES (1, 'فعال', '', 'green'), (2, 'غیرفعال', '', 'gray'), (3, 'در دست تعمیر', '', 'orange');
 INSERT INTO TblRoomType (Id, Title, Des) VALUES (1, 'یک تخته', ''), (2, 'دو تخته', ''), (3, 'سه تخته', ''), (4, 'سوئیت', '');
 INSERT INTO TblSurvey (Id, Title, Status) VALUES (1, 'نظرسنجی غذای رزرو شده', 1), (2, 'نظرسنجی رستوران ها', 1), (4, 'نظرسنجی خدمات امور مسافرت', 1);
 CREATE UNIQUE INDEX IX_TblSurveyResponse ON TblSurveyResponse ([User], Survey, Question, Restaurant, Meal, Date);
+CREATE TRIGGER TblSurveyResponse_duplicate BEFORE INSERT ON TblSurveyResponse
+WHEN EXISTS (SELECT 1 FROM TblSurveyResponse WHERE [User] = NEW.[User] AND Survey = NEW.Survey AND Question = NEW.Question
+    AND Restaurant = NEW.Restaurant AND Meal = NEW.Meal AND Date = NEW.Date)
+BEGIN SELECT RAISE(ABORT, 'duplicate survey response'); END;
 
 -- store: units, categories, entry document types, agents, stores 1 and 2 (both held by admin), product statuses
 INSERT INTO TblProductUnit (Id, Title) VALUES (1, 'عدد'), (2, 'کیلوگرم'), (3, 'لیتر'), (4, 'متر'), (5, 'بسته');

@@ -64,7 +64,7 @@ namespace AlvoFen.Controllers
 
             var dt = _db.Logs.Where(a => a.Time >= startDate && a.Time <= endDate)
                 .Where(a => string.IsNullOrEmpty(title) || a.Title.Contains(title))
-                .Where(a => string.IsNullOrEmpty(type) || a.Title.Contains(type))
+                .Where(a => string.IsNullOrEmpty(type) || a.Type.Contains(type))
                 .Where(a => string.IsNullOrEmpty(body) || a.Body.Contains(body))
                 .Where(a => string.IsNullOrEmpty(username) || a.User == user)
                 .OrderByDescending(a => a.Time)

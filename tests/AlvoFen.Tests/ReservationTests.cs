@@ -162,6 +162,7 @@ namespace AlvoFen.Tests
         public async Task OfficeListRefusesPersonsAndTheChangeChecksTheRestrictions()
         {
             await Page("Office");
+            Refused(await AddToOffice("", D1, D1, "2"), "وجود ندارد");
             Refused(await AddToOffice("P1103", D1, D1, "2"), "غیرفعال");
             Refused(await AddToOffice("P1102", D1, D1, "2"), "نوبتکار می باشد");
             Refused(await AddToOffice("P1104", D1, D1, "2"), "دسترسی رزرو غذا ندارد");

@@ -64,10 +64,12 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
             Assert.True((bool)added["Result"], (string)added["Msg"]);
             Assert.Equal("2|1|0", _app.Sql("SELECT Count, Exit, (SELECT Temp FROM TblEntryDocument WHERE Id = 4102) FROM TblEntryDocumentProduct WHERE EntryDocument = 4102;"));
 
+            await AddProduct(client, 4100, 4101, "1", "");
             var list = await AppFixture.Post(client, "/Store/ExitDocuments/List", ("Product", "4101"), ("draw", "1"), ("start", "0"), ("length", "10"));
             Assert.Equal(4102, (long)list["data"].Single()["Id"]);
             var lines = await AppFixture.Post(client, "/Store/ExitDocuments/ListProduct?id=4102", ("draw", "1"));
             Assert.Equal("کاغذ 4100", (string)lines["data"].Single()["ProductName"]);
+            Assert.Equal(3m, (decimal)lines["data"].Single()["Count"]);
 
             Assert.Contains("/Store/ExitDocuments/GetReport1", await client.GetStringAsync("/Store/ExitDocuments/ReportItems/4102"));
             var report = await client.GetStringAsync("/Store/ExitDocuments/GetReport1");

@@ -160,7 +160,7 @@ namespace AlvoFen.Tests
             Assert.Equal("1|2|5021|خوب بود|5021|2|2024-05-01 00:00:00", _app.Sql("SELECT [User], Survey, Question, Answer, Restaurant, Meal, Date FROM TblSurveyResponse WHERE Question = 5021;"));
             var again = await AppFixture.Json(await client.PostAsync("/Welfare/Survey/PollSave", answer));
             Assert.False((bool)again["Result"]);
-            Assert.Equal("error", (string)again["Type"]);
+            Assert.Equal("افزودن نظر شما انجام نشد: شما برای این تاریخ، رستوران، وعده، قبلا در نظرسنجی شرکت کرده اید.", (string)again["Msg"]);
             Assert.Equal("1", _app.Sql("SELECT COUNT(*) FROM TblSurveyResponse WHERE Question = 5021;"));
 
             Assert.Contains("name=\"FoodReservationId\" value=\"5021\"", await client.GetStringAsync("/Welfare/Survey/Poll2?foodReservationId=5021"));

@@ -139,7 +139,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 ProductName = a.First().TblProduct.Title,
                 ProductUnitTitle = a.First().TblProduct.TblProductUnit.Title,
                 Code = string.Join(",", a.Select(b => b.Code).Where(c => !c.IsEmpty()).ToList()),
-                Count = a.Count()
+                Count = a.Sum(b => b.Count)
             }).ToList();
             dynamic dynamicResult = new { draw = draw, recordsFiltered = recordsTotal.ToString(), recordsTotal = "100000", data = d };
             return Json(dynamicResult, JsonRequestBehavior.AllowGet);
@@ -429,7 +429,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 ProductName = a.First().TblProduct.Title,
                 ProductUnitTitle = a.First().TblProduct.TblProductUnit.Title,
                 Code = a.First().Code,
-                Count = a.Count(),
+                Count = a.Sum(b => b.Count),
                 Date = new PersianDateTime(a.First().Date).ToString("yyyy/MM/dd"),
                 EnDate = ""
             }).ToList();
