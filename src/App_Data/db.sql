@@ -1,4 +1,6 @@
 -- AlvoFen main database (dbEntities): every mapped table, then the reference rows the code's literals point to.
+-- Each relationship the model maps, and a line's bill (Lading), is a foreign key (no cascade), but four columns the imports and exit documents
+-- fill with ids no row holds: TblEntryDocument.[User] (-1) and DocumentType (0), TblVehicle.Office (9), TblPerson.OfficeDepartment (86).
 CREATE TABLE [TblAgent] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
@@ -7,9 +9,9 @@ CREATE TABLE [TblAgent] (
 );
 CREATE TABLE [TblBed] (
     [Id] INTEGER PRIMARY KEY,
-    [Room] int NOT NULL,
+    [Room] int NOT NULL REFERENCES [TblRoom] ([Id]),
     [Number] int NOT NULL,
-    [Status] tinyint NOT NULL,
+    [Status] tinyint NOT NULL REFERENCES [TblBedStatu] ([Id]),
     [Des] nvarchar
 );
 CREATE TABLE [TblBedStatu] (
@@ -22,13 +24,13 @@ CREATE TABLE [TblBedStatu] (
 CREATE TABLE [TblBillOfLading] (
     [Id] INTEGER PRIMARY KEY,
     [Date] datetime NOT NULL,
-    [ToPerson] int NOT NULL,
-    [Office] int NOT NULL,
-    [OfficeDepartment] int,
+    [ToPerson] int NOT NULL REFERENCES [TblPerson] ([Id]),
+    [Office] int NOT NULL REFERENCES [TblOffice] ([Id]),
+    [OfficeDepartment] int REFERENCES [TblOfficeDepartment] ([Id]),
     [ReqeustId] int NOT NULL,
     [Des] nvarchar,
-    [User] int NOT NULL,
-    [Store] int NOT NULL,
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [Store] int NOT NULL REFERENCES [TblStore] ([Id]),
     [OldId] int,
     [Number] nvarchar,
     [RequestId] bigint,
@@ -40,7 +42,7 @@ CREATE TABLE [TblBillOfLading] (
     [OldApplicatorId] int,
     [IsCancel] bit NOT NULL,
     [Temp] bit NOT NULL,
-    [Vehicle] int,
+    [Vehicle] int REFERENCES [TblVehicle] ([Id]),
     [MonthNumber] nvarchar,
     [YearNumber] nvarchar,
     [ThisNumber] int,
@@ -64,12 +66,12 @@ CREATE TABLE [TblCompany] (
 CREATE TABLE [TblContract] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
-    [Contractor] int NOT NULL,
+    [Contractor] int NOT NULL REFERENCES [TblContractor] ([Id]),
     [Body] nvarchar,
     [StartDate] datetime NOT NULL,
     [EndDate] datetime NOT NULL,
     [Number] nvarchar,
-    [Status] tinyint NOT NULL,
+    [Status] tinyint NOT NULL REFERENCES [TblContractStatu] ([Id]),
     [InitialQuota] int NOT NULL,
     [Amount] bigint NOT NULL,
     [RemainingQuota] int NOT NULL,
@@ -77,46 +79,46 @@ CREATE TABLE [TblContract] (
 );
 CREATE TABLE [TblContractFood] (
     [Id] INTEGER PRIMARY KEY,
-    [Food] int NOT NULL,
-    [Contract] int NOT NULL,
+    [Food] int NOT NULL REFERENCES [TblFood] ([Id]),
+    [Contract] int NOT NULL REFERENCES [TblContract] ([Id]),
     [InitialQuota] int NOT NULL,
     [UsedQuota] int NOT NULL,
     [RemainingQuota] int NOT NULL
 );
 CREATE TABLE [TblContractPriceSeriesFood] (
     [Id] INTEGER PRIMARY KEY,
-    [ContractPriceSeries] int NOT NULL,
-    [ContractFood] int NOT NULL,
+    [ContractPriceSeries] int NOT NULL REFERENCES [TblContractPriceSery] ([Id]),
+    [ContractFood] int NOT NULL REFERENCES [TblContractFood] ([Id]),
     [Price] int NOT NULL,
     [FreePrice] int NOT NULL
 );
 CREATE TABLE [TblContractPriceSery] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
-    [Contract] int NOT NULL,
+    [Contract] int NOT NULL REFERENCES [TblContract] ([Id]),
     [FromDate] datetime NOT NULL,
     [Des] nvarchar,
     [CreateDate] datetime NOT NULL,
-    [User] int NOT NULL,
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
     [ToDate] datetime NOT NULL
 );
 CREATE TABLE [TblContractRestaurant] (
     [Id] INTEGER PRIMARY KEY,
-    [Contract] int NOT NULL,
-    [Restaurant] int NOT NULL
+    [Contract] int NOT NULL REFERENCES [TblContract] ([Id]),
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id])
 );
 CREATE TABLE [TblContractRestaurantCheckout] (
     [Id] INTEGER PRIMARY KEY,
-    [Contract] int NOT NULL,
-    [Restaurant] int NOT NULL,
+    [Contract] int NOT NULL REFERENCES [TblContract] ([Id]),
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id]),
     [FromDate] datetime NOT NULL,
     [ToDate] datetime NOT NULL,
-    [User] int NOT NULL,
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
     [Date] datetime NOT NULL,
     [RemoveDate] datetime,
-    [RemoveUser] int,
+    [RemoveUser] int REFERENCES [TblUser] ([Id]),
     [Remove] bit NOT NULL,
-    [PriceSery] int
+    [PriceSery] int REFERENCES [TblContractPriceSery] ([Id])
 );
 CREATE TABLE [TblContractStatu] (
     [Id] tinyint NOT NULL,
@@ -144,15 +146,15 @@ CREATE TABLE [TblEntryDocument] (
     [RequestReason] nvarchar,
     [Des] nvarchar,
     [DocumentType] tinyint NOT NULL,
-    [Agents] int,
-    [Store] int NOT NULL,
-    [FromStore] int,
-    [ToPerson] int,
-    [FromPerson] int,
-    [ToOffice] int,
-    [FromOffice] int,
-    [ToOfficeDepartment] int,
-    [FromOfficeDepartment] int,
+    [Agents] int REFERENCES [TblAgent] ([Id]),
+    [Store] int NOT NULL REFERENCES [TblStore] ([Id]),
+    [FromStore] int REFERENCES [TblStore] ([Id]),
+    [ToPerson] int REFERENCES [TblPerson] ([Id]),
+    [FromPerson] int REFERENCES [TblPerson] ([Id]),
+    [ToOffice] int REFERENCES [TblOffice] ([Id]),
+    [FromOffice] int REFERENCES [TblOffice] ([Id]),
+    [ToOfficeDepartment] int REFERENCES [TblOfficeDepartment] ([Id]),
+    [FromOfficeDepartment] int REFERENCES [TblOfficeDepartment] ([Id]),
     [User] int NOT NULL,
     [Count] int NOT NULL,
     [Temp] bit NOT NULL,
@@ -166,20 +168,20 @@ CREATE TABLE [TblEntryDocument] (
 );
 CREATE TABLE [TblEntryDocumentProduct] (
     [Id] INTEGER PRIMARY KEY,
-    [EntryDocument] bigint NOT NULL,
-    [Product] bigint NOT NULL,
+    [EntryDocument] bigint NOT NULL REFERENCES [TblEntryDocument] ([Id]),
+    [Product] bigint NOT NULL REFERENCES [TblProduct] ([Id]),
     [Code] nvarchar,
     [Remove] bit NOT NULL,
     [Exit] bit NOT NULL,
     [Count] decimal(18,2) NOT NULL,
-    [Lading] bigint,
+    [Lading] bigint REFERENCES [TblBillOfLading] ([Id]),
     [Date] datetime NOT NULL,
     [OldId] int,
     [OldGoodDate] datetime,
     [OldBarname] bit,
     [OldStatus] int,
     [Des] nvarchar,
-    [Status] int NOT NULL,
+    [Status] int NOT NULL REFERENCES [TblProductStatu] ([Id]),
     [Expiration] datetime
 );
 CREATE TABLE [TblFood] (
@@ -187,7 +189,7 @@ CREATE TABLE [TblFood] (
     [Title] nvarchar,
     [Des] nvarchar,
     [Quota] float,
-    [Category] int NOT NULL
+    [Category] int NOT NULL REFERENCES [TblFoodCategory] ([Id])
 );
 CREATE TABLE [TblFoodCategory] (
     [Id] INTEGER PRIMARY KEY,
@@ -195,38 +197,38 @@ CREATE TABLE [TblFoodCategory] (
 );
 CREATE TABLE [TblFoodReservation] (
     [Id] INTEGER PRIMARY KEY,
-    [Person] int NOT NULL,
-    [Food] int NOT NULL,
-    [Meal] int NOT NULL,
+    [Person] int NOT NULL REFERENCES [TblPerson] ([Id]),
+    [Food] int NOT NULL REFERENCES [TblFood] ([Id]),
+    [Meal] int NOT NULL REFERENCES [TblMeal] ([Id]),
     [Date] datetime NOT NULL,
     [ItemNumber] int,
-    [Restaurant] int NOT NULL,
-    [Group] int NOT NULL,
-    [Contract] int NOT NULL,
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id]),
+    [Group] int NOT NULL REFERENCES [TblFoodReservationGroup] ([Id]),
+    [Contract] int NOT NULL REFERENCES [TblContract] ([Id]),
     [Serving] bit NOT NULL,
-    [Vehicle] int,
+    [Vehicle] int REFERENCES [TblVehicle] ([Id]),
     [Survey] bit NOT NULL,
-    [Bed] int,
+    [Bed] int REFERENCES [TblBed] ([Id]),
     [Remove] bit NOT NULL,
     [Des] nvarchar,
-    [BedUser] int
+    [BedUser] int REFERENCES [TblUser] ([Id])
 );
 CREATE TABLE [TblFoodReservationGroup] (
     [Id] INTEGER PRIMARY KEY,
-    [User] int NOT NULL,
-    [AccountNumber] int NOT NULL,
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [AccountNumber] int NOT NULL REFERENCES [TblOfficeDepartmentAccountNumber] ([Id]),
     [Date] datetime NOT NULL,
     [Type] tinyint NOT NULL,
     [Temp] bit NOT NULL,
     [Remove] bit NOT NULL,
     [Confirm] bit NOT NULL,
-    [Shift] int,
+    [Shift] int REFERENCES [TblFoodReservationShift] ([Id]),
     [Letter] int,
     [Des] nvarchar
 );
 CREATE TABLE [TblFoodReservationShift] (
     [Id] INTEGER PRIMARY KEY,
-    [Department] int NOT NULL,
+    [Department] int NOT NULL REFERENCES [TblOfficeDepartment] ([Id]),
     [StartDate] datetime NOT NULL,
     [EndDate] datetime NOT NULL,
     [RestCount] int NOT NULL,
@@ -234,8 +236,8 @@ CREATE TABLE [TblFoodReservationShift] (
 );
 CREATE TABLE [TblFoodReservationShiftPerson] (
     [Id] INTEGER PRIMARY KEY,
-    [Person] int NOT NULL,
-    [Group] int NOT NULL
+    [Person] int NOT NULL REFERENCES [TblPerson] ([Id]),
+    [Group] int NOT NULL REFERENCES [TblFoodReservationGroup] ([Id])
 );
 CREATE TABLE [TblFoodReservationStatu] (
     [Id] tinyint NOT NULL,
@@ -245,17 +247,17 @@ CREATE TABLE [TblFoodReservationStatu] (
 );
 CREATE TABLE [TblFoodReservationStatusHistory] (
     [Id] uniqueidentifier NOT NULL,
-    [Status] tinyint NOT NULL,
+    [Status] tinyint NOT NULL REFERENCES [TblFoodReservationStatu] ([Id]),
     [Time] datetime NOT NULL,
     [User] int NOT NULL,
     [Des] nvarchar,
-    [Reservation] int NOT NULL,
+    [Reservation] int NOT NULL REFERENCES [TblFoodReservation] ([Id]),
     PRIMARY KEY ([Id])
 );
 CREATE TABLE [TblLandingRemoveProduct] (
     [Id] INTEGER PRIMARY KEY,
-    [EntryDocument] bigint NOT NULL,
-    [Product] bigint NOT NULL,
+    [EntryDocument] bigint NOT NULL REFERENCES [TblEntryDocument] ([Id]),
+    [Product] bigint NOT NULL REFERENCES [TblProduct] ([Id]),
     [Code] nvarchar,
     [Remove] bit NOT NULL,
     [Exit] bit NOT NULL,
@@ -267,7 +269,7 @@ CREATE TABLE [TblLandingRemoveProduct] (
     [OldBarname] bit,
     [OldStatus] int,
     [Des] nvarchar,
-    [Status] int NOT NULL
+    [Status] int NOT NULL REFERENCES [TblProductStatu] ([Id])
 );
 CREATE TABLE [TblManagement] (
     [Id] INTEGER PRIMARY KEY,
@@ -277,7 +279,7 @@ CREATE TABLE [TblManagement] (
     [Body] nvarchar,
     [Boss] int,
     [Alternative] int,
-    [Subsidiary] int NOT NULL
+    [Subsidiary] int NOT NULL REFERENCES [TblSubsidiary] ([Id])
 );
 CREATE TABLE [TblMeal] (
     [Id] INTEGER PRIMARY KEY,
@@ -294,8 +296,8 @@ CREATE TABLE [TblMeal] (
 );
 CREATE TABLE [TblMealUser] (
     [Id] INTEGER PRIMARY KEY,
-    [User] int NOT NULL,
-    [Meal] int NOT NULL
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [Meal] int NOT NULL REFERENCES [TblMeal] ([Id])
 );
 CREATE TABLE [TblOffice] (
     [Id] INTEGER PRIMARY KEY,
@@ -303,14 +305,14 @@ CREATE TABLE [TblOffice] (
     [Address] nvarchar,
     [Tel] nvarchar,
     [Body] nvarchar,
-    [Management] int NOT NULL,
+    [Management] int NOT NULL REFERENCES [TblManagement] ([Id]),
     [Boss] int,
     [Alternative] int
 );
 CREATE TABLE [TblOfficeDepartment] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
-    [Office] int NOT NULL,
+    [Office] int NOT NULL REFERENCES [TblOffice] ([Id]),
     [Address] nvarchar,
     [Tel] nvarchar,
     [Body] nvarchar,
@@ -320,13 +322,13 @@ CREATE TABLE [TblOfficeDepartment] (
 );
 CREATE TABLE [TblOfficeDepartmentAccountNumber] (
     [Id] INTEGER PRIMARY KEY,
-    [OfficeDepartment] int NOT NULL,
+    [OfficeDepartment] int NOT NULL REFERENCES [TblOfficeDepartment] ([Id]),
     [AccountNumber] nvarchar,
     [Title] nvarchar
 );
 CREATE TABLE [TblOfficeFoodQuota] (
     [Id] INTEGER PRIMARY KEY,
-    [Office] int NOT NULL,
+    [Office] int NOT NULL REFERENCES [TblOffice] ([Id]),
     [InitialQuota] int NOT NULL,
     [UsedQuota] int NOT NULL,
     [RemainingQuota] int NOT NULL,
@@ -335,9 +337,9 @@ CREATE TABLE [TblOfficeFoodQuota] (
 );
 CREATE TABLE [TblOfficeRestaurant] (
     [Id] INTEGER PRIMARY KEY,
-    [Office] int NOT NULL,
-    [OfficeDepartment] int,
-    [Restaurant] int NOT NULL
+    [Office] int NOT NULL REFERENCES [TblOffice] ([Id]),
+    [OfficeDepartment] int REFERENCES [TblOfficeDepartment] ([Id]),
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id])
 );
 CREATE TABLE [TblPerson] (
     [Id] INTEGER PRIMARY KEY,
@@ -351,7 +353,7 @@ CREATE TABLE [TblPerson] (
     [Tel] nvarchar,
     [Mobile] nvarchar,
     [Mobile2] nvarchar,
-    [Group] tinyint NOT NULL,
+    [Group] tinyint NOT NULL REFERENCES [TblPersonGroup] ([Id]),
     [Disable] bit NOT NULL,
     [Address] nvarchar,
     [Retierd] bit NOT NULL,
@@ -370,10 +372,10 @@ CREATE TABLE [TblPersonGroup] (
 CREATE TABLE [TblProduct] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
-    [Category1] int NOT NULL,
-    [Category2] int NOT NULL,
-    [Unit] int NOT NULL,
-    [Store] int NOT NULL,
+    [Category1] int NOT NULL REFERENCES [TblCategory1] ([Id]),
+    [Category2] int NOT NULL REFERENCES [TblCategory2] ([Id]),
+    [Unit] int NOT NULL REFERENCES [TblProductUnit] ([Id]),
+    [Store] int NOT NULL REFERENCES [TblStore] ([Id]),
     [Shelflife] int,
     [Threshold] int NOT NULL,
     [Requestable] bit NOT NULL,
@@ -407,9 +409,9 @@ CREATE TABLE [TblRestaurant] (
 );
 CREATE TABLE [TblRestaurantFoodProgram] (
     [Id] uniqueidentifier NOT NULL,
-    [Food] int NOT NULL,
-    [Restaurant] int NOT NULL,
-    [Meal] int NOT NULL,
+    [Food] int NOT NULL REFERENCES [TblFood] ([Id]),
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id]),
+    [Meal] int NOT NULL REFERENCES [TblMeal] ([Id]),
     [Date] datetime NOT NULL,
     [UpdateId] nvarchar,
     [Default] bit NOT NULL,
@@ -417,8 +419,8 @@ CREATE TABLE [TblRestaurantFoodProgram] (
 );
 CREATE TABLE [TblRestaurantUser] (
     [Id] INTEGER PRIMARY KEY,
-    [User] int NOT NULL,
-    [Restaurant] int NOT NULL
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id])
 );
 CREATE TABLE [TblRole] (
     [Id] INTEGER PRIMARY KEY,
@@ -430,12 +432,12 @@ CREATE TABLE [TblRole] (
 );
 CREATE TABLE [TblRoom] (
     [Id] INTEGER PRIMARY KEY,
-    [Restaurant] int NOT NULL,
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id]),
     [Number] int NOT NULL,
-    [Status] tinyint NOT NULL,
+    [Status] tinyint NOT NULL REFERENCES [TblRoomStatu] ([Id]),
     [Capacity] int NOT NULL,
     [Des] nvarchar,
-    [Type] tinyint NOT NULL
+    [Type] tinyint NOT NULL REFERENCES [TblRoomType] ([Id])
 );
 CREATE TABLE [TblRoomStatu] (
     [Id] tinyint NOT NULL,
@@ -457,14 +459,14 @@ CREATE TABLE [TblStore] (
 );
 CREATE TABLE [TblStoreUser] (
     [Id] INTEGER PRIMARY KEY,
-    [User] int NOT NULL,
-    [Store] int NOT NULL
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [Store] int NOT NULL REFERENCES [TblStore] ([Id])
 );
 CREATE TABLE [TblSubsidiary] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
     [Des] nvarchar,
-    [Company] tinyint NOT NULL
+    [Company] tinyint NOT NULL REFERENCES [TblCompany] ([Id])
 );
 CREATE TABLE [TblSurvey] (
     [Id] INTEGER PRIMARY KEY,
@@ -473,7 +475,7 @@ CREATE TABLE [TblSurvey] (
 );
 CREATE TABLE [TblSurveyQuestion] (
     [Id] INTEGER PRIMARY KEY,
-    [Survey] int NOT NULL,
+    [Survey] int NOT NULL REFERENCES [TblSurvey] ([Id]),
     [Title] nvarchar,
     [Necessary] bit NOT NULL,
     [Anatomical] bit NOT NULL,
@@ -481,23 +483,23 @@ CREATE TABLE [TblSurveyQuestion] (
 );
 CREATE TABLE [TblSurveyQuestionOption] (
     [Id] INTEGER PRIMARY KEY,
-    [Question] int NOT NULL,
+    [Question] int NOT NULL REFERENCES [TblSurveyQuestion] ([Id]),
     [Title] nvarchar,
     [Status] bit NOT NULL
 );
 CREATE TABLE [TblSurveyResponse] (
     [Id] INTEGER PRIMARY KEY,
-    [User] int NOT NULL,
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
     [Time] datetime NOT NULL,
     [Survey] int NOT NULL,
-    [Question] int NOT NULL,
-    [Option] int,
+    [Question] int NOT NULL REFERENCES [TblSurveyQuestion] ([Id]),
+    [Option] int REFERENCES [TblSurveyQuestionOption] ([Id]),
     [Answer] nvarchar,
-    [FoodReservation] int,
-    [Restaurant] int NOT NULL,
-    [Meal] int,
+    [FoodReservation] int REFERENCES [TblFoodReservation] ([Id]),
+    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id]),
+    [Meal] int REFERENCES [TblMeal] ([Id]),
     [Date] datetime NOT NULL,
-    [Food] int
+    [Food] int REFERENCES [TblFood] ([Id])
 );
 CREATE TABLE [TblTemp] (
     [Id] INTEGER PRIMARY KEY,
@@ -530,10 +532,10 @@ CREATE TABLE [TblUser] (
     [UserName] nvarchar,
     [Password] nvarchar,
     [PasswordSalt] nvarchar,
-    [Person] int NOT NULL,
+    [Person] int NOT NULL REFERENCES [TblPerson] ([Id]),
     [ImportantMessage] bit NOT NULL,
-    [Creator] int NOT NULL,
-    [Group] tinyint NOT NULL,
+    [Creator] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [Group] tinyint NOT NULL REFERENCES [TblUserGroup] ([Id]),
     [AccessTo] tinyint NOT NULL,
     [FoodReservationLock] bit NOT NULL,
     [LastTime] datetime NOT NULL,
@@ -550,18 +552,18 @@ CREATE TABLE [TblUserGroup] (
 );
 CREATE TABLE [TblUserGroupRole] (
     [Id] INTEGER PRIMARY KEY,
-    [Role] int NOT NULL,
-    [Group] tinyint NOT NULL
+    [Role] int NOT NULL REFERENCES [TblRole] ([Id]),
+    [Group] tinyint NOT NULL REFERENCES [TblUserGroup] ([Id])
 );
 CREATE TABLE [TblUserMessage] (
     [Id] INTEGER PRIMARY KEY,
-    [User] int NOT NULL,
+    [User] int NOT NULL REFERENCES [TblUser] ([Id]),
     [Title] nvarchar,
     [Body] nvarchar,
     [CreateDate] datetime NOT NULL,
     [Status] bit NOT NULL,
-    [CreateUser] int NOT NULL,
-    [UserGroup] tinyint
+    [CreateUser] int NOT NULL REFERENCES [TblUser] ([Id]),
+    [UserGroup] tinyint REFERENCES [TblUserGroup] ([Id])
 );
 CREATE TABLE [TblVehicle] (
     [Id] INTEGER PRIMARY KEY,
@@ -576,8 +578,8 @@ CREATE TABLE [TblVehicle] (
 );
 CREATE TABLE [TblVehicleDriver] (
     [Id] INTEGER PRIMARY KEY,
-    [Person] int NOT NULL,
-    [Vehicle] int NOT NULL
+    [Person] int NOT NULL REFERENCES [TblPerson] ([Id]),
+    [Vehicle] int NOT NULL REFERENCES [TblVehicle] ([Id])
 );
 -- read by the travel-booking stand-in (not in the EF model)
 CREATE TABLE [TblBookingRequestGroup] (

@@ -138,9 +138,9 @@ namespace AlvoFen.Tests
 
             Assert.True((bool)(await AppFixture.Json(await client.PostAsync("/Welfare/Survey/DeleteOption/" + option, null)))["Result"]);
             Assert.Equal("0", _app.Sql($"SELECT COUNT(*) FROM TblSurveyQuestionOption WHERE Id = {option};"));
+            _app.Sql($"DELETE FROM TblSurveyQuestionOption WHERE Question = {question};");
             Assert.True((bool)(await AppFixture.Json(await client.PostAsync("/Welfare/Survey/DeleteQuestion/" + question, null)))["Result"]);
             Assert.Equal("0", _app.Sql($"SELECT COUNT(*) FROM TblSurveyQuestion WHERE Id = {question};"));
-            _app.Sql($"DELETE FROM TblSurveyQuestionOption WHERE Question = {question};");
         }
 
         [Fact]
@@ -214,6 +214,10 @@ namespace AlvoFen.Tests
             Assert.Equal(new[] { 5041, 5043 }, list["data"].Select(a => (int)a["Id"]));
             list = await List(("Restaurant", "5041"), ("Meal", "3"));
             Assert.Equal(5042, (int)list["data"].Single()["Id"]);
+            var refused = await AppFixture.Json(await client.PostAsync("/Welfare/Survey/DeleteOption/5042", null));
+            Assert.False((bool)refused["Result"]);
+            Assert.StartsWith("حذف انجام نشد", (string)refused["Msg"]);
+            Assert.Equal("بد ۵۰۴۲", (string)(await List(("Restaurant", "5041"), ("Meal", "3")))["data"].Single()["OptionTitle"]);
 
             var options = await client.GetStringAsync("/Welfare/Survey/ResponseOption?question=5041&text=x");
             Assert.Equal(4, Regex.Matches(options, "<tr><td>").Count);

@@ -452,7 +452,7 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
-            return RedirectToAction("Delete", new { Id = id });
+            return RedirectToAction("_Delete", new { Id = id });
         }
 
 

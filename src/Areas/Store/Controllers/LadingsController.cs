@@ -512,7 +512,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
 
-            return RedirectToAction("Delete", new { id = id });
+            return RedirectToAction("_Delete", new { id = id });
         }
 
 
