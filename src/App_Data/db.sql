@@ -1,6 +1,7 @@
 -- AlvoFen main database (dbEntities): every mapped table, then the reference rows the code's literals point to.
 -- Each relationship the model maps, and a line's bill (Lading), is a foreign key (no cascade), but four columns the imports and exit documents
--- fill with ids no row holds: TblEntryDocument.[User] (-1) and DocumentType (0), TblVehicle.Office (9), TblPerson.OfficeDepartment (86).
+-- fill with ids no row holds: TblEntryDocument.[User] (-1) and DocumentType (0), TblVehicle.Office (9), TblPerson.OfficeDepartment (86),
+-- and two that PollSave and AddMealUser fill so: TblSurveyResponse.Restaurant (0 when none is chosen), TblMealUser.Meal (0 to 5).
 CREATE TABLE [TblAgent] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
@@ -297,7 +298,7 @@ CREATE TABLE [TblMeal] (
 CREATE TABLE [TblMealUser] (
     [Id] INTEGER PRIMARY KEY,
     [User] int NOT NULL REFERENCES [TblUser] ([Id]),
-    [Meal] int NOT NULL REFERENCES [TblMeal] ([Id])
+    [Meal] int NOT NULL
 );
 CREATE TABLE [TblOffice] (
     [Id] INTEGER PRIMARY KEY,
@@ -496,7 +497,7 @@ CREATE TABLE [TblSurveyResponse] (
     [Option] int REFERENCES [TblSurveyQuestionOption] ([Id]),
     [Answer] nvarchar,
     [FoodReservation] int REFERENCES [TblFoodReservation] ([Id]),
-    [Restaurant] int NOT NULL REFERENCES [TblRestaurant] ([Id]),
+    [Restaurant] int NOT NULL,
     [Meal] int REFERENCES [TblMeal] ([Id]),
     [Date] datetime NOT NULL,
     [Food] int REFERENCES [TblFood] ([Id])

@@ -181,6 +181,11 @@ namespace AlvoFen.Tests
             var open = await traveller.GetAsync("/Welfare/Survey/Poll/4");
             Assert.Equal(HttpStatusCode.OK, open.StatusCode);
             Assert.Contains("نظرسنجی خدمات امور مسافرت", await open.Content.ReadAsStringAsync());
+            _app.Sql("INSERT INTO TblSurveyQuestion (Id, Survey, Title, Necessary, Anatomical, Status) VALUES (5031, 4, 'پرسش ۵۰۳۱', 0, 0, 0);" +
+                     "INSERT INTO TblSurveyQuestionOption (Id, Question, Title, Status) VALUES (5031, 5031, 'خوب ۵۰۳۱', 1);");
+            var answer = AppFixture.Form(("survey", "4"), ("restaurants", ""), ("meals", ""), ("food", ""), ("startDate", "2024-05-02"), ("Question-5031", "5031"), ("Answer-5031", ""));
+            Assert.True((bool)(await AppFixture.Json(await traveller.PostAsync("/Welfare/Survey/PollSave", answer)))["Result"]);
+            Assert.Equal("5031|4|5031|0|", _app.Sql("SELECT [User], Survey, [Option], Restaurant, Meal FROM TblSurveyResponse WHERE Question = 5031;"));
 
             var stayer = _app.SignIn("stayer5032", "p");
             var refused = await stayer.GetAsync("/Welfare/Survey/Poll/4");
