@@ -654,7 +654,7 @@ INSERT INTO TblSurvey (Id, Title, Status) VALUES (1, 'نظرسنجی غذای ر
 CREATE UNIQUE INDEX IX_TblSurveyResponse ON TblSurveyResponse ([User], Survey, Question, Restaurant, Meal, Date);
 CREATE TRIGGER TblSurveyResponse_duplicate BEFORE INSERT ON TblSurveyResponse
 WHEN EXISTS (SELECT 1 FROM TblSurveyResponse WHERE [User] = NEW.[User] AND Survey = NEW.Survey AND Question = NEW.Question
-    AND Restaurant = NEW.Restaurant AND Meal = NEW.Meal AND Date = NEW.Date)
+    AND Restaurant = NEW.Restaurant AND Meal IS NEW.Meal AND Date = NEW.Date)
 BEGIN SELECT RAISE(ABORT, 'duplicate survey response'); END;
 
 -- store: units, categories, entry document types, agents, stores 1 and 2 (both held by admin), product statuses

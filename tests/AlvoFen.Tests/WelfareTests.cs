@@ -155,9 +155,9 @@ namespace AlvoFen.Tests
             Assert.Contains("name=\"Question-5021\" value=\"5021\"", poll);
             Assert.Contains("name=\"Answer-5021\"", poll);
 
-            var answer = AppFixture.Form(("survey", "2"), ("restaurants", "5021"), ("meals", "2"), ("food", ""), ("startDate", "2024-05-01"), ("Question-5021", "5021"), ("Answer-5021", "خوب بود"));
+            var answer = AppFixture.Form(("survey", "2"), ("restaurants", "5021"), ("meals", ""), ("food", ""), ("startDate", "2024-05-01"), ("Question-5021", "5021"), ("Answer-5021", "خوب بود"));
             Assert.True((bool)(await AppFixture.Json(await client.PostAsync("/Welfare/Survey/PollSave", answer)))["Result"]);
-            Assert.Equal("1|2|5021|خوب بود|5021|2|2024-05-01 00:00:00", _app.Sql("SELECT [User], Survey, Question, Answer, Restaurant, Meal, Date FROM TblSurveyResponse WHERE Question = 5021;"));
+            Assert.Equal("1|2|5021|خوب بود|5021||2024-05-01 00:00:00", _app.Sql("SELECT [User], Survey, Question, Answer, Restaurant, Meal, Date FROM TblSurveyResponse WHERE Question = 5021;"));
             var again = await AppFixture.Json(await client.PostAsync("/Welfare/Survey/PollSave", answer));
             Assert.False((bool)again["Result"]);
             Assert.Equal("افزودن نظر شما انجام نشد: شما برای این تاریخ، رستوران، وعده، قبلا در نظرسنجی شرکت کرده اید.", (string)again["Msg"]);
