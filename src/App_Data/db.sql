@@ -619,7 +619,8 @@ INSERT INTO TblRole (Id, Title, Name, Des, [Order], Enable) VALUES
 (250, 'ایجاد سند ورود', 'EntryCreate', '', 13, 1), (253, 'ویرایش سند ورود', 'EntryEdit', '', 14, 1), (255, 'اسناد خروج', 'ExitDocuments', '', 15, 1),
 (256, 'ایجاد سند خروج', 'ExitCreate', '', 16, 1), (257, 'ویرایش سند خروج', 'ExitEdit', '', 17, 1), (258, 'حذف سند ورود', 'EntryDelete', '', 18, 1),
 (263, 'بارنامه ها', 'Ladings', '', 19, 1), (264, 'ایجاد بارنامه', 'LadingCreate', '', 20, 1), (265, 'ویرایش بارنامه', 'LadingEdit', '', 21, 1),
-(266, 'حذف بارنامه', 'LadingDelete', '', 22, 1), (286, 'ثبت تسویه حساب', 'Checkout', '', 23, 1), (310, 'گزارش رویدادها', 'Logs', '', 24, 1);
+(266, 'حذف بارنامه', 'LadingDelete', '', 22, 1), (286, 'ثبت تسویه حساب', 'Checkout', '', 23, 1), (310, 'گزارش رویدادها', 'Logs', '', 24, 1),
+(311, 'پیام های کاربران', 'UserMessages', '', 25, 1);
 INSERT INTO TblUserGroup (Id, Title, Des) VALUES (1, 'مدیران سامانه', '');
 INSERT INTO TblUserGroupRole (Role, [Group]) SELECT Id, 1 FROM TblRole;
 INSERT INTO TblUser (Id, UserName, Password, PasswordSalt, Person, ImportantMessage, Creator, [Group], AccessTo, FoodReservationLock, LastTime, LastIp, LastSystem, Des, LastTimeLogout)

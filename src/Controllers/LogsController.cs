@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Linq.Dynamic;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 using AlvoFen.Implementations;
@@ -11,7 +12,7 @@ using MD.PersianDateTime;
 
 namespace AlvoFen.Controllers
 {
-    [Authorize]
+    [Authorize(Roles = "310")]
     public class LogsController : Controller
     {
         private readonly Interfaces.IUnitOfWork _unitOfWork;
@@ -22,8 +23,11 @@ namespace AlvoFen.Controllers
         }
         public string Test()
         {
-            var l = new logEntities().Logs.OrderByDescending(a => a.Time).First();
-            return l.Id + " - " + l.Time;
+            using (var db = new logEntities())
+            {
+                var l = db.Logs.OrderByDescending(a => a.Time).First();
+                return l.Id + " - " + l.Time;
+            }
         }
 
         // GET: Logs
@@ -35,7 +39,7 @@ namespace AlvoFen.Controllers
 
         public JsonResult List(DateTime startDate, DateTime endDate, string body, string title, string type, string username)
         {
-            logEntities _db = new logEntities();
+            using logEntities _db = new logEntities();
             int start = Convert.ToInt32(Request["start"]);
             int length = Convert.ToInt32(Request["length"]);
             string searchValue = Request["search[value]"];
@@ -54,20 +58,21 @@ namespace AlvoFen.Controllers
 
             //sorting  
             length = (length == 0) ? 10 : length;
-            sortColumnName = string.IsNullOrEmpty(sortColumnName) ? "Id desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
+            sortColumnName = string.IsNullOrEmpty(sortColumnName) ? "Time desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
 
-            dbEntities db = new dbEntities();
+            using dbEntities db = new dbEntities();
 
             int? user = string.IsNullOrEmpty(username)
                 ? null
                 : db.TblUsers.FirstOrDefault(a => a.TblPerson.PersonnelCode == username || a.TblPerson.NationalCode == username)?.Id;
 
-            var dt = _db.Logs.Where(a => a.Time >= startDate && a.Time <= endDate)
+            var query = _db.Logs.Where(a => a.Time >= startDate && a.Time <= endDate)
                 .Where(a => string.IsNullOrEmpty(title) || a.Title.Contains(title))
                 .Where(a => string.IsNullOrEmpty(type) || a.Type.Contains(type))
                 .Where(a => string.IsNullOrEmpty(body) || a.Body.Contains(body))
-                .Where(a => string.IsNullOrEmpty(username) || a.User == user)
-                .OrderByDescending(a => a.Time)
+                .Where(a => string.IsNullOrEmpty(username) || a.User == user);
+            var dt = query
+                .OrderBy(sortColumnName)
                 .Skip(start)
                 .Take(length)
                 .AsNoTracking()
@@ -91,7 +96,7 @@ namespace AlvoFen.Controllers
             {
                 draw = draw,
                 recordsTotal = _db.Logs.Count(),
-                recordsFiltered = dt.Count,
+                recordsFiltered = query.Count(),
                 data = data
             };
             return Json(jsonData, JsonRequestBehavior.AllowGet); // return json data
@@ -141,7 +146,7 @@ namespace AlvoFen.Controllers
 
         public ActionResult Edit(Guid? id)
         {
-            dbEntities db = new dbEntities();
+            using dbEntities db = new dbEntities();
             if (id == null)
             {
                 return new HttpStatusCodeResult(System.Net.HttpStatusCode.BadRequest);
@@ -152,7 +157,7 @@ namespace AlvoFen.Controllers
             {
                 return HttpNotFound();
             }
-            ViewBag.User = db.TblUsers.Include(a => a.TblPerson).First(a => a.Id == result.User).TblPerson.Fullname();
+            ViewBag.User = db.TblUsers.Include(a => a.TblPerson).FirstOrDefault(a => a.Id == result.User)?.TblPerson.Fullname();
             return View(result);
         }
 
@@ -170,6 +175,7 @@ namespace AlvoFen.Controllers
                         TempData["successMessage"] = string.Format(Public.DeleteSuccessMessage);
                         return RedirectToAction("Index");
                     }
+                    TempData["errorMessage"] = string.Format(Public.EditErrorMessage, entity.Title, message);
                 }
             }
             catch (Exception ex)

@@ -30,14 +30,14 @@ namespace AlvoFen.Controllers
 
         public string ab()
         {
-            new dbEntities().TblFoodReservations.Where(a => a.Person == 1 && a.Food != -1 && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false).Select(a => a.Group).ToList();
+            using (var db = new dbEntities())
+                db.TblFoodReservations.Where(a => a.Person == 1 && a.Food != -1 && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false).Select(a => a.Group).ToList();
             return "";
         }
         public string ab1()
         {
-            var db = new logEntities();
-            db.InsertLog(Guid.NewGuid(), "", "", "", true, Request.UserHostAddress, 2, DateTime.Now);
-            db.Dispose();
+            using (var db = new logEntities())
+                db.InsertLog(Guid.NewGuid(), "", "", "", true, Request.UserHostAddress, 2, DateTime.Now);
             return "";
         }
 
@@ -122,6 +122,7 @@ namespace AlvoFen.Controllers
                         catch
                         {
                             res += item.Id + "; " + e1.Message + "; ";
+                            _db.Entry(item).State = EntityState.Unchanged;
                         }
 
 
@@ -156,6 +157,7 @@ namespace AlvoFen.Controllers
                         catch
                         {
                             res += item.Id + "; " + e1.Message + "; ";
+                            _db.Entry(item).State = EntityState.Unchanged;
                         }
                         
                         
@@ -183,6 +185,7 @@ namespace AlvoFen.Controllers
                     catch (Exception e1)
                     {
                         res += item.Id + "; " + e1.Message + "; ";
+                        _db.Entry(item).State = EntityState.Unchanged;
                     }
 
                 }
@@ -207,6 +210,7 @@ namespace AlvoFen.Controllers
                     catch (Exception e1)
                     {
                         res += item.Id + "; " + e1.Message + "; ";
+                        _db.Entry(item).State = EntityState.Unchanged;
                     }
 
                 }
@@ -231,6 +235,7 @@ namespace AlvoFen.Controllers
                     catch (Exception e1)
                     {
                         res += item.Id + "; " + e1.Message + "; ";
+                        _db.Entry(item).State = EntityState.Unchanged;
                     }
 
                 }
@@ -255,6 +260,7 @@ namespace AlvoFen.Controllers
                     catch (Exception e1)
                     {
                         res += item.Id + "; " + e1.Message + "; ";
+                        _db.Entry(item).State = EntityState.Unchanged;
                     }
 
                 }
@@ -279,6 +285,7 @@ namespace AlvoFen.Controllers
                     catch (Exception e1)
                     {
                         res += item.Id + "; " + e1.Message + "; ";
+                        _db.Entry(item).State = EntityState.Unchanged;
                     }
 
                 }
@@ -293,6 +300,7 @@ namespace AlvoFen.Controllers
                     catch (Exception e1)
                     {
                         res += item.Id + "; " + e1.Message + "; ";
+                        _db.Entry(item).State = EntityState.Unchanged;
                     }
 
                 }
@@ -323,6 +331,7 @@ namespace AlvoFen.Controllers
                         catch
                         {
                             res += item.Id + ";";
+                            _db.Entry(item).State = EntityState.Unchanged;
                         }
 
 
@@ -334,8 +343,9 @@ namespace AlvoFen.Controllers
         }
         public string TestDb2()
         {
-            return new dbEntities().TblFoodReservations.OrderBy(a => a.Id).Take(10)
-                .ToList().First().TblFood.Title;
+            using (var db = new dbEntities())
+                return db.TblFoodReservations.OrderBy(a => a.Id).Take(10)
+                    .ToList().First().TblFood.Title;
         }
         public string ReadDb()
         {
@@ -343,7 +353,8 @@ namespace AlvoFen.Controllers
         }
         public string ReadDb2()
         {
-            return new logEntities().Logs.FirstOrDefault()?.Id.ToString() ?? "null";
+            using (var db = new logEntities())
+                return db.Logs.FirstOrDefault()?.Id.ToString() ?? "null";
         }
 
         public string test22()
@@ -362,7 +373,7 @@ namespace AlvoFen.Controllers
             {
                 
                 var p = _db.TblPersons.Where(a => a.PersonnelCode == item.PersonnelCode);
-                if (p == null)
+                if (!p.Any())
                 {
                     res += item.PersonnelCode + ";";
                     continue;
@@ -379,7 +390,7 @@ namespace AlvoFen.Controllers
         public string GetAscii(string str)
         {
             var res = "";
-            var s = str;
+            var s = str ?? "";
             for (var i = 0; i < s.Length; i++)
             {
                 char c = s[i];
@@ -544,15 +555,16 @@ namespace AlvoFen.Controllers
                 var p = _db.TblPersons.FirstOrDefault(a => a.NationalCode == item.KodMelli1);
                 if (v != null && p != null)
                 {
-                    if (_db.TblVehicleDrivers.Any(a => a.Person == p.Id && a.Vehicle == v.Id))
-                        continue;
-                    var item2 = new TblVehicleDriver()
+                    if (!_db.TblVehicleDrivers.Any(a => a.Person == p.Id && a.Vehicle == v.Id))
                     {
-                        Person = p.Id,
-                        Vehicle = v.Id
-                    };
-                    _db.TblVehicleDrivers.Add(item2);
-                    _db.SaveChanges();
+                        var item2 = new TblVehicleDriver()
+                        {
+                            Person = p.Id,
+                            Vehicle = v.Id
+                        };
+                        _db.TblVehicleDrivers.Add(item2);
+                        _db.SaveChanges();
+                    }
                 }
                 var p2 = _db.TblPersons.FirstOrDefault(a => a.NationalCode == item.KodMelli2);
                 if (v != null && p2 != null)
@@ -583,7 +595,7 @@ namespace AlvoFen.Controllers
                 _db.TblTests.Add(item);
             }
 
-            _db.SaveChangesAsync();
+            await _db.SaveChangesAsync();
             return "tester";
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
 using System.Linq;
 using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
@@ -31,9 +32,12 @@ namespace AlvoFen.Implementations
             return filter == null ? query : query.Where(filter);
         }
 
-        private static IQueryable<TEntity> Sort(IQueryable<TEntity> query, string orderBy)
+        // بدون ترتیب خواسته شده، بر اساس کلید جدول؛ EF6 صفحه بندی (Skip) بدون ترتیب را نمی پذیرد
+        private IQueryable<TEntity> Sort(IQueryable<TEntity> query, string orderBy)
         {
-            return string.IsNullOrWhiteSpace(orderBy) ? query : query.OrderBy(orderBy);
+            return query.OrderBy(string.IsNullOrWhiteSpace(orderBy)
+                ? string.Join(",", ((IObjectContextAdapter)_context).ObjectContext.CreateObjectSet<TEntity>().EntitySet.ElementType.KeyMembers.Select(a => a.Name))
+                : orderBy);
         }
 
         private static string ErrorText(Exception e)

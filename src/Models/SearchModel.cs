@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 
 namespace AlvoFen.Models
@@ -430,16 +431,24 @@ namespace AlvoFen.Models
         /// <summary>
         /// تاریخ از 
         /// </summary>
-        public DateTime DateFrom()
+        public DateTime? DateFrom()
         {
-            return Convert.ToDateTime(SearchDate.Split(new char[] { '-' })[0]);
+            if (!String.IsNullOrEmpty(SearchDate))
+            {
+                return Convert.ToDateTime(SearchDate.Split(new char[] { '-' })[0]);
+            }
+            return null;
         }
         /// <summary>
         /// تاریخ تا 
         /// </summary>
-        public DateTime DateTo()
+        public DateTime? DateTo()
         {
-            return Convert.ToDateTime(SearchDate.Split(new char[] { '-' })[1]).AddDays(1);
+            if (!String.IsNullOrEmpty(SearchDate))
+            {
+                return Convert.ToDateTime(SearchDate.Split(new char[] { '-' }).Last()).AddDays(1);
+            }
+            return null;
         }
         /// <summary>
         /// تاریخ درخواست
@@ -463,7 +472,7 @@ namespace AlvoFen.Models
         {
             if (!String.IsNullOrEmpty(SearchRequestDate))
             {
-                return Convert.ToDateTime(SearchRequestDate.Split(new char[] { '-' })[1]).AddDays(1);
+                return Convert.ToDateTime(SearchRequestDate.Split(new char[] { '-' }).Last()).AddDays(1);
             }
             return null;
         }

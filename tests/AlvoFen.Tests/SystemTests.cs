@@ -46,7 +46,7 @@ namespace AlvoFen.Tests
             var client = _app.SignIn();
             Assert.Contains("data-url=\"/Logs/List\"", await Text(client, "/Logs"));
             var created = await AppFixture.Submit(client, "/Logs/Create", "/Logs/Create", ("Title", "رویداد 6001"), ("Body", "متن"), ("Type", "T6001"), ("Result", "true"),
-                ("Device", "pc"), ("User", "1"), ("Time", "2019-05-01 10:00:00"));
+                ("Device", "pc"), ("User", "6999"), ("Time", "2019-05-01 10:00:00"));
             Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
             var id = _app.Sql("SELECT Id FROM Log WHERE Type = 'T6001';", "log");
             Assert.Contains("رویداد 6001", await Text(client, "/Logs/Details/" + id));
@@ -57,9 +57,9 @@ namespace AlvoFen.Tests
             Assert.Equal(HttpStatusCode.Redirect, (await AppFixture.Submit(client, "/Logs/Delete/" + id, "/Logs/Delete/" + id)).StatusCode);
             Assert.Equal("0", _app.Sql($"SELECT COUNT(*) FROM Log WHERE Id = '{id}';", "log"));
 
-            // GetAscii without its string fails inside the action: the error filter logs it for the signed-in user.
-            Assert.Equal(HttpStatusCode.InternalServerError, (await client.GetAsync("/Test/GetAscii")).StatusCode);
-            var error = _app.Sql("SELECT Id FROM Log WHERE Title = 'Error Test/GetAscii' AND [User] = 1 ORDER BY Time DESC LIMIT 1;", "log");
+            // inve without its id fails in the action's call: the error filter logs it for the signed-in user.
+            Assert.Equal(HttpStatusCode.InternalServerError, (await client.GetAsync("/Test/inve")).StatusCode);
+            var error = _app.Sql("SELECT Id FROM Log WHERE Title = 'Error Test/inve' AND [User] = 1 ORDER BY Time DESC LIMIT 1;", "log");
             Assert.NotEqual("", error);
             Assert.StartsWith(error + " - ", await Text(client, "/Logs/Test"));
         }
@@ -67,7 +67,7 @@ namespace AlvoFen.Tests
         [Fact]
         public async Task LogListFiltersByDatesTitleBodyAndUser()
         {
-            _app.Sql(User(6051, "log6051", 1));
+            _app.Sql(User(6051, "log6051", 1) + User(6054, "norole6054", 69));
             _app.Sql("INSERT INTO Log (Id, Title, Body, Type, Result, Device, [User], Time) VALUES " +
                      "('00000000-0000-0000-0000-000000006051', 'ورود 6051', 'alpha', 'x', 1, 'pc', 1, '2019-06-02 10:00:00')," +
                      "('00000000-0000-0000-0000-000000006052', 'خروج 6052', 'beta', 'x', 1, 'pc', 6051, '2019-06-03 10:00:00')," +
@@ -86,6 +86,13 @@ namespace AlvoFen.Tests
             Assert.Equal("", await Titles(("username", "nobody6051")));
             var row = (await Table(client, "/Logs/List", ("startDate", "2019-06-03"), ("endDate", "2019-06-04")))[0];
             Assert.Equal("نام6051 خانواده6051", (string)row["c7"]);
+
+            // one row a page: the count is of all that match
+            var page = await AppFixture.Post(client, "/Logs/List", ("startDate", "2019-06-01"), ("endDate", "2019-06-30"), ("start", "0"), ("length", "1"));
+            Assert.Equal("2|خروج 6052", page["recordsFiltered"] + "|" + page["data"][0]["c2"]);
+            // the log is read only with its role
+            var norole = (await _app.SignIn("norole6054", "p").PostAsync("/Logs/List", AppFixture.Form(("startDate", "2019-06-01"), ("endDate", "2019-06-30")))).Headers.Location;
+            Assert.Contains("/Account/Login", norole.ToString());
         }
 
         [Fact]
@@ -113,13 +120,18 @@ namespace AlvoFen.Tests
         [Fact]
         public async Task OwnBoxListsOnlyTheSignedInUsersMessages()
         {
-            _app.Sql(User(6151, "box6151", 1) + User(6152, "box6152", 1) +
+            _app.Sql(User(6151, "box6151", 69) + User(6152, "box6152", 1) +
                      "INSERT INTO TblUserMessage (Id, [User], Title, Body, CreateDate, Status, CreateUser) VALUES " +
-                     "(6151, 6151, 'برای 6151', 'a', '2024-03-01 10:00:00', 1, 1), (6152, 6152, 'برای 6152', 'b', '2024-03-01 10:00:00', 1, 6151);");
+                     "(6151, 6151, 'برای 6151', 'a', '2024-03-01 10:00:00', 1, 1), (6152, 6152, 'برای 6152', 'b', '2024-03-01 10:00:00', 1, 6151)," +
+                     " (6153, 6151, 'دوم 6151', 'c', '2024-03-01 10:00:00', 1, 1);");
             var client = _app.SignIn("box6151", "p");
             Assert.Contains("data-url=\"/UserMessage/ListMy\"", await Text(client, "/UserMessage/My"));
-            var box = await Table(client, "/UserMessage/ListMy");
-            Assert.Equal("برای 6151|مدیر سامانه", string.Join(",", box.Select(a => a["Title"] + "|" + a["Sender"])));
+            var box = await AppFixture.Post(client, "/UserMessage/ListMy", ("search[value]", "برای"));
+            Assert.Equal("1|برای 6151|مدیر سامانه", box["recordsFiltered"] + "|" + string.Join(",", box["data"].Select(a => a["Title"] + "|" + a["Sender"])));
+            Assert.Equal(2, (await Table(client, "/UserMessage/ListMy")).Count());
+            // the others' messages are for the role that manages messages
+            foreach (var url in new[] { "/UserMessage/List", "/UserMessage/Details/6152" })
+                Assert.Contains("/Account/Login", (await client.GetAsync(url)).Headers.Location.ToString());
         }
 
         [Fact]
@@ -166,7 +178,9 @@ namespace AlvoFen.Tests
         {
             _app.Sql("INSERT INTO TblOffice (Id, Title, Management) VALUES (6301, 'اداره كل 6301', 1);" +
                      "INSERT INTO TblOfficeDepartment (Id, Title, Office) VALUES (6301, 'واحد يك 6301', 6301);" +
-                     "INSERT INTO TblOfficeDepartmentAccountNumber (Id, OfficeDepartment, Title) VALUES (6301, 6301, 'حساب يك 6301');" +
+                     "INSERT INTO TblOfficeDepartmentAccountNumber (Id, OfficeDepartment, Title) VALUES (6300, 6301, 'حساب ي 6300'), (6301, 6301, 'حساب يك 6301');" +
+                     // a row the database refuses to change does not stop the rows after it
+                     "CREATE TRIGGER refuse6300 BEFORE UPDATE ON TblOfficeDepartmentAccountNumber WHEN OLD.Id = 6300 BEGIN SELECT RAISE(ABORT, 'refused'); END;" +
                      "INSERT INTO TblManagement (Id, Title, Subsidiary) VALUES (6301, 'مديريت 6301', 1);" +
                      "INSERT INTO TblSubsidiary (Id, Title, Company) VALUES (6301, 'شركت 6301', 1);" +
                      "INSERT INTO TblProduct (Id, Title, Category1, Category2, Unit, Store, Threshold, Requestable, Repairable, Show, Remove) VALUES (6301, 'كالاي 6301', 1, 1, 1, 0, 0, 1, 0, 0, 0);" +
@@ -175,6 +189,7 @@ namespace AlvoFen.Tests
             foreach (var action in new[] { "ToFarsi", "ToFarsiOffice", "ToFarsiOfficeDepartment", "ToFarsiOfficeDepartmentAccountNumber", "ToFarsiManagement",
                          "ToFarsiSubsidiaries", "ToFarsiCompanies", "ToFarsiPerson" })
                 await Text(client, "/Test/" + action);
+            _app.Sql("DROP TRIGGER refuse6300;");
             Assert.Equal("اداره کل 6301|واحد یک 6301|حساب یک 6301|مدیریت 6301|شرکت 6301|کالای 6301|علی کریمی", _app.Sql(
                 "SELECT (SELECT Title FROM TblOffice WHERE Id = 6301), (SELECT Title FROM TblOfficeDepartment WHERE Id = 6301)," +
                 " (SELECT Title FROM TblOfficeDepartmentAccountNumber WHERE Id = 6301), (SELECT Title FROM TblManagement WHERE Id = 6301)," +
@@ -219,7 +234,7 @@ namespace AlvoFen.Tests
                 Assert.Equal("V-6401|22ج222|وانت|1\nV-6402|33د333|اتوبوس|9", _app.Sql("SELECT Title, Plate, TypeText, Office FROM TblVehicle WHERE Title LIKE 'V-64%' ORDER BY Title;"));
                 Assert.Equal("6000006402|رضا|8|86\n6000006403|حسن|8|86", _app.Sql(
                     "SELECT NationalCode, Name, [Group], OfficeDepartment FROM TblPerson WHERE NationalCode IN ('6000006402', '6000006403') ORDER BY NationalCode;"));
-                Assert.Equal("V-6401|6000006401\nV-6402|6000006403", _app.Sql("SELECT v.Title, p.NationalCode FROM TblVehicleDriver d JOIN TblVehicle v ON v.Id = d.Vehicle" +
+                Assert.Equal("V-6401|6000006401\nV-6401|6000006402\nV-6402|6000006403", _app.Sql("SELECT v.Title, p.NationalCode FROM TblVehicleDriver d JOIN TblVehicle v ON v.Id = d.Vehicle" +
                                                                              " JOIN TblPerson p ON p.Id = d.Person WHERE v.Title LIKE 'V-64%' ORDER BY v.Title, p.NationalCode;"));
                 Assert.Equal("6401", _app.Sql("SELECT OfficeDepartment FROM TblPerson WHERE Id = 6401;"));
             }

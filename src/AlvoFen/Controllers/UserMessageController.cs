@@ -57,9 +57,9 @@ namespace AlvoFen.Controllers
             orderByFiledName = string.IsNullOrEmpty(orderByFiledName) ? "Id desc" : orderByFiledName.Substring(0, orderByFiledName.Length - 1);
 
             var repository = _unitOfWork.GetRepository<TblUserMessage>();
-            var (query, total, recordsFiltered) = string.IsNullOrEmpty(searchValue)
+            var (query, recordsFiltered, total) = string.IsNullOrEmpty(searchValue)
                 ? repository.GetOrderedSync(a => a.User == userid, orderByFiledName, tableRelated, length, start)
-                : repository.GetOrderedSync(a => a.User == userid, orderByFiledName, tableRelated, length, start);
+                : repository.GetOrderedSync(a => a.User == userid && a.Title.Contains(searchValue), orderByFiledName, tableRelated, length, start);
 
             var data = query.Select(a => new
                 {
@@ -89,10 +89,12 @@ namespace AlvoFen.Controllers
 
 
         // GET: UserMessage
+        [Authorize(Roles = "311")]
         public ActionResult Index()
         {
             return View();
         }
+        [Authorize(Roles = "311")]
         public async Task<JsonResult> List()
         {
             //بازیابی مقادیر ارسال شده در درخواست و ذخیره در متغیر 
@@ -117,7 +119,7 @@ namespace AlvoFen.Controllers
             orderByFiledName = string.IsNullOrEmpty(orderByFiledName) ? "Id desc" : orderByFiledName.Substring(0, orderByFiledName.Length - 1);
 
             var repository = _unitOfWork.GetRepository<TblUserMessage>();
-            var (query, total, recordsFiltered) = string.IsNullOrEmpty(searchValue)
+            var (query, recordsFiltered, total) = string.IsNullOrEmpty(searchValue)
                 ? await repository.GetOrdered(null, orderByFiledName, "", length, start)
                 : await repository.GetOrdered(a => a.Title.Contains(searchValue), orderByFiledName, "", length, start);
 
@@ -132,8 +134,8 @@ namespace AlvoFen.Controllers
                     a.Status,
                     Key = a.Id,
                     a.CreateUser,
-                    a.TblUser,
-                    a.TblUser1,
+                    TblUser = a.TblUser?.UserName,
+                    TblUser1 = a.TblUser1?.UserName,
                     Operations = $"<a href='/UserMessage/Edit/{a.Id}' class='text-success ml-2' ><i class='fas fa-edit fa-lg'></i></a> " +
                     $"<a href='/UserMessage/Delete/{a.Id}' class='text-danger' ><i class='fas fas fa-trash-alt fa-lg'></i></a>"
                 })
@@ -152,6 +154,7 @@ namespace AlvoFen.Controllers
         }
 
         // GET: UserMessage/Details/5
+        [Authorize(Roles = "311")]
         public async Task<ActionResult> Details(int id)
         {
             var tblusermessage = await _unitOfWork.GetRepository<TblUserMessage>().GetSingle(a => a.Id == id, "", "");
@@ -163,6 +166,7 @@ namespace AlvoFen.Controllers
         }
 
         // GET: UserMessage/Create
+        [Authorize(Roles = "311")]
         public async Task<ActionResult> Create()
         {
             ViewBag.User = new SelectList(await _unitOfWork.GetRepository<TblUser>().Get(null, null, ""), nameof(TblUser.Id), nameof(TblUser.UserName));
@@ -173,6 +177,7 @@ namespace AlvoFen.Controllers
         // POST: UserMessage/Create
         // برای محافظت در برابر حملات سرریز ارسالی، خواصی را که می خواهید پیوند کنید، فعال کنید. برای 
         // جزئیات بیشتر، لطفاً https://go.microsoft.com/fwlink/?LinkId=317598 را مشاهده کنید.
+        [Authorize(Roles = "311")]
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Create(
@@ -208,6 +213,7 @@ namespace AlvoFen.Controllers
         }
 
         // GET: UserMessage/Edit/5
+        [Authorize(Roles = "311")]
         public async Task<ActionResult> Edit(int? id)
         {
             if (id == null)
@@ -227,6 +233,7 @@ namespace AlvoFen.Controllers
         // POST: UserMessage/Edit/5
         // برای محافظت در برابر حملات سرریز ارسالی، خواصی را که می خواهید پیوند کنید، فعال کنید. برای 
         // جزئیات بیشتر، لطفاً https://go.microsoft.com/fwlink/?LinkId=317598 را مشاهده کنید.
+        [Authorize(Roles = "311")]
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Edit(
@@ -262,6 +269,7 @@ namespace AlvoFen.Controllers
         }
 
         // GET: UserMessage/Delete/5
+        [Authorize(Roles = "311")]
         public async Task<ActionResult> Delete(int? id)
         {
             if (id == null)
@@ -277,6 +285,7 @@ namespace AlvoFen.Controllers
         }
 
         // POST: UserMessage/Delete/5
+        [Authorize(Roles = "311")]
         [HttpPost, ActionName("Delete")]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> DeleteConfirmed(int id)

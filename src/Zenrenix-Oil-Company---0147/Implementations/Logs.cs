@@ -13,9 +13,8 @@ namespace AlvoFen.Implementations
         public static void InsertLog(string title,string body,string type,bool result,int user)
         {
             var device = HttpContext.Current?.Request.UserHostAddress ?? "--";
-            var data = new logEntities();
-            data.InsertLog(Guid.NewGuid(),title, body,type,result,device,user,DateTime.Now);
-            data.Dispose();
+            using (var data = new logEntities())
+                data.InsertLog(Guid.NewGuid(),title, body,type,result,device,user,DateTime.Now);
         }
 
         public static async Task<bool> Log(string title, string body, string type, bool result, int user)
@@ -23,7 +22,7 @@ namespace AlvoFen.Implementations
             try
             {
                 var device = HttpContext.Current?.Request.UserHostAddress ?? "--";
-                var data = new logEntities();
+                using var data = new logEntities();
 
                 var log = new Log
                 {
