@@ -15,7 +15,7 @@ namespace AlvoFen.Tests
         private const string F = "/Reservation/Food/";
         private static readonly object Lock = new object();
         private static bool _seeded;
-        private static readonly string D1 = Day(10), D2 = Day(11), NoProgram = Day(13), Yesterday = Day(-1);
+        private static readonly string D1 = Day(10), D2 = Day(11), D3 = Day(12), NoProgram = Day(13), Yesterday = Day(-1);
         private readonly AppFixture _app;
         private readonly HttpClient _client;
 
@@ -109,6 +109,9 @@ namespace AlvoFen.Tests
             var added = await Post("AddPersonToShiftTempList", Shift("P1102", D1, D2));
             Assert.True((bool)added["Result"], (string)added["Msg"]);
             var group = ((string)added["Msg"]).Split(';').Last();
+            var other = _app.SignIn();
+            Refused(await AppFixture.Post(other, F + "AddPersonToShiftTempList2", ("code", "N1105"), ("group", group)), "برای شما وجود ندارد");
+            Assert.DoesNotContain("نام1102", await other.GetStringAsync(F + "ShiftPerson?group=" + group));
             Assert.True((bool)(await Post("AddPersonToShiftTempList2", ("code", "N1105"), ("group", group)))["Result"]);
             var list = await Page("ShiftPerson");
             Assert.Contains("نام1102", list);
@@ -119,7 +122,9 @@ namespace AlvoFen.Tests
             Assert.Equal("0|شیفت", _app.Sql($"SELECT Temp, Des FROM TblFoodReservationGroup WHERE Id = {group};"));
 
             await Page("Shift");
-            var copied = await Post("AddGroupToShiftTempList", new[] { ("oldGroup", group) }.Concat(Shift("", D2, D2)).ToArray());
+            Refused(await Post("AddPersonToShiftTempList", Shift("P1102", D2, D3)), "غذا درخواست داده شده");
+            Refused(await Post("AddGroupToShiftTempList", new[] { ("oldGroup", group) }.Concat(Shift("", D2, D2)).ToArray()), "قبلا در این تاریخ");
+            var copied = await Post("AddGroupToShiftTempList", new[] { ("oldGroup", group) }.Concat(Shift("", D3, D3)).ToArray());
             Assert.True((bool)copied["Result"], (string)copied["Msg"]);
             Assert.Equal("1102\n1105", _app.Sql($"SELECT Person FROM TblFoodReservationShiftPerson WHERE [Group] = {copied["Id"]} ORDER BY Person;"));
             await Page("Shift");
@@ -147,6 +152,10 @@ namespace AlvoFen.Tests
             Assert.Contains("قورمه سبزی", (string)list["table"]);
 
             var lunch = _app.Sql($"SELECT Id FROM TblFoodReservation WHERE Person = 1101 AND Meal = 2 AND Restaurant = 1100 AND Date = '{D1} 00:00:00';");
+            var other = _app.SignIn();
+            Assert.Equal("False", await (await other.PostAsync(F + "SaveOneFoodFromTempList", AppFixture.Form(("reservationId", lunch), ("food", "1102")))).Content.ReadAsStringAsync());
+            Refused(await AppFixture.Post(other, F + "EditOneFoodFromTempList", ("reservationId", lunch), ("food", "1102")), "برای شما وجود ندارد");
+            Assert.Equal("1101", _app.Sql($"SELECT Food FROM TblFoodReservation WHERE Id = {lunch};"));
             var saved = await _client.PostAsync(F + "SaveOneFoodFromTempList", AppFixture.Form(("reservationId", lunch), ("food", "1102")));
             Assert.Equal("True", await saved.Content.ReadAsStringAsync());
             Assert.Equal("1102", _app.Sql($"SELECT Food FROM TblFoodReservation WHERE Id = {lunch};"));
@@ -216,7 +225,8 @@ namespace AlvoFen.Tests
             var page = await form.Content.ReadAsStringAsync();
             Assert.True(form.IsSuccessStatusCode, page);
             Assert.Contains("اداره رزرو", page);
-            Assert.Contains("value=\"1400\"", page);
+            Assert.Contains("رستوران رزرو", page);
+            Assert.DoesNotContain("رستوران دیگر", page);
 
             foreach (var code in new[] { "P1101", "P1107" })
                 Assert.True((bool)(await AddToOffice(code, D1, D1, "1,2", "1400", "5"))["Result"]);

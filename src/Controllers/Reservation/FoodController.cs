@@ -282,11 +282,14 @@ public partial class FoodController : Controller
         }, JsonRequestBehavior.AllowGet);
     }
     [HttpPost]
+    [Authorize(Roles = "162")]
     public bool SaveOneFoodFromTempList(int reservationId, int food)
     {
         var user = Convert.ToInt32(User.Identity.Name);
         var reservation = _unitOfWork.GetRepository<TblFoodReservation>()
-            .GetFirstSync(a => a.Id == reservationId);
+            .GetFirstSync(a => a.Id == reservationId && a.TblFoodReservationGroup.User == user);
+        if (reservation == null)
+            return false;
         reservation.Food = food;
 
         var (success, _) = _unitOfWork.GetRepository<TblFoodReservation>().UpdateSync(reservation, user);
@@ -299,8 +302,15 @@ public partial class FoodController : Controller
         var m = new Message();
         var user = Convert.ToInt32(User.Identity.Name);
         var reservation = _unitOfWork.GetRepository<TblFoodReservation>()
-            .GetSingleSync(a => a.Id == reservationId
+            .GetSingleSync(a => a.Id == reservationId && a.TblFoodReservationGroup.User == user
                                 , "", "TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment,TblMeal");
+        if (reservation == null)
+        {
+            m.Msg = "درخواست غذایی با این شناسه برای شما وجود ندارد.";
+            m.Result = false;
+            m.Type = "error";
+            return Json(m, JsonRequestBehavior.AllowGet);
+        }
         reservation.Food = food;
         var (result, message) = ReviewRestrictions(reservation, reservation.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Office,1,0,true);
         if (result == false)

@@ -20,7 +20,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
         public async Task<ActionResult> Delayed1(int office, int officeDepartment, DateTime date, int count,List<int> person, List<int> meal,int restaurant, int food)
         {
 
-            var all = await _unitOfWork.GetRepository<TblRestaurant>().Get(a => !a.TblOfficeRestaurants.Where(b => b.OfficeDepartment == officeDepartment&& a.Status==1).Select(b => b.Restaurant).Contains(a.Id), includeProperties: "TblOfficeRestaurants");
+            var all = await _unitOfWork.GetRepository<TblRestaurant>().Get(a => a.TblOfficeRestaurants.Where(b => b.OfficeDepartment == officeDepartment&& a.Status==1).Select(b => b.Restaurant).Contains(a.Id), includeProperties: "TblOfficeRestaurants");
             List<TblRestaurant> listOfficeRestaurant = all.ToList();
             ViewBag.OfficeTitle = (await _unitOfWork.GetRepository<TblOffice>().GetSingle(a => a.Id == office)).Title;
 

@@ -116,7 +116,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     {
                         group.TblFoodReservationShift.RestCount = restCount;
                     }
-                    if (_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.TblFoodReservationShift.StartDate >= startDate && a.TblFoodReservationGroup.TblFoodReservationShift.EndDate <= endDate && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false))
+                    if (_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.TblFoodReservationShift.StartDate <= endDate && a.TblFoodReservationGroup.TblFoodReservationShift.EndDate >= startDate && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false))
                     {
                         msg.Msg = "برای این شخص در تاریخ انتخابی غذا درخواست داده شده است";
                         msg.Result = false;
@@ -192,6 +192,12 @@ namespace AlvoFen.Areas.Reservation.Controllers
                 else if (person.FoodReservAccess == false)
                 {
                     msg.Msg = "شخص (" + person.Fullname() + ") دسترسی رزرو غذا ندارد.";
+                    msg.Result = false;
+                    msg.Type = "error";
+                }
+                else if (!_db.TblFoodReservationGroups.Any(a => a.Id == group && a.User == user))
+                {
+                    msg.Msg = "درخواستی با این شماره برای شما وجود ندارد.";
                     msg.Result = false;
                     msg.Type = "error";
                 }
@@ -294,7 +300,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                 foreach (var item in lst_person)
                 {
                     TblPerson person = _db.TblPersons.FirstOrDefault(a =>a.Id==item.Person && groups.Contains((int)a.Group) && a.ShiftWorker==true && a.OfficeDepartment == officeDepartment);
-                    if (person != null && !_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.TblFoodReservationShift.StartDate >= startDate && a.TblFoodReservationGroup.TblFoodReservationShift.EndDate <= endDate && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false))
+                    if (person != null && !_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.TblFoodReservationShift.StartDate <= endDate && a.TblFoodReservationGroup.TblFoodReservationShift.EndDate >= startDate && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false))
                     {
                         if (!_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.Group == group.Id))
                         {
@@ -344,7 +350,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
             int user = Convert.ToInt32(User.Identity.Name);
             if (group.HasValue)
             {
-                lst_shiftPerson = _db.TblFoodReservationShiftPersons.Where(a => a.Group == group).AsNoTracking().Include(a => a.TblPerson).Include(a => a.TblPerson.TblPersonGroup).Include(a => a.TblPerson.TblOfficeDepartment).Include(a => a.TblPerson.TblOfficeDepartment.TblOffice).ToList();
+                lst_shiftPerson = _db.TblFoodReservationShiftPersons.Where(a => a.Group == group && a.TblFoodReservationGroup.User == user).AsNoTracking().Include(a => a.TblPerson).Include(a => a.TblPerson.TblPersonGroup).Include(a => a.TblPerson.TblOfficeDepartment).Include(a => a.TblPerson.TblOfficeDepartment.TblOffice).ToList();
             }
             else
             {
