@@ -87,6 +87,13 @@ namespace AlvoFen.Areas.Reservation.Controllers
                 };
                 insertGroup.Confirm = !restaurantSingle.ConfirmReservation;
                 var (result, msg) = _unitOfWork.GetRepository<TblFoodReservationGroup>().InsertSync(insertGroup, user);
+                if (!result)
+                {
+                    message.Msg = msg;
+                    message.Result = false;
+                    message.Type = "error";
+                    return Json(message, JsonRequestBehavior.AllowGet);
+                }
 
                 var start = startDate;
                 while (start <= endDate)

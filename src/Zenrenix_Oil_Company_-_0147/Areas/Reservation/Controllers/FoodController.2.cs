@@ -38,7 +38,14 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     Type = (int)TblReservationGroupType.Letter
                 };
                 group.Confirm = !tblRestaurant.ConfirmReservation;
-                (bool isOk, var _) = _unitOfWork.GetRepository<TblFoodReservationGroup>().InsertSync(group, user);
+                (bool isOk, var error) = _unitOfWork.GetRepository<TblFoodReservationGroup>().InsertSync(group, user);
+                if (!isOk)
+                {
+                    msg.Msg = error;
+                    msg.Result = false;
+                    msg.Type = MsgType.Error.Name();
+                    return Json(msg, JsonRequestBehavior.AllowGet);
+                }
 
                 for (DateTime i = startDate; i <= endDate; i = i.AddDays(1))
                 {

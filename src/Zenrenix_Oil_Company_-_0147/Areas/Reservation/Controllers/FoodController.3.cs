@@ -29,6 +29,13 @@ namespace AlvoFen.Areas.Reservation.Controllers
                 {
                     //پیدا کردن شماره حساب اداره
                     TblOfficeDepartmentAccountNumber accountNumber = await _unitOfWork.GetRepository<TblOfficeDepartmentAccountNumber>().GetFirst(a => a.OfficeDepartment == officeDepartment, "", "TblOfficeDepartment");
+                    if (accountNumber == null)
+                    {
+                        m.Msg = string.Format(Resources.Public.AddErrorMessage, "درخواست رزرو غذا", "شماره حسابی برای این واحد تعریف نشده است.");
+                        m.Result = false;
+                        m.Type = "error";
+                        return Json(m, JsonRequestBehavior.DenyGet);
+                    }
 
                     //ارسال درخواست‌های غذا در این پرسنل
                     List<TblFoodReservation> ff = new List<TblFoodReservation>();
@@ -62,6 +69,13 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                     if (meal == 0)
                                     {
                                         var contractId = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.TblContractRestaurants.Any(b => b.Restaurant == restaurants) && a.StartDate <= i && a.EndDate >= i.Date && (int)a.Status == 1, "", "");
+                                        if (contractId == null)
+                                        {
+                                            m.Msg = string.Format(Resources.Public.AddErrorMessage, "درخواست غذا " + new PersianDateTime(i).ToLongDateString() + " وعده " + MealTitle(meal), "پیمان فعالی برای این رستوران وجود ندارد.");
+                                            m.Result = false;
+                                            m.Type = "error";
+                                            return Json(m, JsonRequestBehavior.DenyGet);
+                                        }
 
                                         ff.Add(new TblFoodReservation() { Date = i, Food = 0, Meal = 0, Restaurant = restaurants, Person = -2, Contract = contractId.Id });
                                     }
@@ -156,11 +170,11 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                     ffStatus.Add(fStatus);
                                 }
 
-                                await _unitOfWork.GetRepository<TblFoodReservationStatusHistory>().InsertRange(ffStatus, userId);
+                                (result, message) = await _unitOfWork.GetRepository<TblFoodReservationStatusHistory>().InsertRange(ffStatus, userId);
 
                                 await _unitOfWork.SaveAsync();
 
-                                m.Msg = string.Format(Resources.Public.AddSuccessMessage, "درخواست رزرو غذا");
+                                m.Msg = result ? string.Format(Resources.Public.AddSuccessMessage, "درخواست رزرو غذا") : string.Format(Resources.Public.AddErrorMessage, "وضعیت درخواست رزرو غذا", message);
                             }
                             else
                             {

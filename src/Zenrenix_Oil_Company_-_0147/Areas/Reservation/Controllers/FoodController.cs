@@ -25,7 +25,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                 foreach (var item in _db.TblFoodReservationGroups.Where(a => a.User == user && a.Temp && a.Type == 4 && a.Remove == false).ToList())
                 {
                     item.Remove = true;
-                    item.TblFoodReservationShift.Remove = false;
+                    item.TblFoodReservationShift.Remove = true;
                 }
                 _db.SaveChanges();
             }
@@ -115,6 +115,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     if (group.TblFoodReservationShift.RestCount!=restCount)
                     {
                         group.TblFoodReservationShift.RestCount = restCount;
+                        _db.SaveChanges();
                     }
                     if (_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.TblFoodReservationShift.StartDate <= endDate && a.TblFoodReservationGroup.TblFoodReservationShift.EndDate >= startDate && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false))
                     {
@@ -292,7 +293,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                         msg.Msg = string.Format(Resources.Public.ErrorMessage, "");
                         msg.Result = false;
                         msg.Type = "error";
-                        msg.Id = group.Id;
+                        msg.Id = group?.Id ?? 0;
                         return Json(msg, JsonRequestBehavior.AllowGet);
                     }
                 }
