@@ -149,7 +149,9 @@ namespace AlvoFen.Tests
             _app.Sql("INSERT INTO TblRestaurant (Id, Title, NumberOfRooms, Status, Type, ConfirmReservation) VALUES (5021, 'رستوران ۵۰۲۱', 0, 1, 1, 0);" +
                      "INSERT INTO TblSurveyQuestion (Id, Survey, Title, Necessary, Anatomical, Status) VALUES (5021, 2, 'پرسش ۵۰۲۱', 1, 1, 1), (5022, 1, 'پرسش ۵۰۲۲', 1, 0, 1);" +
                      "INSERT INTO TblSurveyQuestionOption (Id, Question, Title, Status) VALUES (5021, 5021, 'گزینه ۵۰۲۱', 1), (5022, 5022, 'گزینه ۵۰۲۲', 1);" +
-                     "INSERT INTO TblFoodReservation (Id, Person, Food, Meal, Date, Restaurant, [Group], Contract, Serving, Survey, Remove) VALUES (5021, 1, 0, 3, '2024-05-02 00:00:00', 5021, 5021, -1, 0, 0, 0);");
+                     "INSERT INTO TblFoodReservationGroup (Id, [User], AccountNumber, Date, Type, Temp, Remove, Confirm) VALUES (5021, 1, 1, '2024-05-02 00:00:00', 1, 0, 0, 1);" +
+                     "INSERT INTO TblFoodReservation (Id, Person, Food, Meal, Date, Restaurant, [Group], Contract, Serving, Survey, Remove) VALUES (5021, 1, 0, 3, '2024-05-02 00:00:00', 5021, 5021, -1, 0, 0, 0);" +
+                     "INSERT INTO TblUser (Id, UserName, Password, Person, ImportantMessage, Creator, [Group], AccessTo, FoodReservationLock, LastTime, LastTimeLogout) VALUES (5023, 'other5023', 'p', 1, 0, 1, 1, 1, 0, '2024-01-01 00:00:00', '2024-01-01 00:00:00');");
             var client = _app.SignIn();
             var poll = await client.GetStringAsync("/Welfare/Survey/Poll");
             Assert.Contains("name=\"Question-5021\" value=\"5021\"", poll);
@@ -164,6 +166,10 @@ namespace AlvoFen.Tests
             Assert.Equal("1", _app.Sql("SELECT COUNT(*) FROM TblSurveyResponse WHERE Question = 5021;"));
 
             Assert.Contains("name=\"FoodReservationId\" value=\"5021\"", await client.GetStringAsync("/Welfare/Survey/Poll2?foodReservationId=5021"));
+            // another user's answer for this reservation is refused
+            var other = await AppFixture.Json(await _app.SignIn("other5023", "p").PostAsync("/Welfare/Survey/PollSave2", AppFixture.Form(("FoodReservationId", "5021"), ("Question-5022", "5022"))));
+            Assert.False((bool)other["Result"]);
+            Assert.Equal("0|0", _app.Sql("SELECT COUNT(*), (SELECT Survey FROM TblFoodReservation WHERE Id = 5021) FROM TblSurveyResponse WHERE Question = 5022;"));
             var saved = await AppFixture.Json(await client.PostAsync("/Welfare/Survey/PollSave2", AppFixture.Form(("FoodReservationId", "5021"), ("Question-5022", "5022"))));
             Assert.True((bool)saved["Result"]);
             Assert.Equal("1|5022|5021|5021|3|0|2024-05-02 00:00:00", _app.Sql("SELECT Survey, [Option], FoodReservation, Restaurant, Meal, Food, Date FROM TblSurveyResponse WHERE Question = 5022;"));

@@ -156,6 +156,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                     catch (HttpRequestException e)
                     {
                         TempData["errorMessage"] = string.Format(Public.ErrorMessage, e.Message);
+                        return Redirect("/");
                     }
                 }
             }
@@ -220,6 +221,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var foodReservation = _db.TblFoodReservations.Find(foodReservationId);
             var user = Convert.ToInt32(User.Identity.Name);
             var list = new List<TblSurveyResponse>();
+            if (foodReservation?.TblFoodReservationGroup?.User != user)
+            {
+                item.Msg = string.Format(Public.AddErrorMessage, "نظر شما", "این رزرو غذا متعلق به شما نیست.");
+                item.Result = false;
+                item.Type = "error";
+                return Json(item, JsonRequestBehavior.AllowGet);
+            }
 
             foreach (var itemRquest in Request.Form.AllKeys.Where(a => a.StartsWith("Question")))
             {
@@ -477,5 +485,14 @@ namespace AlvoFen.Areas.Welfare.Controllers
             return Json(item, JsonRequestBehavior.AllowGet);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _db.Dispose();
+                _unitOfWork.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }
