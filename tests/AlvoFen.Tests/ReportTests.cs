@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace AlvoFen.Tests
@@ -102,13 +103,16 @@ namespace AlvoFen.Tests
             Assert.Equal(HttpStatusCode.Redirect, items.StatusCode);
             Assert.Equal("/", items.Headers.Location.ToString());
 
-            var form = AppFixture.Form(query.Split('&').Select(a => (a.Split('=')[0], a.Split('=')[1])).ToArray());
-            var first = await AppFixture.Json(await client.PostAsync("/Welfare/Report/Report2_2Checkout", form));
+            // a followed link registers nothing: the checkout is posted from its page's form
+            Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync("/Welfare/Report/Report2_2Checkout?" + query)).StatusCode);
+            Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblContractRestaurantCheckout WHERE Contract = 2100;"));
+            var form = query.Split('&').Select(a => (a.Split('=')[0], a.Split('=')[1])).ToArray();
+            var first = await AppFixture.Json(await AppFixture.Submit(client, "/Welfare/Report/Report2_2", "/Welfare/Report/Report2_2Checkout", form));
             Assert.Equal("success", (string)first["Type"]);
             Assert.Equal("2100|2100|2100|2024-03-20 00:00:00|2024-04-19 00:00:00|1",
                 _app.Sql("SELECT Contract, Restaurant, PriceSery, FromDate, ToDate, [User] FROM TblContractRestaurantCheckout WHERE Contract = 2100;"));
 
-            var second = await AppFixture.Json(await client.PostAsync("/Welfare/Report/Report2_2Checkout", form));
+            var second = await AppFixture.Json(await AppFixture.Submit(client, "/Welfare/Report/Report2_2", "/Welfare/Report/Report2_2Checkout", form));
             Assert.Equal("error", (string)second["Type"]);
             Assert.Contains("قبلا ثبت شده", (string)second["Msg"]);
             Assert.Equal("1", _app.Sql("SELECT COUNT(*) FROM TblContractRestaurantCheckout WHERE Contract = 2100;"));
@@ -163,13 +167,27 @@ namespace AlvoFen.Tests
             var client = _app.SignIn();
             Assert.Contains("data-url=\"/Welfare/Report/ContractRestaurantList\"", await client.GetStringAsync("/Welfare/Report/ContractRestaurant2"));
             Assert.Contains("data-url=\"/Welfare/Report/ContractRestaurantList2\"", await client.GetStringAsync("/Welfare/Report/Report10"));
-            var paging = AppFixture.Form(("draw", "1"), ("start", "0"), ("length", "10"));
-            var list = await AppFixture.Json(await client.PostAsync("/Welfare/Report/ContractRestaurantList", paging));
-            var mine = list["data"].Where(a => (string)a["Item6"] == "ACC-2500").ToList();
-            Assert.Equal(new[] { "ناهار", "ناهار", "ناهار", "صبحانه", "ناهار", "شام" }.OrderBy(a => a), mine.Select(a => (string)a["Item3"][0]["Item3"]).OrderBy(a => a));
+            // by Id, the seeded rows in two pages of 4 and 2 from the rows before them
+            var before = int.Parse(_app.Sql("SELECT COUNT(*) FROM TblFoodReservation WHERE Id < 2500;"));
+            var all = int.Parse(_app.Sql("SELECT COUNT(*) FROM TblFoodReservation;"));
+            async Task<List<JToken>> Pages(string list)
+            {
+                var rows = new List<JToken>();
+                foreach (var (start, length) in new[] { (before, 4), (before + 4, 2) })
+                {
+                    var page = await AppFixture.Json(await client.PostAsync("/Welfare/Report/" + list, AppFixture.Form(("draw", "1"), ("start", start.ToString()),
+                        ("length", length.ToString()), ("columns[0][name]", "Id"), ("order[0][column]", "0"), ("order[0][dir]", "asc"))));
+                    Assert.Equal(length, page["data"].Count());
+                    Assert.Equal(all.ToString(), (string)page["recordsTotal"]);
+                    rows.AddRange(page["data"]);
+                }
+                Assert.All(rows, a => Assert.Equal("ACC-2500", (string)a["Item6"]));
+                return rows;
+            }
+            var mine = await Pages("ContractRestaurantList");
+            Assert.Equal(new[] { "ناهار", "ناهار", "ناهار", "صبحانه", "ناهار", "شام" }, mine.Select(a => (string)a["Item3"][0]["Item3"]));
             Assert.All(mine, a => Assert.Equal("واحد 2500", (string)a["Item5"]));
-            var list2 = await AppFixture.Json(await client.PostAsync("/Welfare/Report/ContractRestaurantList2", paging));
-            Assert.Equal(new[] { 1, 2, 2, 2, 2, 3 }, list2["data"].Where(a => (string)a["Item6"] == "ACC-2500").Select(a => (int)a["Item3"]).OrderBy(a => a));
+            Assert.Equal(new[] { 2, 2, 2, 1, 2, 3 }, (await Pages("ContractRestaurantList2")).Select(a => (int)a["Item3"]));
         }
 
         [Fact]

@@ -49,7 +49,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                                         TblFoodReservationGroup.TblUser.TblPerson,
                                         TblFoodReservationGroup.TblOfficeDepartmentAccountNumber,
                                         TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment,
-                                        TblFoodReservationGroup", 100000000, skip);
+                                        TblFoodReservationGroup", pageSize, skip);
 
             var i = 1;
 
@@ -80,7 +80,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                                         TblFoodReservationGroup.TblUser.TblPerson,
                                         TblFoodReservationGroup.TblOfficeDepartmentAccountNumber,
                                         TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment,
-                                        TblFoodReservationGroup", 100000000, skip);
+                                        TblFoodReservationGroup", pageSize, skip);
 
             var i = 1;
 

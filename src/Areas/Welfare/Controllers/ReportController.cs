@@ -92,6 +92,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
         }
 
         [AuthorizeAttribute(Roles = "286")]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Report2_2Checkout(DateTime startDate, DateTime endDate, int year, int month, int contract, List<int> restaurant,int priceSeris)
         {
             var result = new Message();
@@ -122,13 +124,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 var (success, errorMsg) = _unitOfWork.GetRepository<TblContractRestaurantCheckout>().InsertSync(model, user);
 
                
-                if (success)
+                if (success && result.Type != "error")
                 {
                     result.Msg = string.Format(Resources.Public.AddSuccessMessage, "ثبت تسویه حساب");
                     result.Result = true;
                     result.Type = "success";
                 }
-                else
+                else if (!success)
                 {
                     result.Msg = string.Format(Resources.Public.ErrorMessage,errorMsg);
                     result.Result = false;
