@@ -47,5 +47,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
             return PartialView(m);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _db?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -15,5 +15,15 @@ namespace AlvoFen.Areas.Welfare.Controllers
             _db = new dbEntities();
             _unitOfWork = new UnitOfWork<dbEntities>();
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _db.Dispose();
+                _unitOfWork.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

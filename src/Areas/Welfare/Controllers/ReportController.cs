@@ -75,6 +75,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var path = Server.MapPath(@"~/Content/Reports/Report2.mrt");
             report.Load(path);
 
+            if (TempData["res"] == null)
+            {
+                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
+                return PartialView("_Message");
+            }
             string res = TempData["res"].ToString();
 
             DataSet ds = StiJsonToDataSetConverterV2.GetDataSet(res);
@@ -193,7 +198,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 ContractName = contractType.Title,
                 ContractorName = contractType.TblContractor.Title,
                 P1 = "",
-                P2 = new PersianDateTime(DateTime.Now).ToString("yyyy/MM/dd hh:mm"),
+                P2 = new PersianDateTime(DateTime.Now).ToString("yyyy/MM/dd HH:mm"),
                 Unit = _db.TblUsers.First(a => a.Id == user).TblPerson.Fullname() + " / " + ip,
                 Titr1 = _db.TblReports.Find(1)?.Text,
                 Titr2 = _db.TblReports.Find(2)?.Text,

@@ -43,6 +43,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var Report = Stimulsoft.Report.StiReport.CreateNewReport();
             string pathReport = Server.MapPath("~/Content/Reports/Report3.mrt");
             Report.Load(pathReport);
+            if (TempData["res"] == null)
+            {
+                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
+                return PartialView("_Message");
+            }
             var dt = Stimulsoft.Base.StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
             Report.Dictionary.Databases.Clear();
             Report.Dictionary.DataSources.Clear();
