@@ -75,6 +75,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var path = Server.MapPath(@"~/Content/Reports/Report2.mrt");
             report.Load(path);
 
+            if (TempData["res"] == null)
+            {
+                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
+                return PartialView("_Message");
+            }
             string res = TempData["res"].ToString();
 
             DataSet ds = StiJsonToDataSetConverterV2.GetDataSet(res);
@@ -92,6 +97,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
         }
 
         [AuthorizeAttribute(Roles = "286")]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Report2_2Checkout(DateTime startDate, DateTime endDate, int year, int month, int contract, List<int> restaurant,int priceSeris)
         {
             var result = new Message();
@@ -122,13 +129,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 var (success, errorMsg) = _unitOfWork.GetRepository<TblContractRestaurantCheckout>().InsertSync(model, user);
 
                
-                if (success)
+                if (success && result.Type != "error")
                 {
                     result.Msg = string.Format(Resources.Public.AddSuccessMessage, "ثبت تسویه حساب");
                     result.Result = true;
                     result.Type = "success";
                 }
-                else
+                else if (!success)
                 {
                     result.Msg = string.Format(Resources.Public.ErrorMessage,errorMsg);
                     result.Result = false;
@@ -191,7 +198,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 ContractName = contractType.Title,
                 ContractorName = contractType.TblContractor.Title,
                 P1 = "",
-                P2 = new PersianDateTime(DateTime.Now).ToString("yyyy/MM/dd hh:mm"),
+                P2 = new PersianDateTime(DateTime.Now).ToString("yyyy/MM/dd HH:mm"),
                 Unit = _db.TblUsers.First(a => a.Id == user).TblPerson.Fullname() + " / " + ip,
                 Titr1 = _db.TblReports.Find(1)?.Text,
                 Titr2 = _db.TblReports.Find(2)?.Text,
