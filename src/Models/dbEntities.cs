@@ -227,12 +227,14 @@ namespace AlvoFen.Models
         {
             var lines = TblEntryDocumentProducts.Where(a => a.Product == product && a.Remove == false && a.TblEntryDocument.Remove == false
                                                             && (code == null || a.Code == code));
-            var input = lines.Where(a => (store == 0 || a.TblEntryDocument.Store == store)
+            // انبار 0 بدون شخص و اداره: فقط انبارها (شناسه بزرگتر از صفر)، وگرنه هر ورودی خروجی هم حساب می شود
+            var anyStore = store == 0 && person == null && office == null && officeDepartment == null;
+            var input = lines.Where(a => (store == 0 || a.TblEntryDocument.Store == store) && (!anyStore || a.TblEntryDocument.Store > 0)
                                          && (person == null || a.TblEntryDocument.ToPerson == person)
                                          && (office == null || a.TblEntryDocument.ToOffice == office)
                                          && (officeDepartment == null || a.TblEntryDocument.ToOfficeDepartment == officeDepartment))
                 .Sum(a => (decimal?)a.Count) ?? 0;
-            var output = lines.Where(a => (store == 0 || a.TblEntryDocument.FromStore == store)
+            var output = lines.Where(a => (store == 0 || a.TblEntryDocument.FromStore == store) && (!anyStore || a.TblEntryDocument.FromStore > 0)
                                           && (person == null || a.TblEntryDocument.FromPerson == person)
                                           && (office == null || a.TblEntryDocument.FromOffice == office)
                                           && (officeDepartment == null || a.TblEntryDocument.FromOfficeDepartment == officeDepartment))

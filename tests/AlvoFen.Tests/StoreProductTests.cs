@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -114,6 +115,9 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
             Assert.Equal("کاغذ 3200", (string)list2.Last()["Title"]);
             var documents = (await Table(client, "/Store/EntryDocuments/List", ("Product", "3201")))["data"];
             Assert.Equal(12, (int)documents.Single()["Sum"]);
+            // the description text is also looked for in the request reason
+            _app.Sql("UPDATE TblEntryDocument SET RequestReason = 'خرید 3200' WHERE Id = 3201;");
+            Assert.Equal(3201, (int)(await Table(client, "/Store/EntryDocuments/List", ("Des", "خرید 3200")))["data"].Single()["Id"]);
 
             // removing every line makes it a draft again
             foreach (var id in lines.Select(a => (string)a["Id"]))
@@ -131,8 +135,8 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
  (3302, '2024-04-01 10:00:00', '2024-04-01 00:00:00', 'R3302', 1, 3300, 1, 0, 1, 1, 0),
  (3303, '2024-04-01 10:00:00', '2024-04-01 00:00:00', 'R3303', 1, 3300, 1, 0, 1, 1, 0);");
             var client = _app.SignIn();
-            Assert.True((bool)(await AppFixture.Post(client, "/Store/EntryDocuments/Delete", ("id", "3301")))["Result"]);
-            var delete2 = await client.PostAsync("/Store/EntryDocuments/Delete2", AppFixture.Form(("id", "3302")));
+            Assert.True((bool)(await AppFixture.Json(await AppFixture.Submit(client, "/Store/EntryDocuments", "/Store/EntryDocuments/Delete", ("id", "3301"))))["Result"]);
+            var delete2 = await AppFixture.Submit(client, "/Store/EntryDocuments", "/Store/EntryDocuments/Delete2", ("id", "3302"));
             Assert.Equal("/Store/EntryDocuments", delete2.Headers.Location.ToString());
             Assert.Equal("1|1", _app.Sql("SELECT group_concat(Remove, '|') FROM TblEntryDocument WHERE Id IN (3301, 3302);"));
             Assert.Equal("False", await client.GetStringAsync("/Store/EntryDocuments/DoesRequestIdExist?requestId=R3301"));
@@ -140,6 +144,26 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
             var confirmed = await AppFixture.Submit(client, "/Store/EntryDocuments/_Delete/3303", "/Store/EntryDocuments/_DeleteConfirmed", ("Id", "3303"));
             Assert.Equal("/Store/EntryDocuments", confirmed.Headers.Location.ToString());
             Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblEntryDocument WHERE Id = 3303;"));
+        }
+
+        [Fact]
+        public async Task RemovingEntryDocumentsNeedsTheDeleteRoleAndThePagesToken()
+        {
+            Seed(3800);
+            _app.Sql(@"INSERT INTO TblUserGroup (Id, Title, Des) VALUES (3800, 'بدون نقش انبار', '');
+INSERT INTO TblUser (Id, UserName, Password, Person, ImportantMessage, Creator, [Group], AccessTo, FoodReservationLock, LastTime, LastTimeLogout)
+ VALUES (3800, 'store3800', 'p', 1, 0, 1, 3800, 1, 0, '2024-01-01 00:00:00', '2024-01-01 00:00:00');");
+            var admin = _app.SignIn();
+            var norole = _app.SignIn("store3800", "p");
+            foreach (var action in new[] { "Delete", "Delete2", "_DeleteConfirmed" })
+            {
+                var refused = await AppFixture.Submit(norole, "/Store/EntryDocuments/_Delete/3801", "/Store/EntryDocuments/" + action, ("id", "3801"));
+                Assert.Contains("/Account/Login", refused.Headers.Location?.ToString() ?? action);
+                await admin.PostAsync("/Store/EntryDocuments/" + action, AppFixture.Form(("id", "3801"))); // no token
+            }
+            foreach (var import in new[] { "/Store/EntryDocuments/OldImportDocumentDeleteEmpty", "/Store/Products/Store" })
+                Assert.Contains("/Account/Login", (await norole.GetAsync(import)).Headers.Location?.ToString() ?? import);
+            Assert.Equal("0", _app.Sql("SELECT Remove FROM TblEntryDocument WHERE Id = 3801;"));
         }
 
         [Fact]
@@ -158,6 +182,12 @@ INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, St
             Assert.Equal("1", _app.Sql("SELECT COUNT(*) FROM TblEntryDocumentProduct WHERE EntryDocument = 3401;"));
             Assert.True((bool)(await AddProduct(client, 3401, 3402, "1", "A3402"))["Result"]);
             _app.Sql("UPDATE TblEntryDocumentProduct SET Id = 3402 WHERE Code = 'A3402';");
+
+            // beside a line without a code, more items than codes: those without a code repeat none
+            _app.Sql("INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, [Exit], Count, Date, Status) VALUES (3403, 3401, 3401, '', 0, 0, 5, '2024-04-01 10:00:00', 1);");
+            Assert.True((bool)(await AddProduct(client, 3401, 3402, "2", "A3404"))["Result"]);
+            _app.Sql("UPDATE TblEntryDocumentProduct SET Id = 3404 WHERE Code = 'A3404'; UPDATE TblEntryDocumentProduct SET Id = 3405 WHERE EntryDocument = 3401 AND Id > 3405;");
+            Assert.Equal("A3404|1\n|1", _app.Sql("SELECT Code, Count FROM TblEntryDocumentProduct WHERE Id IN (3404, 3405) ORDER BY Id;"));
         }
 
         [Fact]
@@ -178,6 +208,7 @@ INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, [
             var cases = new[]
             {
                 (new[] { ("CountStore", "3500") }, new[] { "3501:3", "3502A3502:1" }),
+                (new[] { ("CountStore", "0") }, new[] { "3501:3", "3502A3502:1" }), // every store
                 (new[] { ("CountStore", "0"), ("FromPerson", "1") }, new[] { "3501:3", "3502A3501:1" }),
                 (new[] { ("CountStore", "0"), ("FromOffice", "1") }, new[] { "3501:4" }),
                 (new[] { ("CountStore", "0"), ("FromOfficeDepartment", "1") }, new[] { "3501:4" })
@@ -193,6 +224,33 @@ INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, [
             // ListForExitDocument_2 counts by product (each listed code as one)
             var byProduct = (await Table(client, "/Store/Products/ListForExitDocument_2", ("FromStore", "-1"), ("CountStore", "0"), ("FromOffice", "1"), ("Category1", "1")))["data"];
             Assert.Equal("4", Number(byProduct.Single(a => (int)a["Id"] == 3501)["Count2"]));
+        }
+
+        [Fact]
+        public async Task ProductsToIssueArePagedAfterGroupingAndStock()
+        {
+            // lines from newest: 3705 takes A3701 out again, A3702 is in, two lines bring 10 of 3701
+            Seed(3700);
+            _app.Sql(@"UPDATE TblEntryDocument SET Temp = 0 WHERE Id = 3701;
+INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, Store, FromStore, ToPerson, [User], Count, Temp, Type, Remove) VALUES
+ (3702, '2024-04-02 10:00:00', '2024-04-02 00:00:00', '3702', 1, -1, 3700, 1, 1, 0, 0, 0, 0);
+INSERT INTO TblEntryDocumentProduct (Id, EntryDocument, Product, Code, Remove, [Exit], Count, Date, Status) VALUES
+ (3701, 3701, 3701, '', 0, 0, 4, '2024-04-01 10:00:00', 1), (3702, 3701, 3701, '', 0, 0, 6, '2024-04-01 10:00:00', 1),
+ (3703, 3701, 3702, 'A3701', 0, 0, 1, '2024-04-01 10:00:00', 1), (3704, 3701, 3702, 'A3702', 0, 0, 1, '2024-04-01 10:00:00', 1),
+ (3705, 3702, 3702, 'A3701', 0, 1, 1, '2024-04-02 10:00:00', 1);");
+            var client = _app.SignIn();
+            foreach (var variant in new[] { "ListForExitDocument", "ListForExitDocument__" })
+            {
+                var rows = new List<string>();
+                foreach (var start in new[] { "0", "1" })
+                {
+                    var page = await AppFixture.Post(client, "/Store/Products/" + variant, ("Store", "3700"), ("FromStore", "-1"), ("CountStore", "3700"),
+                        ("draw", "1"), ("start", start), ("length", "1"));
+                    Assert.Equal("2", (string)page["recordsTotal"]);
+                    rows.AddRange(page["data"].Select(a => a["Id"] + (string)a["Code"] + ":" + Number(a["Count2"])));
+                }
+                Assert.Equal(new[] { "3702A3702:1", "3701:10" }, rows);
+            }
         }
 
         [Fact]

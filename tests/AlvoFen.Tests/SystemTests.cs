@@ -274,7 +274,7 @@ namespace AlvoFen.Tests
                 await Text(client, "/Store/EntryDocuments/OldImportDocumentDeleteEmpty");
                 Assert.Equal("2", await Text(client, "/Store/EntryDocuments/OldImportDocumentRequest"));
                 Assert.Equal("1", await Text(client, "/Store/EntryDocuments/OldImportDocumentRequestProduct/1"));
-                Assert.Equal("0", await Text(client, "/Store/EntryDocuments/OldImportDocumentRequest2"));
+                Assert.Equal("2", await Text(client, "/Store/EntryDocuments/OldImportDocumentRequest2"));
                 Assert.Equal("2---6602:9999;", await Text(client, "/Store/EntryDocuments/OldImportDocumentRequest3"));
                 Assert.Equal("6603", await Text(client, "/Store/EntryDocuments/pp"));
                 Assert.Equal("1", await Text(client, "/Store/Products/Store"));

@@ -156,7 +156,7 @@ namespace AlvoFen.Areas.Store.Controllers
                     filter,
                     orderBy,
                     "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", 10000,
-                    skip);
+                    0);
             var ids = _db.TblEntryDocumentProducts.Where(filter);
 
             // Group data by productId
@@ -198,13 +198,13 @@ namespace AlvoFen.Areas.Store.Controllers
                 products.Count2 = inventory ?? 0;
             }
 
-            var productCount2 = names.Where(a => a.Count2 > 0);
+            var productCount2 = names.Where(a => a.Count2 > 0).ToList();
             var data = new
             {
                 draw,
-                recordsFiltered = recordsFiltered.ToString(),
+                recordsFiltered = productCount2.Count.ToString(),
                 recordsTotal = groupCount.ToString(),
-                data = productCount2
+                data = productCount2.Skip(skip).Take(take)
             };
 
             var result = Json(

@@ -65,8 +65,8 @@ namespace AlvoFen.Areas.Store.Controllers
             (model.Store.Contains(-3) || model.Store.Contains(a.Store)) &&
             (model.DocumentType == 0 || model.DocumentType == a.DocumentType) &&
             (model.StartDate.Year == 1 || a.Date >= model.StartDate && a.Date <= model.EndDate) &&
-            (string.IsNullOrEmpty(model.Des) || a.Des.Contains(model.Des)) &&
-                (string.IsNullOrEmpty(model.Des) || a.RequestReason.Contains(model.Des))
+            (string.IsNullOrEmpty(model.Des) || a.Des.Contains(model.Des) ||
+                a.RequestReason.Contains(model.Des))
             && a.Type == true //نوع سند ورود
             && a.Remove == model.Remove
             && a.Temp == model.Temp,
@@ -147,7 +147,7 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 draw,
                 recordsTotal = totalResultsCount.ToString(),
-                recordsFiltered = "10000",
+                recordsFiltered = filteredResultsCount.ToString(),
                 data = output
             }, JsonRequestBehavior.AllowGet);
         }
@@ -183,7 +183,7 @@ namespace AlvoFen.Areas.Store.Controllers
                     {
                         item = codes[i];
                     }
-                    if (_db.TblEntryDocumentProducts.Any(a => a.Code == item))
+                    if (!item.IsNullOrWhiteSpace() && _db.TblEntryDocumentProducts.Any(a => a.Code == item))
                     {
                         message.Result = false;
                         message.Msg = string.Format(Resources.Public.AddErrorMessage, name, "رمز اموال تکراری می باشد");
@@ -365,6 +365,7 @@ namespace AlvoFen.Areas.Store.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         [Authorize(Roles = "258")]
         public JsonResult Delete(int id)
         {
@@ -390,6 +391,8 @@ namespace AlvoFen.Areas.Store.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
+        [Authorize(Roles = "258")]
         public ActionResult Delete2(int id)
         {
             Message message = new Message();
@@ -431,7 +434,9 @@ namespace AlvoFen.Areas.Store.Controllers
             return View(document);
         }
 
+        [HttpPost]
         [ValidateAntiForgeryToken]
+        [Authorize(Roles = "258")]
         public async Task<ActionResult> _DeleteConfirmed(long id)
         {
             try
@@ -458,6 +463,7 @@ namespace AlvoFen.Areas.Store.Controllers
 
 
 
+        [Authorize(Roles = "250")]
         public string OldImportDocument()
         {
             var result = "";
@@ -503,6 +509,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             return result;
         }
+        [Authorize(Roles = "250")]
         public string OldImportDocumentProduct()
         {
             var result = "";
@@ -542,6 +549,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             return result;
         }
+        [Authorize(Roles = "258")]
         public string OldImportDocumentDeleteEmpty()
         {
             var result = "";
@@ -570,6 +578,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             return result;
         }
+        [Authorize(Roles = "250")]
         public string OldImportDocumentRequestProduct(int id)
 
         {
@@ -615,6 +624,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             return result;
         }
+        [Authorize(Roles = "250")]
         public string OldImportDocumentRequest()
         {
             var result = "";
@@ -662,6 +672,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             return result;
         }
+        [Authorize(Roles = "253")]
         public string OldImportDocumentRequest3()
         {
             var result = "";
@@ -712,6 +723,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             return result;
         }
+        [Authorize(Roles = "253")]
         public string OldImportDocumentRequest2()
         {
             var result = "";
@@ -724,6 +736,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 {
                     var entry = db.TblEntryDocuments.First(a => a.OldId == item.ID && a.Type == false);
                     entry.FromStore = item.tblReqGoods.FirstOrDefault()?.tblGood.store ?? 2;
+                    list.Add(entry);
                 }
                 db.SaveChanges();
                 return list.Count.ToString();

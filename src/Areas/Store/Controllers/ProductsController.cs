@@ -279,9 +279,11 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(m, JsonRequestBehavior.AllowGet);
         }
 
+        [Authorize(Roles = "223")]
         public string Store()
         {
-            foreach (var item in new negahdashtEntities().tblGoods.ToList())
+            using var negahdasht = new negahdashtEntities();
+            foreach (var item in negahdasht.tblGoods.ToList())
             {
                 if (_db.TblProducts.Any(a => a.Id == item.ID))
                 {

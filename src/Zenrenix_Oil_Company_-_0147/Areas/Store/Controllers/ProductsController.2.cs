@@ -52,11 +52,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 _order = "Id desc";
 
             var (ic, ifc, iSum) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
-                _order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", length, start);
-
-            var ids = from g in _db.TblEntryDocumentProducts.Where(predicate) group g by new { g.Product, g.Code };
-
-            var recordsTotal = ids.Count().ToString();
+                _order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
 
             var list = ic?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
             {
@@ -91,9 +87,10 @@ namespace AlvoFen.Areas.Store.Controllers
                     var st = model.CountStore;
                     Products.Count2 = _db.Inventory(string.IsNullOrEmpty(Products.Code) ?  null : Products.Code, Products.Id, st, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault() ?? 0;
                 }
-            var rslList = list.Where(a => a.Count2 > 0);
+            var rslList = list.Where(a => a.Count2 > 0).ToList();
+            var recordsTotal = rslList.Count.ToString();
 
-            var result = new { draw, recordsTotal1 = ifc.ToString(), recordsTotal = recordsTotal, data = rslList };
+            var result = new { draw, recordsTotal1 = ifc.ToString(), recordsTotal = recordsTotal, data = rslList.Skip(start).Take(length) };
 
             return new JsonResult() { Data = result, JsonRequestBehavior = JsonRequestBehavior.DenyGet, MaxJsonLength = int.MaxValue };
         }
@@ -136,11 +133,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 _order = "Id desc";
 
             var (ic, ifc, iSum) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
-                _order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", length, start);
-
-            var ids = from g in _db.TblEntryDocumentProducts.Where(predicate) group g by new { g.Product, g.Code };
-
-            var recordsTotal = ids.Count().ToString();
+                _order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
 
             var list = ic?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
             {
@@ -167,9 +160,10 @@ namespace AlvoFen.Areas.Store.Controllers
                     var st = model.CountStore;
                     Products.Count2 = _db.Inventory(string.IsNullOrEmpty(Products.Code) ? null : Products.Code, Products.Id, st, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault() ?? 0;
                 }
-            var rslList = list.Where(a => a.Count2 > 0);
+            var rslList = list.Where(a => a.Count2 > 0).ToList();
+            var recordsTotal = rslList.Count.ToString();
 
-            var result = new { draw, recordsTotal1 = ifc.ToString(), recordsTotal = recordsTotal, data = rslList };
+            var result = new { draw, recordsTotal1 = ifc.ToString(), recordsTotal = recordsTotal, data = rslList.Skip(start).Take(length) };
 
             return new JsonResult() { Data = result, JsonRequestBehavior = JsonRequestBehavior.DenyGet, MaxJsonLength = int.MaxValue };
         }
