@@ -47,10 +47,16 @@ INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Stor
  ({b + 3}, '2024-04-03 10:00:00', {b}, 1, 0, 1, 0, 'B{b}', 0, 0, 1, 0, '2024-04-03 00:00:00');
 UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
         }
-        private static Task<JToken> AddProduct(HttpClient client, int b, int product, string count, string code)
+        private static async Task<JToken> AddProduct(HttpClient client, int b, int product, string count, string code)
         {
-            return AppFixture.Post(client, "/Store/ExitDocuments/AddProduct", ("product", product.ToString()), ("count", count),
-                ("id", (b + 2).ToString()), ("code", code), ("name", "کالا"), ("countStore", b.ToString()));
+            return await AppFixture.Json(await AppFixture.Submit(client, $"/Store/ExitDocuments/Edit/{b + 2}", "/Store/ExitDocuments/AddProduct", ("product", product.ToString()),
+                ("count", count), ("id", (b + 2).ToString()), ("code", code), ("name", "کالا"), ("countStore", b.ToString())));
+        }
+
+        // A form of the bill's page posted with its token.
+        private static async Task<JToken> Bill(HttpClient client, int bill, string action, params (string, string)[] fields)
+        {
+            return await AppFixture.Json(await AppFixture.Submit(client, $"/Store/Ladings/Edit/{bill}", "/Store/Ladings/" + action, fields));
         }
         [Fact]
         public async Task ExitDocumentTakesProductsListsAndPrints()
@@ -67,6 +73,13 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
             await AddProduct(client, 4100, 4101, "1", "");
             var list = await AppFixture.Post(client, "/Store/ExitDocuments/List", ("Product", "4101"), ("draw", "1"), ("start", "0"), ("length", "10"));
             Assert.Equal(4102, (long)list["data"].Single()["Id"]);
+            // the text is looked for in the description or the reason; counted: the documents found, then all
+            _app.Sql(@"UPDATE TblEntryDocument SET Des = 'شرح 4100' WHERE Id = 4102;
+INSERT INTO TblEntryDocument (Id, Date, RequestDate, RequestId, DocumentType, Store, FromStore, ToPerson, [User], Count, Temp, Type, Remove, RequestReason) VALUES
+ (4105, '2024-04-02 10:00:00', '2024-04-02 00:00:00', '5', 1, -1, 4100, 4100, 1, 0, 0, 0, 0, 'شرح 4100'), (4106, '2024-04-02 10:00:00', '2024-04-02 00:00:00', '6', 1, -1, 4100, 4100, 1, 0, 0, 0, 0, 'دیگر');");
+            var found = await AppFixture.Post(client, "/Store/ExitDocuments/List", ("Des", "شرح 4100"), ("draw", "1"), ("start", "0"), ("length", "10"));
+            Assert.Equal(new[] { 4105L, 4102L }, found["data"].Select(a => (long)a["Id"]));
+            Assert.Equal("2|" + _app.Sql("SELECT COUNT(*) FROM TblEntryDocument WHERE Type = 0 AND Remove = 0 AND Temp = 0;"), found["recordsFiltered"] + "|" + found["recordsTotal"]);
             var lines = await AppFixture.Post(client, "/Store/ExitDocuments/ListProduct?id=4102", ("draw", "1"));
             Assert.Equal("کاغذ 4100", (string)lines["data"].Single()["ProductName"]);
             Assert.Equal(3m, (decimal)lines["data"].Single()["Count"]);
@@ -109,17 +122,19 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
             Assert.Contains("/Store/Ladings/List", await client.GetStringAsync("/Store/Ladings"));
             Assert.Contains("/Store/Ladings/AddExitDocument", await client.GetStringAsync("/Store/Ladings/Edit/4303"));
 
-            Assert.True((bool)(await AppFixture.Post(client, "/Store/Ladings/AddProduct", ("entryProductId", "4303"), ("ladings", "4303")))["Result"]);
+            Assert.True((bool)(await Bill(client, 4303, "AddProduct", ("entryProductId", "4303"), ("ladings", "4303")))["Result"]);
             Assert.Equal("0", _app.Sql("SELECT Temp FROM TblBillOfLading WHERE Id = 4303;"));
-            var document = await AppFixture.Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303"));
+            var document = await Bill(client, 4303, "AddExitDocument", ("document", "4302"), ("ladings", "4303"));
             Assert.True((bool)document["Result"], (string)document["Msg"]);
-            Assert.False((bool)(await AppFixture.Post(client, "/Store/Ladings/AddExitDocument", ("document", "4302"), ("ladings", "4303")))["Result"]);
+            Assert.False((bool)(await Bill(client, 4303, "AddExitDocument", ("document", "4302"), ("ladings", "4303")))["Result"]);
 
+            _app.Sql("INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Store, Remove, IsCancel, Temp, Lock) VALUES (4305, '2024-04-03 10:00:00', 4300, 1, 0, 1, 0, 0, 0, 0, 0);");
             var list = await AppFixture.Post(client, "/Store/Ladings/List", ("Id", "4303"), ("draw", "1"), ("start", "0"), ("length", "10"));
             Assert.Equal("B4300", (string)list["data"].Single()["col10"]);
+            Assert.Equal("1|" + _app.Sql("SELECT COUNT(*) FROM TblBillOfLading;"), list["recordsFiltered"] + "|" + list["recordsTotal"]);
             Assert.Equal(new[] { 4304L, 4303L }, (await AppFixture.Post(client, "/Store/Ladings/ListProduct/4303", ("draw", "1")))["data"].Select(a => (long)a["Id"]));
 
-            Assert.True((bool)(await AppFixture.Post(client, "/Store/Ladings/RemoveProduct", ("entryProductId", "4304")))["Result"]);
+            Assert.True((bool)(await Bill(client, 4303, "RemoveProduct", ("entryProductId", "4304")))["Result"]);
             Assert.Equal("", _app.Sql("SELECT Lading FROM TblEntryDocumentProduct WHERE Id = 4304;"));
             Assert.Contains("B4300", await client.GetStringAsync("/Store/Ladings/Details/4303"));
 
@@ -140,7 +155,7 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
 
             foreach (var (url, field, value) in new[] { ("AddProduct", "entryProductId", "4404"), ("AddExitDocument", "document", "4402"), ("RemoveProduct", "entryProductId", "4403") })
             {
-                var refused = await AppFixture.Post(client, "/Store/Ladings/" + url, (field, value), ("ladings", "4403"));
+                var refused = await Bill(client, 4403, url, (field, value), ("ladings", "4403"));
                 Assert.False((bool)refused["Result"]);
                 Assert.Contains("قفل", (string)refused["Msg"]);
             }
@@ -159,10 +174,44 @@ UPDATE TblEntryDocumentProduct SET Lading = {b + 3} WHERE Id IN ({onBill});");
             Assert.Equal("4501|2\n4502|1", _app.Sql("SELECT Product, Count FROM TblLandingRemoveProduct WHERE Lading = 4503 AND EntryDocument = 4502 ORDER BY Product;"));
             Assert.Equal(2, (await AppFixture.Post(client, "/Store/Ladings/ListProduct2/4503", ("draw", "1")))["data"].Count());
 
+            // a bill the database refuses to change (its person is gone) is not deleted and keeps its lines
+            _app.Sql(@"INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Store, Remove, IsCancel, Temp, Lock) VALUES (4506, '2024-04-03 10:00:00', 4599, 1, 0, 1, 0, 0, 0, 0, 0);
+UPDATE TblEntryDocumentProduct SET Lading = 4506 WHERE Id = 4501;");
+            Assert.False((bool)(await AppFixture.Post(client, "/Store/Ladings/Delete", ("id", "4506")))["Result"]);
+            Assert.Equal("0|4506|0", _app.Sql("SELECT Remove, (SELECT Lading FROM TblEntryDocumentProduct WHERE Id = 4501), (SELECT COUNT(*) FROM TblLandingRemoveProduct WHERE Lading = 4506) FROM TblBillOfLading WHERE Id = 4506;"));
+
             _app.Sql("INSERT INTO TblBillOfLading (Id, Date, ToPerson, Office, ReqeustId, [User], Store, Remove, IsCancel, Temp, Lock) VALUES (4505, '2024-04-03 10:00:00', 4500, 1, 0, 1, 0, 0, 0, 1, 0);");
             var confirmed = await AppFixture.Submit(client, "/Store/Ladings/_Delete/4505", "/Store/Ladings/DeleteConfirmed", ("Id", "4505"));
             Assert.Equal(HttpStatusCode.Redirect, confirmed.StatusCode);
             Assert.Equal("0", _app.Sql("SELECT COUNT(*) FROM TblBillOfLading WHERE Id = 4505;"));
+        }
+
+        [Fact]
+        public async Task ChangingDocumentsAndBillsNeedsTheRoleAndThePagesToken()
+        {
+            SeedBill(4700, "4703");
+            _app.Sql(@"INSERT INTO TblUserGroup (Id, Title, Des) VALUES (4700, 'بدون نقش انبار', '');
+INSERT INTO TblUser (Id, UserName, Password, Person, ImportantMessage, Creator, [Group], AccessTo, FoodReservationLock, LastTime, LastTimeLogout)
+ VALUES (4700, 'store4700', 'p', 1, 0, 1, 4700, 1, 0, '2024-01-01 00:00:00', '2024-01-01 00:00:00');");
+            var admin = _app.SignIn();
+            var norole = _app.SignIn("store4700", "p");
+            var steps = new[]
+            {
+                ("/Store/ExitDocuments/AddProduct", new[] { ("product", "4701"), ("count", "1"), ("id", "4702"), ("code", ""), ("name", "کالا"), ("countStore", "4700") }),
+                ("/Store/Ladings/AddProduct", new[] { ("entryProductId", "4704"), ("ladings", "4703") }),
+                ("/Store/Ladings/AddExitDocument", new[] { ("document", "4702"), ("ladings", "4703") }),
+                ("/Store/Ladings/RemoveProduct", new[] { ("entryProductId", "4703") }),
+                ("/Store/Ladings/EditStatus", new[] { ("id", "4703"), ("status", "2") })
+            };
+            foreach (var (url, fields) in steps)
+            {
+                // a user without the role, with a token of their own, is sent to sign in; a post without the token fails
+                var refused = await AppFixture.Submit(norole, "/Store/EntryDocuments/_Delete/4701", url, fields);
+                Assert.Contains("/Account/Login", refused.Headers.Location?.ToString() ?? url);
+                Assert.False((await admin.PostAsync(url, AppFixture.Form(fields))).IsSuccessStatusCode, url);
+            }
+            Assert.Equal("4703|4703|1\n4704||1", _app.Sql("SELECT Id, Lading, Status FROM TblEntryDocumentProduct WHERE EntryDocument = 4702;"));
+            Assert.Contains("/Account/Login", (await norole.GetAsync("/Store/ExitDocuments/ListProduct?id=4702")).Headers.Location?.ToString() ?? "none");
         }
 
         [Fact]

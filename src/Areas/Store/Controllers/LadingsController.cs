@@ -83,7 +83,7 @@ namespace AlvoFen.Areas.Store.Controllers
             pageSize = pageSize == 0 ? 10 : pageSize;
             var order = string.IsNullOrEmpty(sortColumnName) ? "Id desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
 
-            var (sites, fr, recordsFiltered2) =
+            var (sites, recordsFiltered2, fr) =
                 _unitOfWork.GetRepository<TblBillOfLading>().GetOrderedSyncNoTracking(predicate, order,
                     "TblStore,TblUser.TblPerson,TblPerson,TblOffice,TblOfficeDepartment", pageSize, recordsFiltered);
             var siteData = (from a in sites
@@ -267,7 +267,8 @@ namespace AlvoFen.Areas.Store.Controllers
             return View(entity);
         }
 
-        [HttpPost]
+        [HttpPost, Authorize(Roles = "265")]
+        [ValidateAntiForgeryToken]
         public ActionResult AddProduct(long entryProductId, int ladings)
         {
             var m = new Message();
@@ -296,7 +297,8 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(m, JsonRequestBehavior.AllowGet);
         }
 
-        [HttpPost]
+        [HttpPost, Authorize(Roles = "265")]
+        [ValidateAntiForgeryToken]
         public ActionResult AddExitDocument(long document, int ladings)
         {
             var m = new Message();
@@ -335,7 +337,8 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(m, JsonRequestBehavior.AllowGet);
         }
 
-        [HttpPost]
+        [HttpPost, Authorize(Roles = "265")]
+        [ValidateAntiForgeryToken]
         public ActionResult RemoveProduct(long entryProductId)
         {
             var user = int.Parse(User.Identity.Name);
@@ -414,7 +417,8 @@ namespace AlvoFen.Areas.Store.Controllers
             return View(entity);
         }
 
-
+        [HttpPost, Authorize(Roles = "265")]
+        [ValidateAntiForgeryToken]
         public ActionResult EditStatus(long id, int status)
         {
             var message = new Message();
@@ -456,6 +460,13 @@ namespace AlvoFen.Areas.Store.Controllers
             s.Remove = true;
             var user = int.Parse(User.Identity.Name);
             var (r2, e2) = _unitOfWork.GetRepository<TblBillOfLading>().DeleteSoftSync(s, id, user);
+            if (!r2)
+            {
+                m.Msg = string.Format(Resources.Public.DeleteErrorMessage, e2);
+                m.Result = false;
+                m.Type = "error";
+                return Json(m, JsonRequestBehavior.AllowGet);
+            }
             var d = _db.TblEntryDocumentProducts.Where(a => a.Lading == id);
             var list = new List<TblLandingRemoveProduct>();
             foreach (var item in d)

@@ -41,7 +41,7 @@ namespace AlvoFen.Areas.Store.Controllers
 
         public JsonResult List(SearchAdvancedDocument model)
         {
-            var _db = new dbEntities();
+            using var _db = new dbEntities();
             var user = Convert.ToInt32(User.Identity.Name);
             model.EndDate = model.EndDate.AddDays(1);
             if (model.FromStore.Contains(-3))
@@ -53,8 +53,8 @@ namespace AlvoFen.Areas.Store.Controllers
              (model.ToPerson == null || a.ToPerson == model.ToPerson) &&
              (model.FromPerson == null || a.FromPerson == model.FromPerson) &&
              (model.StartDate.Year == 1 || (a.Date >= model.StartDate && a.Date <= model.EndDate)) &&
-             (string.IsNullOrEmpty(model.Des) || a.Des.Contains(model.Des)) &&
-             (string.IsNullOrEmpty(model.Des) || a.RequestReason.Contains(model.Des)) &&
+             (string.IsNullOrEmpty(model.Des) || a.Des.Contains(model.Des) ||
+             a.RequestReason.Contains(model.Des)) &&
              (model.Management == null || a.TblOffice.Management == model.Management || a.TblPerson.TblOfficeDepartment.TblOffice.Management == model.Management) &&
             (model.Office == null || a.ToOffice == model.Office || a.TblPerson.TblOfficeDepartment.Office == model.Office) &&
             (model.OfficeDepartment == null || (a.ToOfficeDepartment == model.OfficeDepartment || a.TblPerson.OfficeDepartment == model.OfficeDepartment))
@@ -81,8 +81,8 @@ namespace AlvoFen.Areas.Store.Controllers
             orderByString = string.IsNullOrEmpty(orderByString) ? "Id desc" : orderByString.Substring(0, orderByString.Length - 1);
             if (!Regex.IsMatch(orderByString, @"^[\w\.\s,]*$")) orderByString = "Id desc";
             var result = _db.TblEntryDocuments.AsNoTracking().Include(a => a.TblStore).Include(a => a.TblStore1).Include(a => a.TblUser).Include(a => a.TblPerson).Include(a => a.TblPerson1).Include(a => a.TblOffice).Include(a => a.TblOfficeDepartment).Include(a => a.TblOfficeDepartment).Include(a => a.TblEntryDocumentProducts).Where(where).OrderBy(orderByString, new object[0]).Skip(skip).Take(take).ToList();
-            var recordsTotal = _db.TblEntryDocuments.Count(where);
-            var recordsTotalFiltered = _db.TblEntryDocuments.Count(a => a.Type == false && a.Remove == model.Remove && a.Temp == model.Temp);
+            var recordsTotal = _db.TblEntryDocuments.Count(a => a.Type == false && a.Remove == model.Remove && a.Temp == model.Temp);
+            var recordsTotalFiltered = _db.TblEntryDocuments.Count(where);
             var d = result.Select(a => new
             {
                 TempId = " ",
@@ -108,6 +108,7 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(dynamicResult, JsonRequestBehavior.AllowGet);
         }
 
+        [Authorize(Roles = "255")]
         public JsonResult ListProduct(long id)
         {
             var skip = Convert.ToInt32(Request["start"]);
@@ -225,6 +226,8 @@ namespace AlvoFen.Areas.Store.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
+        [Authorize(Roles = "257")]
         public ActionResult AddProduct(long product, decimal count, long id, string code, string name, int countStore)
         {
             var user = int.Parse(User.Identity.Name);
