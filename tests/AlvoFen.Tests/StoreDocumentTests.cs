@@ -206,9 +206,10 @@ INSERT INTO TblUser (Id, UserName, Password, Person, ImportantMessage, Creator, 
             foreach (var (url, fields) in steps)
             {
                 // a user without the role, with a token of their own, is sent to sign in; a post without the token fails
-                var refused = await AppFixture.Submit(norole, "/Store/EntryDocuments/_Delete/4701", url, fields);
-                Assert.Contains("/Account/Login", refused.Headers.Location?.ToString() ?? url);
-                Assert.False((await admin.PostAsync(url, AppFixture.Form(fields))).IsSuccessStatusCode, url);
+                using (var refused = await AppFixture.Submit(norole, "/Store/EntryDocuments/_Delete/4701", url, fields))
+                    Assert.Contains("/Account/Login", refused.Headers.Location?.ToString() ?? url);
+                using (var forged = await admin.PostAsync(url, AppFixture.Form(fields)))
+                    Assert.False(forged.IsSuccessStatusCode, url);
             }
             Assert.Equal("4703|4703|1\n4704||1", _app.Sql("SELECT Id, Lading, Status FROM TblEntryDocumentProduct WHERE EntryDocument = 4702;"));
             Assert.Contains("/Account/Login", (await norole.GetAsync("/Store/ExitDocuments/ListProduct?id=4702")).Headers.Location?.ToString() ?? "none");
