@@ -16,6 +16,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
             _unitOfWork = new UnitOfWork<dbEntities>();
         }
 
+        // داده گزارش (TempData["res"]) پس از یک بار نمایش یا بدون نمایش اقلام در دسترس نیست
+        private ActionResult ReportDataMissing()
+        {
+            TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
+            return PartialView("_Message");
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

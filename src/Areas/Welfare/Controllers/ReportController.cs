@@ -76,10 +76,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             report.Load(path);
 
             if (TempData["res"] == null)
-            {
-                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
-                return PartialView("_Message");
-            }
+                return ReportDataMissing();
             string res = TempData["res"].ToString();
 
             DataSet ds = StiJsonToDataSetConverterV2.GetDataSet(res);

@@ -76,10 +76,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var report = StiReport.CreateNewReport();
             report.Load(Server.MapPath("~/Content/Reports/FormNutrition6.mrt"));
             if (TempData["res"] == null)
-            {
-                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
-                return PartialView("_Message");
-            }
+                return ReportDataMissing();
             var ds = Stimulsoft.Base.StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
             report.Dictionary.Databases.Clear();
             report.Dictionary.DataSources.Clear();

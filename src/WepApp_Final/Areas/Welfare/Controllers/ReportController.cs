@@ -117,10 +117,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             st.Load(filePath);
 
             if (TempData["res"] == null)
-            {
-                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
-                return PartialView("_Message");
-            }
+                return ReportDataMissing();
             //Create new DataSet object
             var dataSet = StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
 

@@ -44,10 +44,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             string pathReport = Server.MapPath("~/Content/Reports/Report3.mrt");
             Report.Load(pathReport);
             if (TempData["res"] == null)
-            {
-                TempData["errorToast"] = "اطلاعات گزارش در دسترس نیست؛ گزارش را دوباره نمایش دهید.";
-                return PartialView("_Message");
-            }
+                return ReportDataMissing();
             var dt = Stimulsoft.Base.StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
             Report.Dictionary.Databases.Clear();
             Report.Dictionary.DataSources.Clear();
