@@ -1,38 +1,7 @@
 using System;
-using System.Collections.Generic;
 
 namespace AlvoFen.Models
 {
-    public partial class TblSurvey
-    {
-        public TblSurvey()
-        {
-            TblSurveyQuestions = new HashSet<TblSurveyQuestion>();
-        }
-
-        public int Id { get; set; }
-        public string Title { get; set; }
-        public bool Status { get; set; }
-
-        public virtual ICollection<TblSurveyQuestion> TblSurveyQuestions { get; set; }
-    }
-
-    public partial class TblSurveyQuestionOption
-    {
-        public TblSurveyQuestionOption()
-        {
-            TblSurveyResponses = new HashSet<TblSurveyResponse>();
-        }
-
-        public int Id { get; set; }
-        public int Question { get; set; }
-        public string Title { get; set; }
-        public bool Status { get; set; }
-
-        public virtual TblSurveyQuestion TblSurveyQuestion { get; set; }
-        public virtual ICollection<TblSurveyResponse> TblSurveyResponses { get; set; }
-    }
-
     public partial class TblSurveyResponse
     {
         public long Id { get; set; }
