@@ -32,7 +32,7 @@ namespace AlvoFen.Models
         public virtual DbSet<tblInDoc> tblInDocs { get; set; }
         public virtual DbSet<tblInGood> tblInGoods { get; set; }
         public virtual DbSet<tblLog> tblLogs { get; set; }
-        public virtual DbSet<tblPermissibleRanx> tblPermissibleRanges { get; set; }
+        public virtual DbSet<tblPermissibleRange> tblPermissibleRanges { get; set; }
         public virtual DbSet<tblPermission> tblPermissions { get; set; }
         public virtual DbSet<tblReqGood> tblReqGoods { get; set; }
         public virtual DbSet<tblRequest> tblRequests { get; set; }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J6–J11: welfare reports, each shown through its GetReport action by the Stimulsoft stand-in.</summary>
+    /// <summary>Welfare reports, each shown through its GetReport action by the Stimulsoft stand-in.</summary>
     [Collection("App")]
     public class ReportTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J1–J5: shift, office, letter, delayed and by-count food requests (rows 1000-1999).</summary>
+    /// <summary>Shift, office, letter, delayed and by-count food requests (rows 1000-1999).</summary>
     [Collection("App")]
     public class ReservationTests
     {

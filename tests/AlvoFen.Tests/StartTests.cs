@@ -5,7 +5,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J0: the program starts, a user signs in, Home links the jobs; data and log databases answer.</summary>
+    /// <summary>The program starts, a user signs in, Home links the pages; data and log databases answer.</summary>
     [Collection("App")]
     public class StartTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J20 exit documents and J21 bills of lading (Store area). Rows 4000-4999, 100 per test.</summary>
+    /// <summary>Exit documents and bills of lading (Store area). Rows 4000-4999, 100 per test.</summary>
     [Collection("App")]
     public class StoreDocumentTests
     {

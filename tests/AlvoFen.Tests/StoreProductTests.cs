@@ -8,7 +8,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J17 products, J18 products available to issue, J19 entry documents (Store area). Rows 3000-3999, 100 per test.</summary>
+    /// <summary>Products, products available to issue, entry documents (Store area). Rows 3000-3999, 100 per test.</summary>
     [Collection("App")]
     public class StoreProductTests
     {

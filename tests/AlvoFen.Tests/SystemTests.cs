@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J22 audit log, J23 user messages, J24 diagnostics, J25 clean-ups, J26 and J27 imports. Rows 6000-6999, 100 per test.</summary>
+    /// <summary>Audit log, user messages, diagnostics, clean-ups and imports. Rows 6000-6999, 100 per test.</summary>
     [Collection("App")]
     public class SystemTests
     {

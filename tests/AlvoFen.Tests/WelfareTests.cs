@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AlvoFen.Tests
 {
-    /// <summary>J12-J16: meals, hotel bed reports, survey administration, taking surveys and their responses (rows 5000-5999).</summary>
+    /// <summary>Meals, hotel bed reports, survey administration, taking surveys and their responses (rows 5000-5999).</summary>
     [Collection("App")]
     public class WelfareTests
     {

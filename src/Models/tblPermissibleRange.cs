@@ -2,7 +2,7 @@ using System;
 
 namespace AlvoFen.Models
 {
-    public partial class tblPermissibleRanx
+    public partial class tblPermissibleRange
     {
         public int ID { get; set; }
         public Nullable<int> monthID { get; set; }
