@@ -38,10 +38,10 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     }
 
                     //ارسال درخواست‌های غذا در این پرسنل
-                    List<TblFoodReservation> ff = new List<TblFoodReservation>();
+                    List<TblFoodReservation> reservations = new List<TblFoodReservation>();
 
                     //لیست وضعیت
-                    List<TblFoodReservationStatusHistory> ffStatus = new List<TblFoodReservationStatusHistory>();
+                    List<TblFoodReservationStatusHistory> statusHistories = new List<TblFoodReservationStatusHistory>();
 
                     int userId = Convert.ToInt32(User.Identity.Name);
 
@@ -68,8 +68,8 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                     //رزرو بدون غذا
                                     if (meal == 0)
                                     {
-                                        var contractId = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.TblContractRestaurants.Any(b => b.Restaurant == restaurants) && a.StartDate <= i && a.EndDate >= i.Date && (int)a.Status == 1, "", "");
-                                        if (contractId == null)
+                                        var contract = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.TblContractRestaurants.Any(b => b.Restaurant == restaurants) && a.StartDate <= i && a.EndDate >= i.Date && a.Status == 1, "", "");
+                                        if (contract == null)
                                         {
                                             m.Msg = string.Format(Resources.Public.AddErrorMessage, "درخواست غذا " + new PersianDateTime(i).ToLongDateString() + " وعده " + MealTitle(meal), "پیمان فعالی برای این رستوران وجود ندارد.");
                                             m.Result = false;
@@ -77,7 +77,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                             return Json(m, JsonRequestBehavior.DenyGet);
                                         }
 
-                                        ff.Add(new TblFoodReservation() { Date = i, Food = 0, Meal = 0, Restaurant = restaurants, Person = -2, Contract = contractId.Id });
+                                        reservations.Add(new TblFoodReservation() { Date = i, Food = 0, Meal = 0, Restaurant = restaurants, Person = (int)Classes.Person.Unavailable, Contract = contract.Id });
                                     }
                                     else
                                     {
@@ -99,7 +99,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                                 Date = i,
                                                 Meal = meal,
                                                 Restaurant = restaurants,
-                                                Person = -2
+                                                Person = (int)Classes.Person.Unavailable
                                             };
 
                                             if (foodProgram != null)
@@ -118,7 +118,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                             {
                                                 f.Contract = contractFood.Contract;
 
-                                                ff.Add(f);
+                                                reservations.Add(f);
                                             }
                                             else
                                             {
@@ -135,7 +135,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     }
 
                     //در صورتی که درخواستی وجود داشته باشد
-                    if (ff.Count > 0)
+                    if (reservations.Count > 0)
                     {
                         var group = new TblFoodReservationGroup();
                         group.User = userId;
@@ -147,18 +147,18 @@ namespace AlvoFen.Areas.Reservation.Controllers
                         if (groupResult)
                         {
 
-                            foreach (var food in ff)
+                            foreach (var reservation in reservations)
                             {
-                                food.Group = group.Id;
+                                reservation.Group = group.Id;
                             }
 
-                            var (result, message) = await _e.InsertRange(ff, userId);
+                            var (result, message) = await _reservationRepository.InsertRange(reservations, userId);
 
                             if (result)
                             {
-                                foreach (var f in ff)
+                                foreach (var f in reservations)
                                 {
-                                    TblFoodReservationStatusHistory fStatus = new TblFoodReservationStatusHistory()
+                                    TblFoodReservationStatusHistory statusHistory = new TblFoodReservationStatusHistory()
                                     {
                                         Reservation = f.Id,
                                         Id = Guid.NewGuid(),
@@ -167,10 +167,10 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                         User = userId
                                     };
 
-                                    ffStatus.Add(fStatus);
+                                    statusHistories.Add(statusHistory);
                                 }
 
-                                (result, message) = await _unitOfWork.GetRepository<TblFoodReservationStatusHistory>().InsertRange(ffStatus, userId);
+                                (result, message) = await _unitOfWork.GetRepository<TblFoodReservationStatusHistory>().InsertRange(statusHistories, userId);
 
                                 await _unitOfWork.SaveAsync();
 

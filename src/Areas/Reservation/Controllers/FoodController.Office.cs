@@ -25,7 +25,6 @@ public partial class FoodController : Controller
                 var group = _db.TblFoodReservationGroups.Include(a => a.TblOfficeDepartmentAccountNumber.TblOfficeDepartment).First(a => a.Id == id);
                 group.Des = des;
                 var data = _db.TblFoodReservations.Where(a => a.Group == group.Id).ToList();
-                var count = data.Count();
                 foreach (var s in data.Where(s => s.Food != -1))
                 {
                     var (ok, contract, message) = CalculateQuota(s, group.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Office);
@@ -33,8 +32,7 @@ public partial class FoodController : Controller
                         s.Contract = contract.Contract;
                     else
                     {
-                        var er = string.Format(Resources.Public.AddErrorMessage, "درخواست غذا برای " + s.TblPerson.Fullname() + " تاریخ " + new PersianDateTime(s.Date).ToLongDateString() + " وعده " + MealTitle(s.Meal), message);
-                        msg.Msg = er;
+                        msg.Msg = string.Format(Resources.Public.AddErrorMessage, "درخواست غذا برای " + s.TblPerson.Fullname() + " تاریخ " + new PersianDateTime(s.Date).ToLongDateString() + " وعده " + MealTitle(s.Meal), message);
                         msg.Result = false;
                         msg.Type = "error";
                         Logs.InsertLog("درخواست غذا نوبتکار", msg.Msg, "درخواست غذا", msg.Result, user);
@@ -43,8 +41,7 @@ public partial class FoodController : Controller
                     var (result, m) = ReviewRestrictions(s, group.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Office);
                     if (result) continue;
                     {
-                        var e = string.Format(Resources.Public.AddErrorMessage, "درخواست غذا برای تاریخ " + new PersianDateTime(s.Date).ToLongDateString() + " وعده " + MealTitle(s.Meal), m);
-                        msg.Msg = e;
+                        msg.Msg = string.Format(Resources.Public.AddErrorMessage, "درخواست غذا برای تاریخ " + new PersianDateTime(s.Date).ToLongDateString() + " وعده " + MealTitle(s.Meal), m);
                         msg.Result = false;
                         msg.Type = "error";
                         Logs.InsertLog("درخواست غذا نوبتکار", msg.Msg, "درخواست غذا", msg.Result, user);
@@ -86,9 +83,9 @@ public partial class FoodController : Controller
     {
         var user = Convert.ToInt32(User.Identity.Name);
         var userRow = _db.TblUsers.Find(user);
-        if (await _unitOfWork.GetRepository<TblFoodReservationGroup>().Any(a => a.User == user && a.Temp && a.Type == 5))
+        if (await _unitOfWork.GetRepository<TblFoodReservationGroup>().Any(a => a.User == user && a.Temp && a.Type == (int)TblReservationGroupType.Delayed))
         {
-            var group = await _unitOfWork.GetRepository<TblFoodReservationGroup>().GetFirst(a => a.User == user && a.Temp && a.Type == 5);
+            var group = await _unitOfWork.GetRepository<TblFoodReservationGroup>().GetFirst(a => a.User == user && a.Temp && a.Type == (int)TblReservationGroupType.Delayed);
             await _unitOfWork.GetRepository<TblFoodReservation>().DeleteRange(a => a.Group == group.Id, user);
             await _unitOfWork.GetRepository<TblFoodReservationGroup>().Delete(group.Id, user);
         }
@@ -199,7 +196,7 @@ public partial class FoodController : Controller
                                     Restaurant = restaurant,
                                     Person = person.Id,
                                     Group = tempGroup.Id,
-                                    Contract = -1,
+                                    Contract = (int)Classes.Contract.Unavailable,
                                     Vehicle = vehicle,
                                 };
                                 l.Add(addContent);
@@ -218,7 +215,7 @@ public partial class FoodController : Controller
             
             if (l.Any())
             {
-                var (success, errorMessage) = _e.InsertRangeSync(l, user);
+                var (success, errorMessage) = _reservationRepository.InsertRangeSync(l, user);
                 m.Msg = success ? person.Fullname() + " با غذای پیش فرض به لیست افزوده شد." : errorMessage;
                 m.Result = success;
                 m.Type = success ? "success" : "error";
@@ -315,8 +312,7 @@ public partial class FoodController : Controller
         var (result, message) = ReviewRestrictions(reservation, reservation.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Office,1,0,true);
         if (result == false)
         {
-            var er = string.Format(Resources.Public.EditErrorMessage, " غذا برای تاریخ " + new PersianDateTime(reservation.Date).ToLongDateString() + " وعده " + reservation.TblMeal.Title, message);
-            m.Msg = er;
+            m.Msg = string.Format(Resources.Public.EditErrorMessage, " غذا برای تاریخ " + new PersianDateTime(reservation.Date).ToLongDateString() + " وعده " + reservation.TblMeal.Title, message);
             m.Result = false;
             m.Type = "error";
             return Json(m, JsonRequestBehavior.AllowGet);

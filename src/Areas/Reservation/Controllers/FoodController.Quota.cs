@@ -14,13 +14,13 @@ namespace AlvoFen.Areas.Reservation.Controllers
     public partial class FoodController
     {
         private readonly IUnitOfWork _unitOfWork;
-        private readonly ReservationRepository _e;
+        private readonly ReservationRepository _reservationRepository;
 
         public FoodController()
         {
             _db = new dbEntities();
             _unitOfWork = new UnitOfWork<dbEntities>();
-            _e = new ReservationRepository();
+            _reservationRepository = new ReservationRepository();
         }
 
         /// <summary>رزروهای قطعی: گروه موقت یا حذف شده نیست و خود رزرو حذف نشده است</summary>

@@ -40,7 +40,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
             try
             {
                 int user = Convert.ToInt32(User.Identity.Name);
-                TblPerson person = _db.TblPersons.FirstOrDefault(a =>(a.PersonnelCode==code||a.NationalCode==code) && groups.Contains((int)a.Group) && a.OfficeDepartment == officeDepartment);
+                TblPerson person = _db.TblPersons.FirstOrDefault(a =>(a.PersonnelCode==code||a.NationalCode==code) && groups.Contains(a.Group) && a.OfficeDepartment == officeDepartment);
                 if (person == null)
                 {
                     msg.Msg = "شخصی با این مشخصات وجود ندارد یا دسترسی رزرو غذا در این بخش را ندارد";
@@ -128,13 +128,13 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     {
                         if (!_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.User == user && a.TblFoodReservationGroup.Temp && a.TblFoodReservationGroup.Type == 4 && a.TblFoodReservationGroup.Remove == false))
                         {
-                            TblFoodReservationShiftPerson tblFoodReservationReg = new TblFoodReservationShiftPerson
+                            TblFoodReservationShiftPerson shiftPerson = new TblFoodReservationShiftPerson
                             {
                                 Group = group.Id,
                                 Person = person.Id
                             };
 
-                            _db.TblFoodReservationShiftPersons.Add(tblFoodReservationReg);
+                            _db.TblFoodReservationShiftPersons.Add(shiftPerson);
                             _db.SaveChanges();
                             msg.Msg = person.Fullname() + "به لیست نفرات این درخواست افزوده شد." + ';' + group.Id.ToString();
                             msg.Result = true;
@@ -171,7 +171,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
             try
             {
                 int user = Convert.ToInt32(User.Identity.Name);
-                TblPerson person = _db.TblPersons.FirstOrDefault(a => (a.PersonnelCode == code || a.NationalCode == code) && groups.Contains((int)a.Group));
+                TblPerson person = _db.TblPersons.FirstOrDefault(a => (a.PersonnelCode == code || a.NationalCode == code) && groups.Contains(a.Group));
                 if (person == null)
                 {
                     msg.Msg = "شخصی با این مشخصات وجود ندارد یا دسترسی رزرو غذا در این بخش را ندارد";
@@ -207,13 +207,13 @@ namespace AlvoFen.Areas.Reservation.Controllers
                   
                         if (!_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.Group==group))
                     {
-                        TblFoodReservationShiftPerson tblFoodReservationReg = new TblFoodReservationShiftPerson
+                        TblFoodReservationShiftPerson shiftPerson = new TblFoodReservationShiftPerson
                         {
                             Group =group,
                             Person = person.Id
                         };
 
-                        _db.TblFoodReservationShiftPersons.Add(tblFoodReservationReg);
+                        _db.TblFoodReservationShiftPersons.Add(shiftPerson);
                         _db.SaveChanges();
                         msg.Msg = person.Fullname() + "به لیست نفرات این درخواست افزوده شد." + ';' + group.ToString();
                         msg.Result = true;
@@ -250,7 +250,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
             try
             {
                 int user = Convert.ToInt32(User.Identity.Name);
-                List<TblFoodReservationShiftPerson> lst_person = _db.TblFoodReservationShiftPersons.Where(a => a.Group == oldGroup).ToList();
+                List<TblFoodReservationShiftPerson> oldGroupPersons = _db.TblFoodReservationShiftPersons.Where(a => a.Group == oldGroup).ToList();
                 TblFoodReservationGroup group = _db.TblFoodReservationGroups.Include(a=>a.TblFoodReservationShift).FirstOrDefault(a => a.User == user && a.Temp && a.Type == 4 && a.Remove == false);
                 if(group == null)
                 {
@@ -297,30 +297,30 @@ namespace AlvoFen.Areas.Reservation.Controllers
                         return Json(msg, JsonRequestBehavior.AllowGet);
                     }
                 }
-                int FlagInsertRecord = 0;
-                foreach (var item in lst_person)
+                int insertedCount = 0;
+                foreach (var item in oldGroupPersons)
                 {
-                    TblPerson person = _db.TblPersons.FirstOrDefault(a =>a.Id==item.Person && groups.Contains((int)a.Group) && a.ShiftWorker==true && a.OfficeDepartment == officeDepartment);
+                    TblPerson person = _db.TblPersons.FirstOrDefault(a =>a.Id==item.Person && groups.Contains(a.Group) && a.ShiftWorker==true && a.OfficeDepartment == officeDepartment);
                     if (person != null && !_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.TblFoodReservationGroup.TblFoodReservationShift.StartDate <= endDate && a.TblFoodReservationGroup.TblFoodReservationShift.EndDate >= startDate && a.TblFoodReservationGroup.Temp == false && a.TblFoodReservationGroup.Remove == false))
                     {
                         if (!_db.TblFoodReservationShiftPersons.Any(a => a.Person == person.Id && a.Group == group.Id))
                         {
-                            TblFoodReservationShiftPerson tblFoodReservationReg = new TblFoodReservationShiftPerson
+                            TblFoodReservationShiftPerson shiftPerson = new TblFoodReservationShiftPerson
                             {
                                 Group = group.Id,
                                 Person = person.Id
                             };
 
-                            _db.TblFoodReservationShiftPersons.Add(tblFoodReservationReg);
+                            _db.TblFoodReservationShiftPersons.Add(shiftPerson);
                             _db.SaveChanges();
-                            FlagInsertRecord++;
+                            insertedCount++;
                         }
                     }
                 }
 
-                if (FlagInsertRecord > 0)
+                if (insertedCount > 0)
                 {
-                    msg.Msg = FlagInsertRecord.ToString()+" نفر به لیست نفرات این درخواست افزوده شد."+';'+ group.Id.ToString();
+                    msg.Msg = insertedCount.ToString()+" نفر به لیست نفرات این درخواست افزوده شد."+';'+ group.Id.ToString();
                     msg.Result = true;
                     msg.Type = "success";
                     msg.Id = group.Id;
@@ -347,18 +347,18 @@ namespace AlvoFen.Areas.Reservation.Controllers
 
         public ActionResult ShiftPerson(int? group)
         {
-            List<TblFoodReservationShiftPerson> lst_shiftPerson;
+            List<TblFoodReservationShiftPerson> shiftPersons;
             int user = Convert.ToInt32(User.Identity.Name);
             if (group.HasValue)
             {
-                lst_shiftPerson = _db.TblFoodReservationShiftPersons.Where(a => a.Group == group && a.TblFoodReservationGroup.User == user).AsNoTracking().Include(a => a.TblPerson).Include(a => a.TblPerson.TblPersonGroup).Include(a => a.TblPerson.TblOfficeDepartment).Include(a => a.TblPerson.TblOfficeDepartment.TblOffice).ToList();
+                shiftPersons = _db.TblFoodReservationShiftPersons.Where(a => a.Group == group && a.TblFoodReservationGroup.User == user).AsNoTracking().Include(a => a.TblPerson).Include(a => a.TblPerson.TblPersonGroup).Include(a => a.TblPerson.TblOfficeDepartment).Include(a => a.TblPerson.TblOfficeDepartment.TblOffice).ToList();
             }
             else
             {
-                lst_shiftPerson = _db.TblFoodReservationShiftPersons.AsNoTracking().Include(a => a.TblPerson).Include(a => a.TblPerson.TblPersonGroup).Include(a => a.TblPerson.TblOfficeDepartment).Include(a => a.TblPerson.TblOfficeDepartment.TblOffice).Where(a => a.TblFoodReservationGroup.Type == 4 && a.TblFoodReservationGroup.Temp && a.TblFoodReservationGroup.User == user && a.TblFoodReservationGroup.Remove == false).ToList();
-                lst_shiftPerson = lst_shiftPerson.Where(a => a.Group == lst_shiftPerson.First().Group).ToList();
+                shiftPersons = _db.TblFoodReservationShiftPersons.AsNoTracking().Include(a => a.TblPerson).Include(a => a.TblPerson.TblPersonGroup).Include(a => a.TblPerson.TblOfficeDepartment).Include(a => a.TblPerson.TblOfficeDepartment.TblOffice).Where(a => a.TblFoodReservationGroup.Type == 4 && a.TblFoodReservationGroup.Temp && a.TblFoodReservationGroup.User == user && a.TblFoodReservationGroup.Remove == false).ToList();
+                shiftPersons = shiftPersons.Where(a => a.Group == shiftPersons.First().Group).ToList();
             }
-            return PartialView(lst_shiftPerson);
+            return PartialView(shiftPersons);
         }
 
     }

@@ -27,7 +27,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
             try
             {
                 var user = Convert.ToInt32(User.Identity.Name);
-                var fa = new List<TblFoodReservation>();
+                var reservations = new List<TblFoodReservation>();
                 var tblRestaurant = _unitOfWork.GetRepository<TblRestaurant>().GetSingleSync(a => a.Id == restaurant, string.Empty);
                 var group = new TblFoodReservationGroup()
                 {
@@ -68,7 +68,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                     Contract = (int)Contract.Unavailable,
                                     ItemNumber = j
                                 };
-                                fa.Add(reservation);                    
+                                reservations.Add(reservation);                    
                             }                            
                             else
                             {
@@ -81,9 +81,9 @@ namespace AlvoFen.Areas.Reservation.Controllers
                         }
                     }
                 }
-                if (fa.Any())
+                if (reservations.Any())
                 {
-                    var res = _e.InsertRangeSync(fa, user);
+                    var res = _reservationRepository.InsertRangeSync(reservations, user);
                     msg.Msg = res.result ? $" تعداد {count} نفر با غذای پیش فرض به درخواست افزوده شد." : res.error;
                     msg.Id = group.Id;
                     msg.Result = res.result;
@@ -111,25 +111,25 @@ namespace AlvoFen.Areas.Reservation.Controllers
         public JsonResult LetterTempList()
         {
             var user = Convert.ToInt32(User.Identity.Name);
-            var reservation = _unitOfWork.GetRepository<TblFoodReservation>().GetSync(
+            var reservations = _unitOfWork.GetRepository<TblFoodReservation>().GetSync(
                   filter: a => a.TblFoodReservationGroup.Temp && a.TblFoodReservationGroup.User == user && a.TblFoodReservationGroup.Type == (int)TblReservationGroupType.Letter,
                   includeProperties: "TblPerson,TblRestaurant.TblRestaurantFoodPrograms");
-            var tblResMeals = reservation.Select(s => s.Meal).Distinct().OrderBy(a => a).ToList();
+            var mealIds = reservations.Select(s => s.Meal).Distinct().OrderBy(a => a).ToList();
 
-            var ltlMeals = new List<Item>();
-            foreach (var itemMeals in tblResMeals)
+            var meals = new List<Item>();
+            foreach (var mealId in mealIds)
             {
-                Item ltlMealDetail = new Item
+                Item meal = new Item
                 {
-                    Id = itemMeals,
-                    Title = MealTitle(itemMeals),
+                    Id = mealId,
+                    Title = MealTitle(mealId),
                 };
-                ltlMeals.Add(ltlMealDetail);
+                meals.Add(meal);
             }
-            ViewBag.Meals = ltlMeals;
+            ViewBag.Meals = meals;
 
 
-            var list = reservation
+            var list = reservations
                 .GroupBy(g => new { g.Date, g.ItemNumber })
                 .Select(a => new TempModel
                 {
@@ -149,7 +149,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     }).ToList()
                 }).ToList();
 
-            var dayCount = reservation.GroupBy(g => new { g.Date }).Count();
+            var dayCount = reservations.GroupBy(g => new { g.Date }).Count();
             var countPerson = dayCount == 0 ? 0 : list.Count / dayCount;
 
             ViewBag.CountPerson = countPerson;
@@ -163,25 +163,25 @@ namespace AlvoFen.Areas.Reservation.Controllers
         public JsonResult DelayedTempList()
         {
             var user = Convert.ToInt32(User.Identity.Name);
-            var reservation = _unitOfWork.GetRepository<TblFoodReservation>().GetSync(
+            var reservations = _unitOfWork.GetRepository<TblFoodReservation>().GetSync(
                   filter: a => a.TblFoodReservationGroup.Temp && a.TblFoodReservationGroup.User == user && a.TblFoodReservationGroup.Type == (int)TblReservationGroupType.Delayed,
                   includeProperties: "TblPerson,TblRestaurant.TblRestaurantFoodPrograms");
-            var tblResMeals = reservation.Select(s => s.Meal).Distinct().OrderBy(a => a).ToList();
+            var mealIds = reservations.Select(s => s.Meal).Distinct().OrderBy(a => a).ToList();
 
-            var ltlMeals = new List<Item>();
-            foreach (var itemMeals in tblResMeals)
+            var meals = new List<Item>();
+            foreach (var mealId in mealIds)
             {
-                Item ltlMealDetail = new Item
+                Item meal = new Item
                 {
-                    Id = itemMeals,
-                    Title = MealTitle(itemMeals),
+                    Id = mealId,
+                    Title = MealTitle(mealId),
                 };
-                ltlMeals.Add(ltlMealDetail);
+                meals.Add(meal);
             }
-            ViewBag.Meals = ltlMeals;
+            ViewBag.Meals = meals;
 
 
-            var list = reservation
+            var list = reservations
                 .GroupBy(g => new { g.Date, g.ItemNumber, g.Person })
                 .Select(a => new TempModel
                 {
@@ -201,7 +201,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     }).ToList()
                 }).ToList();
 
-            var dayCount = reservation.GroupBy(g => new { g.Date }).Count();
+            var dayCount = reservations.GroupBy(g => new { g.Date }).Count();
             var countPerson = dayCount == 0 ? 0 : list.Count / dayCount;
 
             ViewBag.CountPerson = countPerson;

@@ -57,9 +57,9 @@ namespace AlvoFen.Areas.Reservation.Controllers
             int user = Convert.ToInt32(User.Identity.Name);
             TblUser _tblUser = _db.TblUsers.Find(user);
             ViewBag.UserGroup = _tblUser.Group;
-            if (_unitOfWork.GetRepository<TblFoodReservationGroup>().AnySync(a => a.User == user && (a.Temp && a.Type == 2)))
+            if (_unitOfWork.GetRepository<TblFoodReservationGroup>().AnySync(a => a.User == user && (a.Temp && a.Type == (int)TblReservationGroupType.Letter)))
             {
-                var group = _unitOfWork.GetRepository<TblFoodReservationGroup>().GetFirstSync(a => a.User == user && (a.Temp && a.Type == 2));
+                var group = _unitOfWork.GetRepository<TblFoodReservationGroup>().GetFirstSync(a => a.User == user && (a.Temp && a.Type == (int)TblReservationGroupType.Letter));
                 _unitOfWork.GetRepository<TblFoodReservation>().DeleteRangeSync(a => a.Group == group.Id, user);
                 _unitOfWork.GetRepository<TblFoodReservationGroup>().DeleteSync(group.Id, user);
             }
@@ -82,7 +82,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                     User = user,
                     AccountNumber = accountNumber,
                     Date = DateTime.Now,
-                    Type = 2,
+                    Type = (int)TblReservationGroupType.Letter,
 
                 };
                 insertGroup.Confirm = !restaurantSingle.ConfirmReservation;
@@ -99,17 +99,16 @@ namespace AlvoFen.Areas.Reservation.Controllers
                 while (start <= endDate)
                 {
                     //********************* Type Of Person At Restaurant
-                    foreach (var type in Request.Form.AllKeys.Where(a => a.StartsWith("MealN")))
+                    foreach (var key in Request.Form.AllKeys.Where(a => a.StartsWith("MealN")))
                     {
 
-                        var meal = Convert.ToInt32(type.Split('-')[1]);
-                        var typeCountString = Request.Form[type];
-                        int typeCount = Convert.ToInt32(typeCountString);
-                        if (typeCount > 0)
+                        var meal = Convert.ToInt32(key.Split('-')[1]);
+                        int mealCount = Convert.ToInt32(Request.Form[key]);
+                        if (mealCount > 0)
                         {
                             var foodProgram = _db.TblRestaurantFoodPrograms.FirstOrDefault(a =>
                                 a.Restaurant == restaurant && a.Meal == meal && a.Date == start && a.Default == true);
-                            for (int i = 0; i < typeCount; i++)
+                            for (int i = 0; i < mealCount; i++)
                             {
                                 if (meal == 0 || foodProgram != null)
                                 {
@@ -119,9 +118,9 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                         Food = meal == 0 ? 0 : foodProgram.Food,
                                         Meal = meal,
                                         Restaurant = restaurant,
-                                        Person = -2,
+                                        Person = (int)Classes.Person.Unavailable,
                                         Group = insertGroup.Id,
-                                        Contract = -1,
+                                        Contract = (int)Classes.Contract.Unavailable,
                                         ItemNumber = i
 
                                     };
@@ -129,8 +128,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
                                 }
                                 else
                                 {
-                                    var meals = MealTitle(meal);
-                                    message.Msg = string.Format(Resources.Public.FoodProgramForMealInNull, new MD.PersianDateTime.PersianDateTime(start).ToString("yyyy/MM/dd"), meals);
+                                    message.Msg = string.Format(Resources.Public.FoodProgramForMealInNull, new PersianDateTime(start).ToString("yyyy/MM/dd"), MealTitle(meal));
                                     message.Result = false;
                                     message.Type = "error";
                                     return Json(message, JsonRequestBehavior.AllowGet);
@@ -145,7 +143,7 @@ namespace AlvoFen.Areas.Reservation.Controllers
 
                 if (listAdd.Any())
                 {
-                    var (result2, msg2) = _e.InsertRangeSync(listAdd, user);
+                    var (result2, msg2) = _reservationRepository.InsertRangeSync(listAdd, user);
                     message.Msg = result2 ? string.Format(" تعداد {0} نفر با غذای پیش فرض به درخواست افزوده شد.", listAdd.Count()) : msg2;
                     message.Id = insertGroup.Id;
                     message.Result = result2;
@@ -175,9 +173,9 @@ namespace AlvoFen.Areas.Reservation.Controllers
             int user = Convert.ToInt32(User.Identity.Name);
             TblUser _tblUser = _db.TblUsers.Find(user);
             ViewBag.UserGroup = _tblUser.Group;
-            if (_unitOfWork.GetRepository<TblFoodReservationGroup>().AnySync(a => a.User == user && (a.Temp && a.Type == 2)))
+            if (_unitOfWork.GetRepository<TblFoodReservationGroup>().AnySync(a => a.User == user && (a.Temp && a.Type == (int)TblReservationGroupType.Letter)))
             {
-                var group = _unitOfWork.GetRepository<TblFoodReservationGroup>().GetFirstSync(a => a.User == user && (a.Temp && a.Type == 2));
+                var group = _unitOfWork.GetRepository<TblFoodReservationGroup>().GetFirstSync(a => a.User == user && (a.Temp && a.Type == (int)TblReservationGroupType.Letter));
                 _unitOfWork.GetRepository<TblFoodReservation>().DeleteRangeSync(a => a.Group == group.Id, user);
                 _unitOfWork.GetRepository<TblFoodReservationGroup>().DeleteSync(group.Id, user);
             }
