@@ -27,7 +27,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
         public ActionResult R1Result(List<int> restaurant, List<int> status)
         {
             _db = new dbEntities();
-            var m = _db.TblBeds.Where(a=>restaurant.Contains((int)a.TblRoom.Restaurant)).Where(a=>status.Contains((int)a.Status));
+            var m = _db.TblBeds.Where(a=>restaurant.Contains(a.TblRoom.Restaurant)).Where(a=>status.Contains((int)a.Status));
             return PartialView(m);
         }
 
@@ -43,7 +43,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
         public ActionResult R2Result(List<int> restaurant, List<int> status)
         {
             _db = new dbEntities();
-            var m = _db.TblBeds.Where(a => restaurant.Contains((int)a.TblRoom.Restaurant)).Where(a => status.Contains((int)a.Status));
+            var m = _db.TblBeds.Where(a => restaurant.Contains(a.TblRoom.Restaurant)).Where(a => status.Contains((int)a.Status));
             return PartialView(m);
         }
 

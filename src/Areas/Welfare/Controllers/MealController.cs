@@ -88,7 +88,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             length = length == 0 ? 10 : length;
             orderBy = string.IsNullOrEmpty(orderBy) ? "Id desc" : orderBy.Substring(0, orderBy.Length - 1);
             var repository = _unitOfWork.GetRepository<TblMeal>();
-            var (data, count, filterCount) = !string.IsNullOrEmpty(searchValue) ? await repository.GetOrdered(a => a.Title.Contains(searchValue), orderBy, "", length, start) : await repository.GetOrdered(null, orderBy, "", length, start);
+            var (data, filteredCount, totalCount) = !string.IsNullOrEmpty(searchValue) ? await repository.GetOrdered(a => a.Title.Contains(searchValue), orderBy, "", length, start) : await repository.GetOrdered(null, orderBy, "", length, start);
             //Preparing data for show as datatable
             var dataSend = data.Select(a => new
             {
@@ -108,7 +108,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 Action = string.Format($"<a href='/Welfare/Meal/Edit/{a.Id}' class='text-success ml-2' ><i class='fas fa-edit fa-lg'></i></a> ")
             }).ToList();
             //Make a object for return resault as JSon by datatable plugin
-            var obj = new { draw, filterCount = filterCount.ToString(), count = count.ToString(), data = dataSend };
+            var obj = new { draw, filterCount = totalCount.ToString(), count = filteredCount.ToString(), data = dataSend };
             return Json(obj, JsonRequestBehavior.AllowGet);
         }
 
@@ -140,8 +140,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
                if (ModelState.IsValid)
                 {
                     int user = int.Parse(User.Identity.Name);
-                    var (resault, message) = await _unitOfWork.GetRepository<TblMeal>().Insert(entity, user);
-                    if (resault)
+                    var (result, message) = await _unitOfWork.GetRepository<TblMeal>().Insert(entity, user);
+                    if (result)
                     {
                         TempData["successMessage"] = string.Format(Resources.Public.CreateSuccessMessage, entity.Title);
                         return RedirectToAction("Index");
@@ -152,7 +152,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             }
             catch (Exception e)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message); ;
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
             return View(entity);
         }
@@ -182,8 +182,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 if (ModelState.IsValid)
                 {
                     int user = int.Parse(User.Identity.Name);
-                    var (resault, message) = await _unitOfWork.GetRepository<TblMeal>().Update(entity, user);
-                    if (resault)
+                    var (result, message) = await _unitOfWork.GetRepository<TblMeal>().Update(entity, user);
+                    if (result)
                     {
                         TempData["successMessage"] = string.Format(Resources.Public.EditSuccessMessage, entity.Title);
                         return RedirectToAction("Index");
@@ -194,7 +194,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             }
             catch (Exception e)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message); ;
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
             return View(entity);
         }
@@ -225,8 +225,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 if (ModelState.IsValid)
                 {
                     int user = int.Parse(User.Identity.Name);
-                    var (resault, message) = await _unitOfWork.GetRepository<TblMeal>().Delete(id, user);
-                    if (resault)
+                    var (result, message) = await _unitOfWork.GetRepository<TblMeal>().Delete(id, user);
+                    if (result)
                     {
                         TempData["successMessage"] = string.Format(Resources.Public.DeleteSuccessMessage);
                         return RedirectToAction("Index");
@@ -240,7 +240,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
             }
             catch (Exception e)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message); ;
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
             return RedirectToAction("Delete", new { id });
         }
@@ -248,12 +248,12 @@ namespace AlvoFen.Areas.Welfare.Controllers
         public string AddMealUser()
         {
             var users = _db.TblUsers.Where(a=>a.Group!=6);
-            var meals = new List<TblMealUser>();
+            var mealUsers = new List<TblMealUser>();
             for (int j = 0; j <= 5; j++)
             {
                 foreach (var u in users)
                 {
-                    meals.Add(new TblMealUser()
+                    mealUsers.Add(new TblMealUser()
                     {
                         Meal = j,
                         User = u.Id
@@ -261,16 +261,16 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 }
             }
             
-            _db.TblMealUsers.AddRange(meals);
+            _db.TblMealUsers.AddRange(mealUsers);
             _db.SaveChanges();
             return "true";
         }
         [AllowAnonymous]
         public bool CheckTimeMeal()
         {
-            foreach (var u in _db.TblMeals.ToList().Where(a => a.DeactivationDate < DateTime.Now))
+            foreach (var meal in _db.TblMeals.ToList().Where(a => a.DeactivationDate < DateTime.Now))
             {
-                u.Status = false;
+                meal.Status = false;
             }
             _db.SaveChanges();
             return true;

@@ -53,8 +53,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
             var i = 1;
 
-            var aaa = data?.GroupBy(a => a.Id).Select(a => new dt<int, string, du<int, int, string>[], int, string, string>(i++, "", a.OrderBy(item => item.Meal).GroupBy(item => item.Meal).Select(c => new du<int, int, string>(0, c.First().Meal, c.First().TblMeal.Title)).ToArray(), a.Count(), a.First().TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Title, a.First().TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.AccountNumber)).ToList();
-            var result = new y<string, string, string, List<dt<int, string, du<int, int, string>[], int, string, string>>>(draw, recordsTotal.ToString(), recordsFiltered.ToString(), aaa);
+            var rows = data?.GroupBy(a => a.Id).Select(a => new Tuple<int, string, Tuple<int, int, string>[], int, string, string>(i++, "", a.OrderBy(item => item.Meal).GroupBy(item => item.Meal).Select(c => new Tuple<int, int, string>(0, c.First().Meal, c.First().TblMeal.Title)).ToArray(), a.Count(), a.First().TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Title, a.First().TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.AccountNumber)).ToList();
+            var result = new DataTablesResponse<string, string, string, List<Tuple<int, string, Tuple<int, int, string>[], int, string, string>>>(draw, recordsTotal.ToString(), recordsFiltered.ToString(), rows);
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 
@@ -84,8 +84,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
             var i = 1;
 
-            var aaa = data.Select(a => new dv<int, string, int, string, string, string>(i++, "", a.Meal, a.TblMeal.Title, a.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Title, a.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.AccountNumber)).ToList();
-            var result = new y<string, string, string, List<dv<int, string, int, string, string, string>>>(draw, recordsTotal.ToString(), recordsFiltered.ToString(), aaa);
+            var rows = data.Select(a => new Tuple<int, string, int, string, string, string>(i++, "", a.Meal, a.TblMeal.Title, a.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.Title, a.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.AccountNumber)).ToList();
+            var result = new DataTablesResponse<string, string, string, List<Tuple<int, string, int, string, string, string>>>(draw, recordsTotal.ToString(), recordsFiltered.ToString(), rows);
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 

@@ -57,16 +57,16 @@ namespace AlvoFen.Areas.Welfare.Controllers
             }
 
 
-            var db = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.Id == contract,
+            var tblContract = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.Id == contract,
                 includeProperties: "TblContractor");
             TblRestaurant rest = await _unitOfWork.GetRepository<TblRestaurant>().GetFirst(a => a.Id == restaurant);
-            dm<string, int, string, string, string> p = new dm<string, int, string, string, string>(
+            Tuple<string, int, string, string, string> header = new Tuple<string, int, string, string, string>(
                 Statics.MonthName(month),
-                year, db.Title, db.TblContractor.Title, rest.Title
+                year, tblContract.Title, tblContract.TblContractor.Title, rest.Title
             );
-            bd<List<FoodsReport6>, dm<string, int, string, string, string>> bd =
-                new bd<List<FoodsReport6>, dm<string, int, string, string, string>>(foodsReports2, p);
-            TempData["res"] = new JavaScriptSerializer().Serialize(bd);
+            Tuple<List<FoodsReport6>, Tuple<string, int, string, string, string>> reportData =
+                new Tuple<List<FoodsReport6>, Tuple<string, int, string, string, string>>(foodsReports2, header);
+            TempData["res"] = new JavaScriptSerializer().Serialize(reportData);
 
             return PartialView();
         }

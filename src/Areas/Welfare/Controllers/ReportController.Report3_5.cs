@@ -22,7 +22,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
 
             try
             {
-                var db = _db.TblFoodReservations
+                var reservations = _db.TblFoodReservations
                     .AsNoTracking()
                     .Where(
                         a => 
@@ -48,13 +48,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
                             .Office
                     }).ToList();
 
-                if (!db.Any())
+                if (!reservations.Any())
                 {
                     TempData["errorToast"] = "در بازه زمانی انتخاب شده هیچ داده ای وجود ندارد.";
                     return PartialView("_Message");
                 }
 
-                var a2 = db.GroupBy(g => new { g.Office, g.Meal }).Select(a => new Report3_2Model
+                var officeMealRows = reservations.GroupBy(g => new { g.Office, g.Meal }).Select(a => new Report3_2Model
                 {
                     Meal = a.First().Meal,
                     MealTitle = a.First().MealTitle,
@@ -65,10 +65,10 @@ namespace AlvoFen.Areas.Welfare.Controllers
                     Sum = a.Sum(s => s.Price)
                 }).ToList();
 
-                var t3 = new List<Report3_2Model>();
-                foreach (var a in a2.ToList())
+                var rows = new List<Report3_2Model>();
+                foreach (var a in officeMealRows.ToList())
                 {
-                    var t4 = new Report3_2Model
+                    var amountRow = new Report3_2Model
                     {
                         Meal = 100000,
                         MealTitle = "مبلغ",
@@ -78,11 +78,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
                         Sum = decimal.Zero
                     };
 
-                    t3.Add(t4);
+                    rows.Add(amountRow);
                 }
 
-                t3.AddRange(a2);
-                t3 = t3.OrderBy(a => a.Meal).ToList();
+                rows.AddRange(officeMealRows);
+                rows = rows.OrderBy(a => a.Meal).ToList();
 
                 var title = new Tuple<string, string, string, string>(new PersianDateTime(startDate).ToString("yyyy/MM/dd"),
                     new PersianDateTime(endDate).ToString("yyyy/MM/dd"), "",
@@ -90,7 +90,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                     new PersianDateTime(startDate).ToString("yyyy/MM/dd") + " تا تاریخ " +
                     new PersianDateTime(endDate).ToString("yyyy/MM/dd"));
 
-                var res = new Tuple<List<Report3_2Model>, Tuple<string, string, string, string>>(t3, title);
+                var res = new Tuple<List<Report3_2Model>, Tuple<string, string, string, string>>(rows, title);
 
                 var serializer = new JavaScriptSerializer {MaxJsonLength = int.MaxValue};
 
@@ -109,27 +109,27 @@ namespace AlvoFen.Areas.Welfare.Controllers
         public ActionResult GetReport3_5()
         {
             #region Report 3_5
-            var st = StiReport.CreateNewReport();
+            var report = StiReport.CreateNewReport();
 
             //Load report from url
             var filePath = Server.MapPath(@"~/Content/Reports/Report3-5.mrt");
 
-            st.Load(filePath);
+            report.Load(filePath);
 
             if (TempData["res"] == null)
                 return ReportDataMissing();
             //Create new DataSet object
             var dataSet = StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
 
-            st.Dictionary.Databases.Clear();
-            st.Dictionary.DataSources.Clear();
+            report.Dictionary.Databases.Clear();
+            report.Dictionary.DataSources.Clear();
 
             //Register DataSet object
-            st.RegData(dataSet);
+            report.RegData(dataSet);
 
-            st.Dictionary.Synchronize();
+            report.Dictionary.Synchronize();
 
-            return StiMvcViewer.GetReportResult(st);
+            return StiMvcViewer.GetReportResult(report);
             #endregion
         }
 

@@ -44,29 +44,28 @@ namespace AlvoFen.Areas.Welfare.Controllers
                .Sum(ss => ss.TblContractPriceSeriesFoods.Where(w =>
                w.TblContractFood.Food == a.Food).Sum(s => s.Price))
             }).OrderBy(a => a.AccountNumber).ToList();
-            var contractType = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.Id == contract, "", "TblContractor");
-            var res = _unitOfWork.GetRepository<TblRestaurant>().GetSync(a => restaurant.Contains(a.Id)).ToList();
-            string resName = string.Join("،", res.Select(a => a.Title));
-            var aa = new
+            var tblContract = await _unitOfWork.GetRepository<TblContract>().GetFirst(a => a.Id == contract, "", "TblContractor");
+            var restaurants = _unitOfWork.GetRepository<TblRestaurant>().GetSync(a => restaurant.Contains(a.Id)).ToList();
+            string restaurantNames = string.Join("،", restaurants.Select(a => a.Title));
+            var header = new
             {
-                Header = $"فرم تسویه حساب {Statics.MonthName(month)} ماه سال {year} پیمان {contractType.Title} {contractType.TblContractor.Title} در رستوران {resName}",
+                Header = $"فرم تسویه حساب {Statics.MonthName(month)} ماه سال {year} پیمان {tblContract.Title} {tblContract.TblContractor.Title} در رستوران {restaurantNames}",
                 MonthName = Statics.MonthName(month),
                 Year = year,
-                ContractName = contractType.Title,
-                ContractorName = contractType.TblContractor.Title,
+                ContractName = tblContract.Title,
+                ContractorName = tblContract.TblContractor.Title,
                 P1 = "",
             };
             var finalData = new
             {
                 Data = list,
-                Header = aa
+                Header = header
             };
             JavaScriptSerializer jsSerializer = new JavaScriptSerializer
             {
                 MaxJsonLength = Int32.MaxValue
             };
-            var data2 = jsSerializer.Serialize(finalData);
-            TempData["res"] = data2;
+            TempData["res"] = jsSerializer.Serialize(finalData);
             return PartialView();
         }
         public ActionResult GetReport2()
@@ -164,7 +163,7 @@ namespace AlvoFen.Areas.Welfare.Controllers
                      .OrderBy(a => a.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.TblOfficeDepartment.TblOffice.TblManagement.Subsidiary)
                      .ThenBy(a => a.TblFoodReservationGroup.TblOfficeDepartmentAccountNumber.AccountNumber)
                      .ToList();
-            var price = _db.TblContractPriceSeries.Single(a => a.Id == priceSeris);
+            var priceSeries = _db.TblContractPriceSeries.Single(a => a.Id == priceSeris);
 
             if (!data.Any())
             {
@@ -184,16 +183,16 @@ namespace AlvoFen.Areas.Welfare.Controllers
                w.TblContractFood.Food == a.Food).Sum(s => s.Price))
             }).ToList();
 
-            var contractType = _unitOfWork.GetRepository<TblContract>().GetFirstSync(a => a.Id == contract, "", "TblContractor");
-            var res = _unitOfWork.GetRepository<TblRestaurant>().GetSync(a => restaurant.Contains(a.Id)).ToList();
-            string resName = string.Join("،", res.Select(a => a.Title));
-            var aa = new
+            var tblContract = _unitOfWork.GetRepository<TblContract>().GetFirstSync(a => a.Id == contract, "", "TblContractor");
+            var restaurants = _unitOfWork.GetRepository<TblRestaurant>().GetSync(a => restaurant.Contains(a.Id)).ToList();
+            string restaurantNames = string.Join("،", restaurants.Select(a => a.Title));
+            var header = new
             {
-                Header = $"فرم تسویه حساب {Statics.MonthName(month)} ماه سال {year}  از تاریخ {new PersianDateTime(startDate).ToString("yyyy/MM/dd")} تا {new PersianDateTime(endDate).ToString("yyyy/MM/dd")} پیمان {contractType.Title} {contractType.TblContractor.Title} در رستوران {resName}، سری قیمت {price.Title}",
+                Header = $"فرم تسویه حساب {Statics.MonthName(month)} ماه سال {year}  از تاریخ {new PersianDateTime(startDate).ToString("yyyy/MM/dd")} تا {new PersianDateTime(endDate).ToString("yyyy/MM/dd")} پیمان {tblContract.Title} {tblContract.TblContractor.Title} در رستوران {restaurantNames}، سری قیمت {priceSeries.Title}",
                 MonthName = Statics.MonthName(month),
                 Year = year,
-                ContractName = contractType.Title,
-                ContractorName = contractType.TblContractor.Title,
+                ContractName = tblContract.Title,
+                ContractorName = tblContract.TblContractor.Title,
                 P1 = "",
                 P2 = new PersianDateTime(DateTime.Now).ToString("yyyy/MM/dd HH:mm"),
                 Unit = _db.TblUsers.First(a => a.Id == user).TblPerson.Fullname() + " / " + ip,
@@ -206,14 +205,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var finalData = new
             {
                 Data = list,
-                Header = aa
+                Header = header
             };
             JavaScriptSerializer jsSerializer = new JavaScriptSerializer
             {
                 MaxJsonLength = Int32.MaxValue
             };
-            var data2 = jsSerializer.Serialize(finalData);
-            TempData["res"] = data2;
+            TempData["res"] = jsSerializer.Serialize(finalData);
             return PartialView();
         }
 

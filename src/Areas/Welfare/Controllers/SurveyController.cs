@@ -67,25 +67,25 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var skip = Convert.ToInt32(Request["start"]);
             var take = Convert.ToInt32(Request["length"]);
             var draw = Request["draw"];
-            var resultWhere = "";
-            foreach (var itemInput in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
+            var orderBy = "";
+            foreach (var key in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
-                if (itemInput.EndsWith("[column]"))
+                if (key.EndsWith("[column]"))
                 {
-                    resultWhere +=
-                        Request["columns[" + Request[itemInput] + "][name]"] + " ";
+                    orderBy +=
+                        Request["columns[" + Request[key] + "][name]"] + " ";
                 }
-                else if (itemInput.EndsWith("[dir]"))
+                else if (key.EndsWith("[dir]"))
                 {
-                    resultWhere += Request[itemInput] + ",";
+                    orderBy += Request[key] + ",";
 
                 }
             }
 
             take = take == 0 ? 100 : take;
-            resultWhere = string.IsNullOrEmpty(resultWhere) ? "Id desc" : resultWhere.Substring(0, resultWhere.Length - 1);
-            var (Response, TotalRecords, TotalDisplayRecords) = _unitOfWork.GetRepository<TblSurveyResponse>()
-                .GetOrderedSyncNoTracking(expr, resultWhere, @"TblFoodReservation,
+            orderBy = string.IsNullOrEmpty(orderBy) ? "Id desc" : orderBy.Substring(0, orderBy.Length - 1);
+            var (responses, filteredCount, totalCount) = _unitOfWork.GetRepository<TblSurveyResponse>()
+                .GetOrderedSyncNoTracking(expr, orderBy, @"TblFoodReservation,
                                        TblRestaurant,TblFood,TblMeal,
                                         TblUser.TblPerson,
                                         TblSurveyQuestion.TblSurvey,
@@ -93,11 +93,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
                                        TblSurveyQuestion
                                         "
                                        , take, skip);
-            var data = Response?.Select(a => new
+            var data = responses?.Select(a => new
             {
                 a.Id,
                 RowNumber = a.Id,
-                Time = new PersianDateTime((DateTime)a.Time).ToString("yyyy/MM/dd HH:mm", null),
+                Time = new PersianDateTime(a.Time).ToString("yyyy/MM/dd HH:mm", null),
                 Date= new PersianDateTime(a.Date).ToString("yyyy/MM/dd", null),
                 a.Question,
                 QuestionTitle = a.TblSurveyQuestion.Title,
@@ -124,8 +124,8 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 GraphData = graph.Select(a => a.Count),
                 // ReSharper restore PossibleMultipleEnumeration
                 draw,
-                recordsTotal = TotalDisplayRecords.ToString(),
-                recordsFiltered = TotalRecords.ToString(),
+                recordsTotal = totalCount.ToString(),
+                recordsFiltered = filteredCount.ToString(),
                 data
             };
             var all = Json(json, JsonRequestBehavior.AllowGet);
@@ -136,10 +136,10 @@ namespace AlvoFen.Areas.Welfare.Controllers
         [Authorize]
         public async Task<ActionResult> Poll(int id = 2)
         {
-            var idCode = Convert.ToInt32(User.Identity.Name);
+            var user = Convert.ToInt32(User.Identity.Name);
             if (id == 4)
             {
-                var apiUrl = Public.apiurl + $"/booking/bookingexistbyid/{idCode}";
+                var apiUrl = Public.apiurl + $"/booking/bookingexistbyid/{user}";
                 using (HttpClient client = new HttpClient())
                 {
                     try
@@ -181,10 +181,10 @@ namespace AlvoFen.Areas.Welfare.Controllers
             var user = Convert.ToInt32(User.Identity.Name);
             var list = new List<TblSurveyResponse>();
           
-            foreach (var itemRquest in Request.Form.AllKeys.Where(a=>a.StartsWith("Question")))
+            foreach (var key in Request.Form.AllKeys.Where(a=>a.StartsWith("Question")))
             {
-                var question = Convert.ToInt32(itemRquest.Split('-')[1]);
-                var option = Convert.ToInt32(Request[itemRquest]);
+                var question = Convert.ToInt32(key.Split('-')[1]);
+                var option = Convert.ToInt32(Request[key]);
                 var answer = Request["Answer-" + question];
                 var response = new TblSurveyResponse() { Answer = answer, FoodReservation = null, Option = option, Question = question,
                     Survey = survey, Time = DateTime.Now, User = user ,Date= startDate??DateTime.Now, Restaurant=restaurants,Meal=meals,Food=food};
@@ -229,10 +229,10 @@ namespace AlvoFen.Areas.Welfare.Controllers
                 return Json(item, JsonRequestBehavior.AllowGet);
             }
 
-            foreach (var itemRquest in Request.Form.AllKeys.Where(a => a.StartsWith("Question")))
+            foreach (var key in Request.Form.AllKeys.Where(a => a.StartsWith("Question")))
             {
-                var question = Convert.ToInt32(itemRquest.Split('-')[1]);
-                var option = Convert.ToInt32(Request[itemRquest]);
+                var question = Convert.ToInt32(key.Split('-')[1]);
+                var option = Convert.ToInt32(Request[key]);
                 var answer = Request["Answer-" + question];
                 var response = new TblSurveyResponse()
                 {
@@ -297,9 +297,9 @@ namespace AlvoFen.Areas.Welfare.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var result = new TblSurveyQuestion() { Survey = survey, Title = title, Necessary = necessary,Anatomical=anatomical };
-                    var (resultInsert, detailInsertAward) = await _unitOfWork.GetRepository<TblSurveyQuestion>().Insert(result, user);
-                    item.Msg = resultInsert ? string.Format(Public.AddSuccessMessage, "ایجاد پرسش") : string.Format(Public.AddErrorMessage, "ایجاد پرسش", detailInsertAward);
+                    var question = new TblSurveyQuestion() { Survey = survey, Title = title, Necessary = necessary,Anatomical=anatomical };
+                    var (resultInsert, detailInsert) = await _unitOfWork.GetRepository<TblSurveyQuestion>().Insert(question, user);
+                    item.Msg = resultInsert ? string.Format(Public.AddSuccessMessage, "ایجاد پرسش") : string.Format(Public.AddErrorMessage, "ایجاد پرسش", detailInsert);
                     item.Result = resultInsert;
                     item.Type = resultInsert ? "success" : "error";
                 }
@@ -331,13 +331,13 @@ namespace AlvoFen.Areas.Welfare.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var result = await _unitOfWork.GetRepository<TblSurveyQuestion>().GetSingle(a => a.Id == id, "", "");
-                    result.Anatomical = anatomical;
-                    result.Necessary = necessary;
-                    result.Title = title;
-                    result.Status = status;
-                    var (resultUpdate, detailUpdateAward) = await _unitOfWork.GetRepository<TblSurveyQuestion>().Update(result, user);
-                    item.Msg = resultUpdate ? string.Format(Public.EditSuccessMessage, "پرسش") : string.Format(Public.EditErrorMessage, "پرسش", detailUpdateAward);
+                    var question = await _unitOfWork.GetRepository<TblSurveyQuestion>().GetSingle(a => a.Id == id, "", "");
+                    question.Anatomical = anatomical;
+                    question.Necessary = necessary;
+                    question.Title = title;
+                    question.Status = status;
+                    var (resultUpdate, detailUpdate) = await _unitOfWork.GetRepository<TblSurveyQuestion>().Update(question, user);
+                    item.Msg = resultUpdate ? string.Format(Public.EditSuccessMessage, "پرسش") : string.Format(Public.EditErrorMessage, "پرسش", detailUpdate);
                     item.Result = resultUpdate;
                     item.Type = resultUpdate ? "success" : "error";
                 }
@@ -404,9 +404,9 @@ namespace AlvoFen.Areas.Welfare.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var result = new TblSurveyQuestionOption() { Question = question, Title = title ,Status=true};
-                    var (resultInsert, detailInsertAward) = await _unitOfWork.GetRepository<TblSurveyQuestionOption>().Insert(result, user);
-                    item.Msg = resultInsert ? string.Format(Public.AddSuccessMessage, "ایجاد پاسخ") : string.Format(Public.AddErrorMessage, "ایجاد پاسخ", detailInsertAward);
+                    var option = new TblSurveyQuestionOption() { Question = question, Title = title ,Status=true};
+                    var (resultInsert, detailInsert) = await _unitOfWork.GetRepository<TblSurveyQuestionOption>().Insert(option, user);
+                    item.Msg = resultInsert ? string.Format(Public.AddSuccessMessage, "ایجاد پاسخ") : string.Format(Public.AddErrorMessage, "ایجاد پاسخ", detailInsert);
                     item.Result = resultInsert;
                     item.Type = resultInsert ? "success" : "error";
                 }
@@ -438,11 +438,11 @@ namespace AlvoFen.Areas.Welfare.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var result = await _unitOfWork.GetRepository<TblSurveyQuestionOption>().GetSingle(a => a.Id == id, "", "");
-                    result.Title = title;
-                    result.Status = status;
-                    var (resultUpdate, detailUpdateAward) = await _unitOfWork.GetRepository<TblSurveyQuestionOption>().Update(result, user);
-                    item.Msg = resultUpdate ? string.Format(Public.EditSuccessMessage, "پاسخ") : string.Format(Public.EditErrorMessage, "پاسخ", detailUpdateAward);
+                    var option = await _unitOfWork.GetRepository<TblSurveyQuestionOption>().GetSingle(a => a.Id == id, "", "");
+                    option.Title = title;
+                    option.Status = status;
+                    var (resultUpdate, detailUpdate) = await _unitOfWork.GetRepository<TblSurveyQuestionOption>().Update(option, user);
+                    item.Msg = resultUpdate ? string.Format(Public.EditSuccessMessage, "پاسخ") : string.Format(Public.EditErrorMessage, "پاسخ", detailUpdate);
                     item.Result = resultUpdate;
                     item.Type = resultUpdate ? "success" : "error";
                 }
