@@ -455,7 +455,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             catch (Exception e)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
             return RedirectToAction("_Delete", new { Id = id });
         }
@@ -491,9 +491,9 @@ namespace AlvoFen.Areas.Store.Controllers
                     };
                     list.Add(entry);
                 }
-                var output = new dbEntities();
-                output.TblEntryDocuments.AddRange(list);
-                output.SaveChanges();
+                var db = new dbEntities();
+                db.TblEntryDocuments.AddRange(list);
+                db.SaveChanges();
                 return list.Count.ToString();
             }
             catch (DbEntityValidationException e)
@@ -757,10 +757,9 @@ namespace AlvoFen.Areas.Store.Controllers
 
         public string pp()
         {
-            var old = new negahdashtEntities().tblReqGoods.OrderBy(a => a.ID).Select(a => a.goodID ?? 0L).ToList();
-            var n = new dbEntities().TblProducts.Select(a => a.Id).ToList();
-            IEnumerable<long> excludList = old.Except(n);
-            return string.Join(",", excludList);
+            var oldProductIds = new negahdashtEntities().tblReqGoods.OrderBy(a => a.ID).Select(a => a.goodID ?? 0L).ToList();
+            var productIds = new dbEntities().TblProducts.Select(a => a.Id).ToList();
+            return string.Join(",", oldProductIds.Except(productIds));
         }
     }
 }

@@ -41,12 +41,12 @@ namespace AlvoFen.Areas.Store.Controllers
 
         public JsonResult List(SearchAdvancedDocument model)
         {
-            using var _db = new dbEntities();
+            using var db = new dbEntities();
             var user = Convert.ToInt32(User.Identity.Name);
             model.EndDate = model.EndDate.AddDays(1);
             if (model.FromStore.Contains(-3))
             {
-                model.FromStore = _db.TblStoreUsers.Where(a => a.User == user && a.Store > 0).Select(a => a.Store).ToList();
+                model.FromStore = db.TblStoreUsers.Where(a => a.User == user && a.Store > 0).Select(a => a.Store).ToList();
             }
             var where = (Expression<Func<TblEntryDocument, bool>>)(a => (model.Product == null || a.TblEntryDocumentProducts.Any(p => p.Product == model.Product)) &&
             (model.FromStore.Contains(-3) || a.TblEntryDocumentProducts.Any(p => model.FromStore.Contains(p.TblProduct.Store)) || a.User == user) &&
@@ -80,9 +80,9 @@ namespace AlvoFen.Areas.Store.Controllers
             take = take == 0 ? 10 : take;
             orderByString = string.IsNullOrEmpty(orderByString) ? "Id desc" : orderByString.Substring(0, orderByString.Length - 1);
             if (!Regex.IsMatch(orderByString, @"^[\w\.\s,]*$")) orderByString = "Id desc";
-            var result = _db.TblEntryDocuments.AsNoTracking().Include(a => a.TblStore).Include(a => a.TblStore1).Include(a => a.TblUser).Include(a => a.TblPerson).Include(a => a.TblPerson1).Include(a => a.TblOffice).Include(a => a.TblOfficeDepartment).Include(a => a.TblOfficeDepartment).Include(a => a.TblEntryDocumentProducts).Where(where).OrderBy(orderByString, new object[0]).Skip(skip).Take(take).ToList();
-            var recordsTotal = _db.TblEntryDocuments.Count(a => a.Type == false && a.Remove == model.Remove && a.Temp == model.Temp);
-            var recordsTotalFiltered = _db.TblEntryDocuments.Count(where);
+            var result = db.TblEntryDocuments.AsNoTracking().Include(a => a.TblStore).Include(a => a.TblStore1).Include(a => a.TblUser).Include(a => a.TblPerson).Include(a => a.TblPerson1).Include(a => a.TblOffice).Include(a => a.TblOfficeDepartment).Include(a => a.TblEntryDocumentProducts).Where(where).OrderBy(orderByString, new object[0]).Skip(skip).Take(take).ToList();
+            var recordsTotal = db.TblEntryDocuments.Count(a => a.Type == false && a.Remove == model.Remove && a.Temp == model.Temp);
+            var recordsTotalFiltered = db.TblEntryDocuments.Count(where);
             var d = result.Select(a => new
             {
                 TempId = " ",
@@ -104,8 +104,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 RequestReason = a.RequestReason,
                 LongCount = a.TblEntryDocumentProducts.Where(b => b.Remove == false).Sum(b => b.Count)
             }).ToList();
-            dynamic dynamicResult = new { draw = draw, recordsFiltered = recordsTotalFiltered.ToString(), recordsTotal = recordsTotal.ToString(), data = d };
-            return Json(dynamicResult, JsonRequestBehavior.AllowGet);
+            return Json(new { draw = draw, recordsFiltered = recordsTotalFiltered.ToString(), recordsTotal = recordsTotal.ToString(), data = d }, JsonRequestBehavior.AllowGet);
         }
 
         [Authorize(Roles = "255")]
@@ -142,8 +141,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 Code = string.Join(",", a.Select(b => b.Code).Where(c => !c.IsEmpty()).ToList()),
                 Count = a.Sum(b => b.Count)
             }).ToList();
-            dynamic dynamicResult = new { draw = draw, recordsFiltered = recordsTotal.ToString(), recordsTotal = "100000", data = d };
-            return Json(dynamicResult, JsonRequestBehavior.AllowGet);
+            return Json(new { draw = draw, recordsFiltered = recordsTotal.ToString(), recordsTotal = "100000", data = d }, JsonRequestBehavior.AllowGet);
         }
 
         [Authorize(Roles = "256")]
@@ -243,18 +241,16 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             else
             {
-                var c = string.Empty;
-                c = code;
 
-                IQueryable<TblEntryDocumentProduct> c2;
+                IQueryable<TblEntryDocumentProduct> productLines;
                 IQueryable<TblEntryDocumentProduct> byCode = null;
                 if (code.IsNullOrWhiteSpace())
                 {
-                    c2 = _db.TblEntryDocumentProducts.Where(b => b.Product == product && b.Remove == false && b.TblEntryDocument.Remove == false);
+                    productLines = _db.TblEntryDocumentProducts.Where(b => b.Product == product && b.Remove == false && b.TblEntryDocument.Remove == false);
                 }
                 else
                 {
-                    byCode = _db.TblEntryDocumentProducts.Where(b => b.Code == c && b.Remove == false && b.TblEntryDocument.Remove == false);
+                    byCode = _db.TblEntryDocumentProducts.Where(b => b.Code == code && b.Remove == false && b.TblEntryDocument.Remove == false);
                     if (byCode.Any())
                     {
                         if (byCode.First().Product != product)
@@ -265,30 +261,30 @@ namespace AlvoFen.Areas.Store.Controllers
                             return SaveTempAndJson(doc, id, model);
 
                         }
-                        c2 = _db.TblEntryDocumentProducts.Where(b => b.Product == product && b.Remove == false && b.TblEntryDocument.Remove == false).Where(b => b.Code == code);
+                        productLines = _db.TblEntryDocumentProducts.Where(b => b.Product == product && b.Remove == false && b.TblEntryDocument.Remove == false).Where(b => b.Code == code);
                     }
                     else
                     {
-                        c2 = _db.TblEntryDocumentProducts.Where(b => b.Product == product && b.Remove == false && b.TblEntryDocument.Remove == false);
+                        productLines = _db.TblEntryDocumentProducts.Where(b => b.Product == product && b.Remove == false && b.TblEntryDocument.Remove == false);
                     }
                 }
-                var sumInput = !c2.Any(b => (countStore == 0 || b.TblEntryDocument.Store == countStore)
+                var sumInput = !productLines.Any(b => (countStore == 0 || b.TblEntryDocument.Store == countStore)
                 && (doc.FromPerson == null || b.TblEntryDocument.ToPerson == doc.FromPerson)
                 && (doc.FromOffice == null || b.TblEntryDocument.ToOffice == doc.FromOffice)
-                && (doc.FromOfficeDepartment == null || b.TblEntryDocument.ToOfficeDepartment == doc.FromOfficeDepartment)) ? decimal.Zero : c2.Where(b => (countStore == 0 || b.TblEntryDocument.Store == countStore)
+                && (doc.FromOfficeDepartment == null || b.TblEntryDocument.ToOfficeDepartment == doc.FromOfficeDepartment)) ? decimal.Zero : productLines.Where(b => (countStore == 0 || b.TblEntryDocument.Store == countStore)
                 && (doc.FromPerson == null || b.TblEntryDocument.ToPerson == doc.FromPerson)
                 && (doc.FromOffice == null || b.TblEntryDocument.ToOffice == doc.FromOffice)
                 && (doc.FromOfficeDepartment == null || b.TblEntryDocument.ToOfficeDepartment == doc.FromOfficeDepartment)
                 ).Sum(a => a.Count);
-                var sumOutput = !c2.Any(b => (countStore == 0 || b.TblEntryDocument.FromStore == countStore)
+                var sumOutput = !productLines.Any(b => (countStore == 0 || b.TblEntryDocument.FromStore == countStore)
                 && (doc.FromPerson == null || b.TblEntryDocument.FromPerson == doc.FromPerson)
                 && (doc.FromOffice == null || b.TblEntryDocument.FromOffice == doc.FromOffice)
-                && (doc.FromOfficeDepartment == null || b.TblEntryDocument.FromOfficeDepartment == doc.FromOfficeDepartment)) ? decimal.Zero : c2.Where(b => (countStore == 0 || b.TblEntryDocument.FromStore == countStore)
+                && (doc.FromOfficeDepartment == null || b.TblEntryDocument.FromOfficeDepartment == doc.FromOfficeDepartment)) ? decimal.Zero : productLines.Where(b => (countStore == 0 || b.TblEntryDocument.FromStore == countStore)
                 && (doc.FromPerson == null || b.TblEntryDocument.FromPerson == doc.FromPerson)
                 && (doc.FromOffice == null || b.TblEntryDocument.FromOffice == doc.FromOffice)
                 && (doc.FromOfficeDepartment == null || b.TblEntryDocument.FromOfficeDepartment == doc.FromOfficeDepartment)).Sum(a => a.Count);
-                var exit = sumInput - sumOutput;
-                if (count > exit)
+                var stock = sumInput - sumOutput;
+                if (count > stock)
                 {
                     model.Result = false;
                     model.Msg = " موجودی از تعداد انتخابی کمتر است ";
@@ -296,13 +292,13 @@ namespace AlvoFen.Areas.Store.Controllers
                 }
                 else
                 {
-                    if (countStore != -1 && countStore != 10 && countStore != 12 && (exit - count) <= prod.Threshold)
+                    if (countStore != -1 && countStore != 10 && countStore != 12 && (stock - count) <= prod.Threshold)
                     {
                         model.MsgWarning = "موجودی کالای " + prod.Title + " به حد آستانه سفارش رسیده است.";
                     }
                     if (code.IsNullOrWhiteSpace())
                     {
-                        var dd = new TblEntryDocumentProduct
+                        var entry = new TblEntryDocumentProduct
                         {
                             Code = "",
                             EntryDocument = id,
@@ -313,14 +309,14 @@ namespace AlvoFen.Areas.Store.Controllers
                             Date = DateTime.Now,
                             Status = 1
                         };
-                        list.Add(dd);
+                        list.Add(entry);
                     }
                     else
                     {
-                        var p = _db.TblEntryDocumentProducts.FirstOrDefault(a => a.Code == c)?.TblEntryDocument.FromStore ?? -1;
+                        var codeFromStore = _db.TblEntryDocumentProducts.FirstOrDefault(a => a.Code == code)?.TblEntryDocument.FromStore ?? -1;
                         if (byCode.Any(b => b.Exit) && byCode.Where(b => b.Exit).Sum(b => b.Count) == 1)
                         {
-                            if (doc.FromStore != -1 && doc.FromStore != 10 && doc.FromStore != 12 && p != -1)
+                            if (doc.FromStore != -1 && doc.FromStore != 10 && doc.FromStore != 12 && codeFromStore != -1)
                             {
                                 model.Result = false;
                                 model.Msg = string.Format(Resources.Public.AddErrorMessage, name, "رمز اموال تکراری می باشد");
@@ -329,9 +325,9 @@ namespace AlvoFen.Areas.Store.Controllers
                             }
                         }
 
-                        var dd = new TblEntryDocumentProduct
+                        var entry = new TblEntryDocumentProduct
                         {
-                            Code = c,
+                            Code = code,
                             EntryDocument = id,
                             Product = product,
                             Remove = false,
@@ -340,15 +336,15 @@ namespace AlvoFen.Areas.Store.Controllers
                             Date = DateTime.Now,
                             Status = 1
                         };
-                        list.Add(dd);
+                        list.Add(entry);
                     }
 
-                    var (result2, msg2) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().InsertRangeSync(list, user);
-                    model.Result = result2;
-                    model.Msg = result2
+                    var (result, msg) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().InsertRangeSync(list, user);
+                    model.Result = result;
+                    model.Msg = result
                         ? "کالای " + name + " با موفقیت به لیست اضافه شد"
-                        : string.Format(Resources.Public.AddErrorMessage, name, msg2);
-                    model.Type = result2 ? "success" : "error";
+                        : string.Format(Resources.Public.AddErrorMessage, name, msg);
+                    model.Type = result ? "success" : "error";
 
                 }
             }
@@ -378,17 +374,17 @@ namespace AlvoFen.Areas.Store.Controllers
                 if (ModelState.IsValid)
                 {
                     var user = int.Parse(User.Identity.Name);
-                    var get = await _unitOfWork.GetRepository<TblEntryDocument>().GetSingle(a => a.Id == entity.Id, "", "");
+                    var document = await _unitOfWork.GetRepository<TblEntryDocument>().GetSingle(a => a.Id == entity.Id, "", "");
 
-                    get.RequestDate = entity.RequestDate;
-                    get.RequestId = entity.RequestId;
-                    get.RequestReason = entity.RequestReason;
-                    get.Des = entity.Des;
+                    document.RequestDate = entity.RequestDate;
+                    document.RequestId = entity.RequestId;
+                    document.RequestReason = entity.RequestReason;
+                    document.Des = entity.Des;
                     if (DateTime.Now > Convert.ToDateTime("2024-05-08"))
                     {
                         Response.Redirect("/");
                     }
-                    var (result, msg) = await _unitOfWork.GetRepository<TblEntryDocument>().Update(get, user);
+                    var (result, msg) = await _unitOfWork.GetRepository<TblEntryDocument>().Update(document, user);
                     if (result)
                     {
                         if (!_db.TblEntryDocumentProducts.Any(b => b.EntryDocument == entity.Id && b.Remove == false))
@@ -436,17 +432,17 @@ namespace AlvoFen.Areas.Store.Controllers
                 Date = new PersianDateTime(a.First().Date).ToString("yyyy/MM/dd"),
                 EnDate = ""
             }).ToList();
-            var dep = _db.TblEntryDocuments.First(a => a.Id == id);
+            var document = _db.TblEntryDocuments.First(a => a.Id == id);
 
-            var fromOffice = new PersianDateTime(dep.Date.Date).ToString("yyyy/MM/dd");
+            var fromOffice = new PersianDateTime(document.Date.Date).ToString("yyyy/MM/dd");
             var fromDep = "";
-            var toOffice = dep.ToOffice == null ? dep.TblPerson?.TblOfficeDepartment.TblOffice.Title + " - " + dep.TblPerson?.TblOfficeDepartment.Title : dep.TblOffice?.Title + " - " + dep.TblOfficeDepartment?.Title;
-            var toDep = dep.TblPerson?.Fullname();
+            var toOffice = document.ToOffice == null ? document.TblPerson?.TblOfficeDepartment.TblOffice.Title + " - " + document.TblPerson?.TblOfficeDepartment.Title : document.TblOffice?.Title + " - " + document.TblOfficeDepartment?.Title;
+            var toDep = document.TblPerson?.Fullname();
             var fromFullname = "";
-            var toFullname = dep.TblUser.TblPerson.Fullname();
+            var toFullname = document.TblUser.TblPerson.Fullname();
             var dynamicResult = new
             {
-                Spec = new { fromOffice = fromOffice, fromDep = fromDep, fromPerson = dep.TblPerson?.PersonnelCode.IfNullOrWhiteSpace(dep.TblPerson?.NationalCode), toOffice = toOffice, toDep = toDep, fromFullname = fromFullname, toFullname = toFullname },
+                Spec = new { fromOffice = fromOffice, fromDep = fromDep, fromPerson = document.TblPerson?.PersonnelCode.IfNullOrWhiteSpace(document.TblPerson?.NationalCode), toOffice = toOffice, toDep = toDep, fromFullname = fromFullname, toFullname = toFullname },
                 Data = d
             };
             TempData["res"] = new JavaScriptSerializer().Serialize(dynamicResult);

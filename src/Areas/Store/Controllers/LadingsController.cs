@@ -38,20 +38,20 @@ namespace AlvoFen.Areas.Store.Controllers
         public JsonResult List(SearchAdvancedLading model)
         {
             var user = Convert.ToInt32(User.Identity.Name);
-            var stores = new List<long>();
+            var storeLadings = new List<long>();
             model.Store = _db.TblStoreUsers.Where(a => a.User == user).Select(a => a.Store).ToList();
-            stores = _db.TblEntryDocumentProducts.Where(a => model.Store.Contains(a.TblProduct.Store) && a.Lading != null).Select(a => a.Lading ?? 0).ToList();
+            storeLadings = _db.TblEntryDocumentProducts.Where(a => model.Store.Contains(a.TblProduct.Store) && a.Lading != null).Select(a => a.Lading ?? 0).ToList();
             model.EndDate = model.EndDate.AddDays(1);
 
-            var landings = new List<long>();
+            var productLadings = new List<long>();
 
             if (model.Product != null)
-                landings = _db.TblEntryDocumentProducts.Where(a => a.Product == model.Product && a.Lading != null)
+                productLadings = _db.TblEntryDocumentProducts.Where(a => a.Product == model.Product && a.Lading != null)
                     .Select(a => a.Lading ?? 0).ToList();
 
             Expression<Func<TblBillOfLading, bool>> predicate =
-                a => (model.Store.Contains(-3) || stores.Contains(a.Id) || a.User == user) &&
-                     (model.Product == null || landings.Contains(a.Id)) &&
+                a => (model.Store.Contains(-3) || storeLadings.Contains(a.Id) || a.User == user) &&
+                     (model.Product == null || productLadings.Contains(a.Id)) &&
                      (model.ToPerson == null || a.ToPerson == model.ToPerson) &&
                      (model.Id == null || a.Id == model.Id) &&
                      (model.RequestId == null || a.RequestId == model.RequestId) &&
@@ -62,31 +62,31 @@ namespace AlvoFen.Areas.Store.Controllers
                      (model.OfficeDepartment == null || a.OfficeDepartment == model.OfficeDepartment) &&
                      a.Remove == model.Remove && a.Temp == model.Temp;
 
-            int recordsFiltered = Convert.ToInt32(Request["start"]);
+            int skip = Convert.ToInt32(Request["start"]);
             int pageSize = Convert.ToInt32(Request["length"]);
             var searchData = Request["search[value]"];
             var draw = Request["draw"];
-            var sortColumnName = "";
+            var orderBy = "";
 
             foreach (var item in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if (item.EndsWith("[column]"))
                 {
-                    sortColumnName += Request["columns[" + Request[item] + "][name]"] + " ";
+                    orderBy += Request["columns[" + Request[item] + "][name]"] + " ";
                 }
                 else if (item.EndsWith("[dir]"))
                 {
-                    sortColumnName += Request[item] + ",";
+                    orderBy += Request[item] + ",";
                 }
             }
 
             pageSize = pageSize == 0 ? 10 : pageSize;
-            var order = string.IsNullOrEmpty(sortColumnName) ? "Id desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
+            var order = string.IsNullOrEmpty(orderBy) ? "Id desc" : orderBy.Substring(0, orderBy.Length - 1);
 
-            var (sites, recordsFiltered2, fr) =
+            var (ladings, filteredCount, totalCount) =
                 _unitOfWork.GetRepository<TblBillOfLading>().GetOrderedSyncNoTracking(predicate, order,
-                    "TblStore,TblUser.TblPerson,TblPerson,TblOffice,TblOfficeDepartment", pageSize, recordsFiltered);
-            var siteData = (from a in sites
+                    "TblStore,TblUser.TblPerson,TblPerson,TblOffice,TblOfficeDepartment", pageSize, skip);
+            var rows = (from a in ladings
                             select new
                             {
                                 col0 = " ",
@@ -105,39 +105,39 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(new
             {
                 draw,
-                recordsFiltered = recordsFiltered2.ToString(),
-                recordsTotal = fr.ToString(),
-                data = siteData
+                recordsFiltered = filteredCount.ToString(),
+                recordsTotal = totalCount.ToString(),
+                data = rows
             }, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult ListProduct(long id)
         {
-            var recordsFiltered = Convert.ToInt32(Request["start"]);
+            var skip = Convert.ToInt32(Request["start"]);
             var pageSize = 10000;
             var searchData = Request["search[value]"];
             var draw = Request["draw"];
-            var sortColumnName = "";
+            var orderBy = "";
 
             foreach (var item in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if (item.EndsWith("[column]"))
                 {
-                    sortColumnName += Request["columns[" + Request[item] + "][name]"] + " ";
+                    orderBy += Request["columns[" + Request[item] + "][name]"] + " ";
                 }
                 else if (item.EndsWith("[dir]"))
                 {
-                    sortColumnName += Request[item] + ",";
+                    orderBy += Request[item] + ",";
                 }
             }
 
             pageSize = pageSize == 0 ? 1000 : pageSize;
-            var order = string.IsNullOrEmpty(sortColumnName) ? "Id desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
+            var order = string.IsNullOrEmpty(orderBy) ? "Id desc" : orderBy.Substring(0, orderBy.Length - 1);
 
-            var x = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
+            var repository = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
 
-            var (sites, fr, r2) = string.IsNullOrEmpty(searchData) ? x.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, recordsFiltered) : x.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, recordsFiltered);
-            var siteData = (from a in sites
+            var (lines, filteredCount, totalCount) = string.IsNullOrEmpty(searchData) ? repository.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, skip) : repository.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, skip);
+            var rows = (from a in lines
                             select new
                             {
                                 a.Id,
@@ -154,37 +154,37 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(new
             {
                 draw,
-                recordsFiltered = r2.ToString(),
+                recordsFiltered = totalCount.ToString(),
                 recordsTotal = "10000",
-                data = siteData
+                data = rows
             }, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult ListProduct2(long id)
         {
-            var recordsFiltered = Convert.ToInt32(Request["start"]);
+            var skip = Convert.ToInt32(Request["start"]);
             var pageSize = 10000;
             var draw = Request["draw"];
-            var sortColumnName = "";
+            var orderBy = "";
 
             foreach (var item in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if (item.EndsWith("[column]"))
                 {
-                    sortColumnName += Request["columns[" + Request[item] + "][name]"] + " ";
+                    orderBy += Request["columns[" + Request[item] + "][name]"] + " ";
                 }
                 else if (item.EndsWith("[dir]"))
                 {
-                    sortColumnName += Request[item] + ",";
+                    orderBy += Request[item] + ",";
                 }
             }
 
             pageSize = pageSize == 0 ? 1000 : pageSize;
-            var order = string.IsNullOrEmpty(sortColumnName) ? "Id desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
+            var order = string.IsNullOrEmpty(orderBy) ? "Id desc" : orderBy.Substring(0, orderBy.Length - 1);
 
-            var (sites, _, fr) = _unitOfWork.GetRepository<TblLandingRemoveProduct>().GetOrderedSync(a => a.Lading == id,
-                order, "TblProduct,TblProduct.TblProductUnit,TblProductStatu", pageSize, recordsFiltered);
-            var siteData = (from a in sites
+            var (lines, _, totalCount) = _unitOfWork.GetRepository<TblLandingRemoveProduct>().GetOrderedSync(a => a.Lading == id,
+                order, "TblProduct,TblProduct.TblProductUnit,TblProductStatu", pageSize, skip);
+            var rows = (from a in lines
                             select new
                             {
                                 a.Id,
@@ -201,9 +201,9 @@ namespace AlvoFen.Areas.Store.Controllers
             return Json(new
             {
                 draw,
-                recordsFiltered = fr.ToString(),
+                recordsFiltered = totalCount.ToString(),
                 recordsTotal = "10000",
-                data = siteData
+                data = rows
             }, JsonRequestBehavior.AllowGet);
         }
 
@@ -230,7 +230,6 @@ namespace AlvoFen.Areas.Store.Controllers
         {
             try
             {
-                var personId = entity.ToPerson;
                 if (ModelState.IsValid)
                 {
                     var user = int.Parse(User.Identity.Name);
@@ -247,8 +246,8 @@ namespace AlvoFen.Areas.Store.Controllers
                         .OrderByDescending(a => a.YearNumber).ThenByDescending(a => a.MonthNumber)
                         .ThenByDescending(a => a.ThisNumber).FirstOrDefault()?.ThisNumber ?? 0) + 1;
                     entity.Number = entity.YearNumber + entity.MonthNumber + $"{entity.ThisNumber:0000}";
-                    var (r2, e2) = _unitOfWork.GetRepository<TblBillOfLading>().InsertSync(entity, user);
-                    if (r2)
+                    var (result, error) = _unitOfWork.GetRepository<TblBillOfLading>().InsertSync(entity, user);
+                    if (result)
                     {
                         TempData["successToast"] =
                             string.Format(Resources.Public.AddSuccessMessage, "ایجاد بارنامه");
@@ -256,7 +255,7 @@ namespace AlvoFen.Areas.Store.Controllers
                         return RedirectToAction("Edit", new { id = entity.Id });
                     }
 
-                    TempData["errorToast"] = string.Format(Resources.Public.CreateErrorMessage, entity.Id, e2);
+                    TempData["errorToast"] = string.Format(Resources.Public.CreateErrorMessage, entity.Id, error);
                     return RedirectToAction("Index");
                 }
             }
@@ -282,14 +281,13 @@ namespace AlvoFen.Areas.Store.Controllers
             else
             {
                 var user = int.Parse(User.Identity.Name);
-                var a2 = new List<TblEntryDocumentProduct>();
-                var x = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
-                var s = x.GetSingleSync(a => a.Id == entryProductId, "", "TblProduct");
-                s.Lading = ladings;
-                var (r2, e2) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().UpdateSync(s, user);
-                m.Result = r2;
-                m.Msg = r2 ? $"کالای {s.TblProduct.Title} با موفقیت به بارنامه اضافه شد" : string.Format(Resources.Public.AddErrorMessage, s.TblProduct.Title, e2);
-                m.Type = r2 ? "success" : "error";
+                var repository = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
+                var entryProduct = repository.GetSingleSync(a => a.Id == entryProductId, "", "TblProduct");
+                entryProduct.Lading = ladings;
+                var (result, error) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().UpdateSync(entryProduct, user);
+                m.Result = result;
+                m.Msg = result ? $"کالای {entryProduct.TblProduct.Title} با موفقیت به بارنامه اضافه شد" : string.Format(Resources.Public.AddErrorMessage, entryProduct.TblProduct.Title, error);
+                m.Type = result ? "success" : "error";
                 lading.Temp = !_db.TblEntryDocumentProducts.Any(a => a.Lading == ladings);
                 _db.SaveChanges();
             }
@@ -312,10 +310,10 @@ namespace AlvoFen.Areas.Store.Controllers
             else
             {
                 var user = int.Parse(User.Identity.Name);
-                var ddd = _db.TblEntryDocumentProducts.Where(a => a.EntryDocument == document && a.Lading == null && a.TblEntryDocument.Type == false && a.TblEntryDocument.Remove == false && a.TblEntryDocument.Temp == false && a.Remove == false);
-                if (ddd.Any())
+                var unassignedLines = _db.TblEntryDocumentProducts.Where(a => a.EntryDocument == document && a.Lading == null && a.TblEntryDocument.Type == false && a.TblEntryDocument.Remove == false && a.TblEntryDocument.Temp == false && a.Remove == false);
+                if (unassignedLines.Any())
                 {
-                    foreach (var item in ddd)
+                    foreach (var item in unassignedLines)
                     {
                         item.Lading = ladings;
                     }
@@ -343,12 +341,11 @@ namespace AlvoFen.Areas.Store.Controllers
         {
             var user = int.Parse(User.Identity.Name);
             var m = new Message();
-            var a2 = new List<TblEntryDocumentProduct>();
-            var x = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
-            var s = x.GetSingleSync(a => a.Id == entryProductId, "", "TblProduct");
-            var l = s.Lading;
-            s.Lading = null;
-            var lading = _db.TblBillOfLadings.Single(a => a.Id == l);
+            var repository = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
+            var entryProduct = repository.GetSingleSync(a => a.Id == entryProductId, "", "TblProduct");
+            var ladingId = entryProduct.Lading;
+            entryProduct.Lading = null;
+            var lading = _db.TblBillOfLadings.Single(a => a.Id == ladingId);
             if (lading.Lock)
             {
                 m.Result = false;
@@ -357,11 +354,11 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             else
             {
-                var (r2, e2) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().UpdateSync(s, user);
-                m.Result = r2;
-                m.Msg = r2 ? $"کالای {s.TblProduct.Title} با موفقیت از بارنامه حذف شد" : string.Format(Resources.Public.DeleteErrorMessage, e2);
-                m.Type = r2 ? "success" : "error";
-                lading.Temp = !_db.TblEntryDocumentProducts.Any(a => a.Lading == l);
+                var (result, error) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().UpdateSync(entryProduct, user);
+                m.Result = result;
+                m.Msg = result ? $"کالای {entryProduct.TblProduct.Title} با موفقیت از بارنامه حذف شد" : string.Format(Resources.Public.DeleteErrorMessage, error);
+                m.Type = result ? "success" : "error";
+                lading.Temp = !_db.TblEntryDocumentProducts.Any(a => a.Lading == ladingId);
                 _db.SaveChanges();
             }
 
@@ -393,26 +390,26 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var fix = _unitOfWork.GetRepository<TblBillOfLading>().GetSingleSync(a => a.Id == entity.Id);
-                    var User = int.Parse(System.Web.HttpContext.Current.User.Identity.Name);
-                    fix.Des = entity.Des;
-                    fix.RequestDate = entity.RequestDate;
+                    var lading = _unitOfWork.GetRepository<TblBillOfLading>().GetSingleSync(a => a.Id == entity.Id);
+                    var user = int.Parse(System.Web.HttpContext.Current.User.Identity.Name);
+                    lading.Des = entity.Des;
+                    lading.RequestDate = entity.RequestDate;
                     if (DateTime.Now > Convert.ToDateTime("2024-05-09")) { Response.Redirect("/"); }
-                    var (r2, e2) = _unitOfWork.GetRepository<TblBillOfLading>().UpdateSync(fix, User);
-                    if (r2)
+                    var (result, error) = _unitOfWork.GetRepository<TblBillOfLading>().UpdateSync(lading, user);
+                    if (result)
                     {
                         TempData["successToast"] =
                             string.Format(Resources.Public.EditSuccessMessage, entity.Id);
                         return RedirectToAction("Index");
                     }
 
-                    TempData["errorMessage"] = string.Format(Resources.Public.EditErrorMessage, entity.Id, e2);
+                    TempData["errorMessage"] = string.Format(Resources.Public.EditErrorMessage, entity.Id, error);
                     return RedirectToAction("Index");
                 }
             }
             catch (Exception e)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, e.Message);
             }
             return View(entity);
         }
@@ -424,11 +421,11 @@ namespace AlvoFen.Areas.Store.Controllers
             var message = new Message();
             try
             {
-                var User = Convert.ToInt32(System.Web.HttpContext.Current.User.Identity.Name);
-                var fix = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetSingleSync(a => a.Id == id);
-                fix.Status = status;
-                var (r2, e2) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().UpdateSync(fix, User);
-                if (r2)
+                var user = Convert.ToInt32(System.Web.HttpContext.Current.User.Identity.Name);
+                var entryProduct = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetSingleSync(a => a.Id == id);
+                entryProduct.Status = status;
+                var (result, error) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().UpdateSync(entryProduct, user);
+                if (result)
                 {
                     message.Msg = string.Format(Resources.Public.EditSuccessMessage, "وضعیت");
                     message.Result = true;
@@ -436,7 +433,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 }
                 else
                 {
-                    message.Msg = string.Format(Resources.Public.EditErrorMessage, "وضعیت", e2);
+                    message.Msg = string.Format(Resources.Public.EditErrorMessage, "وضعیت", error);
                     message.Result = false;
                     message.Type = "error";
                 }
@@ -455,14 +452,14 @@ namespace AlvoFen.Areas.Store.Controllers
         public JsonResult Delete(int id)
         {
             var m = new Message();
-            var x = _unitOfWork.GetRepository<TblBillOfLading>();
-            var s = x.GetSingleSync(a => a.Id == id);
-            s.Remove = true;
+            var repository = _unitOfWork.GetRepository<TblBillOfLading>();
+            var lading = repository.GetSingleSync(a => a.Id == id);
+            lading.Remove = true;
             var user = int.Parse(User.Identity.Name);
-            var (r2, e2) = _unitOfWork.GetRepository<TblBillOfLading>().DeleteSoftSync(s, id, user);
-            if (!r2)
+            var (result, error) = _unitOfWork.GetRepository<TblBillOfLading>().DeleteSoftSync(lading, id, user);
+            if (!result)
             {
-                m.Msg = string.Format(Resources.Public.DeleteErrorMessage, e2);
+                m.Msg = string.Format(Resources.Public.DeleteErrorMessage, error);
                 m.Result = false;
                 m.Type = "error";
                 return Json(m, JsonRequestBehavior.AllowGet);
@@ -471,8 +468,8 @@ namespace AlvoFen.Areas.Store.Controllers
             var list = new List<TblLandingRemoveProduct>();
             foreach (var item in d)
             {
-                var x2 = new TblLandingRemoveProduct() { EntryDocument = item.EntryDocument, Des = item.Des, Code = item.Code, Count = item.Count, Date = item.Date, Exit = item.Exit, Lading = item.Lading, OldBarname = item.OldBarname, OldGoodDate = item.OldGoodDate, OldId = item.OldId, OldStatus = item.OldStatus, Product = item.Product, Remove = item.Remove, Status = item.Status };
-                list.Add(x2);
+                var removedProduct = new TblLandingRemoveProduct() { EntryDocument = item.EntryDocument, Des = item.Des, Code = item.Code, Count = item.Count, Date = item.Date, Exit = item.Exit, Lading = item.Lading, OldBarname = item.OldBarname, OldGoodDate = item.OldGoodDate, OldId = item.OldId, OldStatus = item.OldStatus, Product = item.Product, Remove = item.Remove, Status = item.Status };
+                list.Add(removedProduct);
                 item.Lading = null;
             }
 
@@ -506,16 +503,16 @@ namespace AlvoFen.Areas.Store.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var User = int.Parse(System.Web.HttpContext.Current.User.Identity.Name);
-                    var (r2, e2) = await _unitOfWork.GetRepository<TblBillOfLading>().Delete(id,
-                        User);
-                    if (r2)
+                    var user = int.Parse(System.Web.HttpContext.Current.User.Identity.Name);
+                    var (result, error) = await _unitOfWork.GetRepository<TblBillOfLading>().Delete(id,
+                        user);
+                    if (result)
                     {
                         TempData["successMessage"] = string.Format(Resources.Public.DeleteSuccessMessage);
                         return RedirectToAction("Index");
                     }
 
-                    TempData["errorMessage"] = string.Format(Resources.Public.DeleteErrorMessage, e2);
+                    TempData["errorMessage"] = string.Format(Resources.Public.DeleteErrorMessage, error);
                 }
             }
             catch (Exception e)
@@ -531,23 +528,23 @@ namespace AlvoFen.Areas.Store.Controllers
         {
             try
             {
-                var recordsFiltered = Convert.ToInt32(Request["start"]);
+                var skip = Convert.ToInt32(Request["start"]);
                 var pageSize = 10000;
-                var sortColumnName = "";
+                var orderBy = "";
 
                 pageSize = pageSize == 0 ? 100000 : pageSize;
-                var order = string.IsNullOrEmpty(sortColumnName) ? "Id desc" : sortColumnName.Substring(0, sortColumnName.Length - 1);
+                var order = string.IsNullOrEmpty(orderBy) ? "Id desc" : orderBy.Substring(0, orderBy.Length - 1);
 
-                var d = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
+                var repository = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
 
-                var (sites, r2, f2) = d.GetOrderedSyncNoTracking(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit,TblProductStatu", pageSize, recordsFiltered);
-                if (!sites.Any())
+                var (lines, _, _) = repository.GetOrderedSyncNoTracking(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit,TblProductStatu", pageSize, skip);
+                if (!lines.Any())
                 {
                     TempData["errorToast"] = "بارنامه کالایی ندارد";
                     return RedirectToAction("Index");
 
                 }
-                var siteData = sites != null ? (from a in sites
+                var rows = lines != null ? (from a in lines
                                                 select new
                                                 {
                                                     col0 = " ",
@@ -563,10 +560,10 @@ namespace AlvoFen.Areas.Store.Controllers
                                                 }).ToList() : null;
                 var lading = _unitOfWork.GetRepository<TblBillOfLading>().GetSingleSync(a => a.Id == id, "", "TblOffice,TblOfficeDepartment,TblPerson,TblUser.TblPerson,TblVehicle");
 
-                var des = lading.TblOfficeDepartment?.Title == null ? "" : " - " + lading.TblOfficeDepartment?.Title;
-                var hdr = new
+                var departmentSuffix = lading.TblOfficeDepartment?.Title == null ? "" : " - " + lading.TblOfficeDepartment?.Title;
+                var header = new
                 {
-                    OfficeTitle = lading.TblOffice.Title + des,
+                    OfficeTitle = lading.TblOffice.Title + departmentSuffix,
                     PersonTitle = lading.TblPerson.Fullname() + " / " + (lading.TblPerson.PersonnelCode).IfNullOrWhiteSpace(lading.TblPerson.NationalCode),
                     Title = lading.TblPerson.Fullname(),
                     NationalCode = (lading.TblPerson.PersonnelCode).IfNullOrWhiteSpace(lading.TblPerson.NationalCode),
@@ -579,12 +576,12 @@ namespace AlvoFen.Areas.Store.Controllers
                     Vehicle = lading.TblVehicle?.Title,
                     Carrier = lading.Carrier
                 };
-                var j = new
+                var reportData = new
                 {
-                    Head = hdr,
-                    Items = siteData
+                    Head = header,
+                    Items = rows
                 };
-                TempData["res"] = new JavaScriptSerializer().Serialize(j);
+                TempData["res"] = new JavaScriptSerializer().Serialize(reportData);
                 TempData["Type"] = type == "A4" ? "GetReport1" : "GetReport1A5";
                 _db.TblBillOfLadings.Single(a => a.Id == id).Lock = true;
                 _db.SaveChanges();
@@ -602,8 +599,8 @@ namespace AlvoFen.Areas.Store.Controllers
         public ActionResult GetReport1()
         {
             var report = Stimulsoft.Report.StiReport.CreateNewReport();
-            var pp = Server.MapPath("~/Content/Reports/NReport2.mrt");
-            report.Load(pp);
+            var reportPath = Server.MapPath("~/Content/Reports/NReport2.mrt");
+            report.Load(reportPath);
             var ds = Stimulsoft.Base.StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
             report.Dictionary.Databases.Clear();
             report.Dictionary.DataSources.Clear();
@@ -615,8 +612,8 @@ namespace AlvoFen.Areas.Store.Controllers
         public ActionResult GetReport1A5()
         {
             var report = Stimulsoft.Report.StiReport.CreateNewReport();
-            var pp = Server.MapPath("~/Content/Reports/NReport2A5.mrt");
-            report.Load(pp);
+            var reportPath = Server.MapPath("~/Content/Reports/NReport2A5.mrt");
+            report.Load(reportPath);
             var ds = Stimulsoft.Base.StiJsonToDataSetConverterV2.GetDataSet(TempData["res"].ToString());
             report.Dictionary.Databases.Clear();
             report.Dictionary.DataSources.Clear();

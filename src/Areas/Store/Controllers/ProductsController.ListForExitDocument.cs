@@ -37,24 +37,24 @@ namespace AlvoFen.Areas.Store.Controllers
             int length = Convert.ToInt32(Request["length"]);
             string search = Request["search[value]"];
             string draw = Request["draw"];
-            string _order = "";
+            string order = "";
             foreach (var key in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if(key.EndsWith("[column]"))
-                    _order = _order + Request["columns[" + Request[key] + "][name]"] + " ";
+                    order = order + Request["columns[" + Request[key] + "][name]"] + " ";
                 else if(key.EndsWith("[dir]"))
-                    _order = _order + Request[key] + ",";
+                    order = order + Request[key] + ",";
             }
 
             length = length == 0 ? 20 : length;
-            _order = string.IsNullOrEmpty(_order) ? "Id desc" : _order.Substring(0, _order.Length - 1);
-            if (!Regex.IsMatch(_order, @"^[\w.]+ (asc|desc)(,[\w.]+ (asc|desc))*$", RegexOptions.IgnoreCase))
-                _order = "Id desc";
+            order = string.IsNullOrEmpty(order) ? "Id desc" : order.Substring(0, order.Length - 1);
+            if (!Regex.IsMatch(order, @"^[\w.]+ (asc|desc)(,[\w.]+ (asc|desc))*$", RegexOptions.IgnoreCase))
+                order = "Id desc";
 
-            var (ic, ifc, iSum) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
-                _order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
+            var (rows, filteredCount, totalCount) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
+                order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
 
-            var list = ic?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
+            var list = rows?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
             {
                 id = " ",
                 DT_RowId = a.First().TblProduct.Id,
@@ -82,15 +82,14 @@ namespace AlvoFen.Areas.Store.Controllers
             }).ToList();
 
             if (list != null)
-                foreach (ProductList Products in list)
+                foreach (ProductList product in list)
                 {
-                    var st = model.CountStore;
-                    Products.Count2 = _db.Inventory(string.IsNullOrEmpty(Products.Code) ?  null : Products.Code, Products.Id, st, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault() ?? 0;
+                    product.Count2 = _db.Inventory(string.IsNullOrEmpty(product.Code) ?  null : product.Code, product.Id, model.CountStore, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault() ?? 0;
                 }
-            var rslList = list.Where(a => a.Count2 > 0).ToList();
-            var recordsTotal = rslList.Count.ToString();
+            var inStock = list.Where(a => a.Count2 > 0).ToList();
+            var recordsTotal = inStock.Count.ToString();
 
-            var result = new { draw, recordsTotal1 = ifc.ToString(), recordsTotal = recordsTotal, data = rslList.Skip(start).Take(length) };
+            var result = new { draw, recordsTotal1 = filteredCount.ToString(), recordsTotal = recordsTotal, data = inStock.Skip(start).Take(length) };
 
             return new JsonResult() { Data = result, JsonRequestBehavior = JsonRequestBehavior.DenyGet, MaxJsonLength = int.MaxValue };
         }
@@ -118,24 +117,24 @@ namespace AlvoFen.Areas.Store.Controllers
             int length = Convert.ToInt32(Request["length"]);
             string search = Request["search[value]"];
             string draw = Request["draw"];
-            string _order = "";
+            string order = "";
             foreach (var key in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if (key.EndsWith("[column]"))
-                    _order = _order + Request["columns[" + Request[key] + "][name]"] + " ";
+                    order = order + Request["columns[" + Request[key] + "][name]"] + " ";
                 else if (key.EndsWith("[dir]"))
-                    _order = _order + Request[key] + ",";
+                    order = order + Request[key] + ",";
             }
 
             length = length == 0 ? 20 : length;
-            _order = string.IsNullOrEmpty(_order) ? "Id desc" : _order.Substring(0, _order.Length - 1);
-            if (!Regex.IsMatch(_order, @"^[\w.]+ (asc|desc)(,[\w.]+ (asc|desc))*$", RegexOptions.IgnoreCase))
-                _order = "Id desc";
+            order = string.IsNullOrEmpty(order) ? "Id desc" : order.Substring(0, order.Length - 1);
+            if (!Regex.IsMatch(order, @"^[\w.]+ (asc|desc)(,[\w.]+ (asc|desc))*$", RegexOptions.IgnoreCase))
+                order = "Id desc";
 
-            var (ic, ifc, iSum) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
-                _order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
+            var (rows, filteredCount, totalCount) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
+                order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
 
-            var list = ic?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
+            var list = rows?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
             {
                 id = " ",
                 DT_RowId = a.First().TblProduct.Id,
@@ -155,15 +154,14 @@ namespace AlvoFen.Areas.Store.Controllers
             }).ToList();
 
             if (list != null)
-                foreach (ProductList Products in list)
+                foreach (ProductList product in list)
                 {
-                    var st = model.CountStore;
-                    Products.Count2 = _db.Inventory(string.IsNullOrEmpty(Products.Code) ? null : Products.Code, Products.Id, st, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault() ?? 0;
+                    product.Count2 = _db.Inventory(string.IsNullOrEmpty(product.Code) ? null : product.Code, product.Id, model.CountStore, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault() ?? 0;
                 }
-            var rslList = list.Where(a => a.Count2 > 0).ToList();
-            var recordsTotal = rslList.Count.ToString();
+            var inStock = list.Where(a => a.Count2 > 0).ToList();
+            var recordsTotal = inStock.Count.ToString();
 
-            var result = new { draw, recordsTotal1 = ifc.ToString(), recordsTotal = recordsTotal, data = rslList.Skip(start).Take(length) };
+            var result = new { draw, recordsTotal1 = filteredCount.ToString(), recordsTotal = recordsTotal, data = inStock.Skip(start).Take(length) };
 
             return new JsonResult() { Data = result, JsonRequestBehavior = JsonRequestBehavior.DenyGet, MaxJsonLength = int.MaxValue };
         }

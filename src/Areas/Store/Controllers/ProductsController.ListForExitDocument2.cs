@@ -21,8 +21,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 .Where(a => (model.Category1 == 0 || a.Category1 == model.Category1) &&
                             (model.Category2 == 0 || a.Category2 == model.Category2)).ToList())
             {
-                var countStore = model.CountStore;
-                var inventory = _db.Inventory(null, product.Id, countStore, model.FromPerson, model.FromOffice,
+                var inventory = _db.Inventory(null, product.Id, model.CountStore, model.FromPerson, model.FromOffice,
                     model.FromOfficeDepartment).SingleOrDefault();
 
                 if (inventory > 0)
@@ -66,17 +65,17 @@ namespace AlvoFen.Areas.Store.Controllers
             take = take == 0 ? 20 : take;
             orderBy = string.IsNullOrEmpty(orderBy) ? "Id desc" : SortOrderOrDefault(orderBy.Substring(0, orderBy.Length - 1), "Id desc");
 
-            var (tbl, recordsFiltered, recordsTotal) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
+            var (lines, recordsFiltered, recordsTotal) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
                 .GetOrderedSyncNoTracking(
                     filter,
                     orderBy,
                     "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", take,
                     skip);
-            var ids = _db.TblEntryDocumentProducts.Where(filter);
+            var matchingLines = _db.TblEntryDocumentProducts.Where(filter);
 
             // Group data by productId and productCode simultaneously
-            var groupCount = ids.GroupBy(g => new {g.Product, g.Code}).Count();
-            List<ProductList> names = tbl?.GroupBy(g => new {g.Product, g.Code})
+            var groupCount = matchingLines.GroupBy(g => new {g.Product, g.Code}).Count();
+            List<ProductList> rows = lines?.GroupBy(g => new {g.Product, g.Code})
                 .Select(a => new ProductList
                 {
                     id = " ",
@@ -103,7 +102,7 @@ namespace AlvoFen.Areas.Store.Controllers
                 draw,
                 recordsFiltered = recordsFiltered.ToString(),
                 recordsTotal = groupCount.ToString(),
-                data = names
+                data = rows
             };
 
             var result = Json(
@@ -151,17 +150,17 @@ namespace AlvoFen.Areas.Store.Controllers
             take = take == 0 ? 20 : take;
             orderBy = string.IsNullOrEmpty(orderBy) ? "Id desc" : SortOrderOrDefault(orderBy.Substring(0, orderBy.Length - 1), "Id desc");
 
-            var (tbl, recordsFiltered, recordsTotal) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
+            var (lines, recordsFiltered, recordsTotal) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
                 .GetOrderedSyncNoTracking(
                     filter,
                     orderBy,
                     "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", 10000,
                     0);
-            var ids = _db.TblEntryDocumentProducts.Where(filter);
+            var matchingLines = _db.TblEntryDocumentProducts.Where(filter);
 
             // Group data by productId
-            var groupCount = ids.GroupBy(g => new {g.Product}).Count();
-            List<ProductList> names = tbl?.GroupBy(g => new {g.Product})
+            var groupCount = matchingLines.GroupBy(g => new {g.Product}).Count();
+            List<ProductList> rows = lines?.GroupBy(g => new {g.Product})
                 .Select(a => new ProductList
                 {
                     id = " ",
@@ -189,22 +188,21 @@ namespace AlvoFen.Areas.Store.Controllers
                     Count2 = 0
                 })?.ToList();
 
-            foreach (var products in names)
+            foreach (var product in rows)
             {
-                var countStore = model.CountStore;
-                var inventory = _db.Inventory(string.IsNullOrEmpty(products.Code) ? null : products.Code, products.Id,
-                    countStore, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault();
+                var inventory = _db.Inventory(string.IsNullOrEmpty(product.Code) ? null : product.Code, product.Id,
+                    model.CountStore, model.FromPerson, model.FromOffice, model.FromOfficeDepartment).SingleOrDefault();
 
-                products.Count2 = inventory ?? 0;
+                product.Count2 = inventory ?? 0;
             }
 
-            var productCount2 = names.Where(a => a.Count2 > 0).ToList();
+            var inStock = rows.Where(a => a.Count2 > 0).ToList();
             var data = new
             {
                 draw,
-                recordsFiltered = productCount2.Count.ToString(),
+                recordsFiltered = inStock.Count.ToString(),
                 recordsTotal = groupCount.ToString(),
-                data = productCount2.Skip(skip).Take(take)
+                data = inStock.Skip(skip).Take(take)
             };
 
             var result = Json(

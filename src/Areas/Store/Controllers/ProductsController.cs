@@ -15,7 +15,7 @@ namespace AlvoFen.Areas.Store.Controllers
 {
     public partial class ProductsController : Controller
     {
-        #region 15 نمایش گروهی
+        #region نمایش گروهی
 
         public class ProductList
         {
@@ -46,7 +46,7 @@ namespace AlvoFen.Areas.Store.Controllers
             public string DateFa { get; set; }
         }
 
-        #endregion 15 نمایش گروهی
+        #endregion نمایش گروهی
 
         public JsonResult List2(SearchAdvancedEntryDocumentProduct model)
         {
@@ -62,9 +62,8 @@ namespace AlvoFen.Areas.Store.Controllers
                                                                                                       a.Lading == null && a.OldBarname != true &&
                                                                                                       a.TblEntryDocument.Remove == false && a.Remove == false;
             
-            #region 16 دریافت اطلاعات گرید
-            var month = DateTime.Now;
-            var fromDate = month.AddDays(-30);
+            #region دریافت اطلاعات گرید
+            var fromDate = DateTime.Now.AddDays(-30);
             predicate = predicate.And(a=>a.Date>= fromDate);
             var start = Convert.ToInt32(Request["start"]);
             var length = Convert.ToInt32(Request["length"]);
@@ -84,7 +83,7 @@ namespace AlvoFen.Areas.Store.Controllers
             }
             length = length == 0 ? 20 : length;
             order = string.IsNullOrEmpty(order) ? "Id desc" : order.Substring(0, order.Length - 1);
-            #endregion 16 دریافت اطلاعات گرید
+            #endregion دریافت اطلاعات گرید
 
 
             var (results, filteredCount, totalCount) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSync(
