@@ -39,7 +39,7 @@ namespace AlvoFen.Controllers
 
         public JsonResult List(DateTime startDate, DateTime endDate, string body, string title, string type, string username)
         {
-            using logEntities _db = new logEntities();
+            using logEntities logDb = new logEntities();
             int start = Convert.ToInt32(Request["start"]);
             int length = Convert.ToInt32(Request["length"]);
             string searchValue = Request["search[value]"];
@@ -66,19 +66,19 @@ namespace AlvoFen.Controllers
                 ? null
                 : db.TblUsers.FirstOrDefault(a => a.TblPerson.PersonnelCode == username || a.TblPerson.NationalCode == username)?.Id;
 
-            var query = _db.Logs.Where(a => a.Time >= startDate && a.Time <= endDate)
+            var query = logDb.Logs.Where(a => a.Time >= startDate && a.Time <= endDate)
                 .Where(a => string.IsNullOrEmpty(title) || a.Title.Contains(title))
                 .Where(a => string.IsNullOrEmpty(type) || a.Type.Contains(type))
                 .Where(a => string.IsNullOrEmpty(body) || a.Body.Contains(body))
                 .Where(a => string.IsNullOrEmpty(username) || a.User == user);
-            var dt = query
+            var rows = query
                 .OrderBy(sortColumnName)
                 .Skip(start)
                 .Take(length)
                 .AsNoTracking()
                 .ToList();
 
-            var data = dt?.Select(a =>
+            var data = rows?.Select(a =>
                 new
                 {
                     c1 = " ",
@@ -95,7 +95,7 @@ namespace AlvoFen.Controllers
             var jsonData = new
             {
                 draw = draw,
-                recordsTotal = _db.Logs.Count(),
+                recordsTotal = logDb.Logs.Count(),
                 recordsFiltered = query.Count(),
                 data = data
             };

@@ -46,29 +46,29 @@ namespace AlvoFen.Controllers
             return _db.Inventory(null, id, 2, null, null, null)
                 .SingleOrDefault().ToString();
         }
-        public static string DetermineCompName(string IP)
+        public static string DetermineCompName(string ip)
         {
-            var myEntry = System.Net.Dns.GetHostEntry(IPAddress.Parse(IP));
-            return myEntry.HostName.ToString().Split('.').ToList().First();
+            var myEntry = System.Net.Dns.GetHostEntry(IPAddress.Parse(ip));
+            return myEntry.HostName.Split('.').ToList().First();
         }
 
         public string Name()
         {
-            var a = System.Environment.MachineName;
+            var machineName = System.Environment.MachineName;
 
-            var b = Dns.GetHostName();
+            var hostName = Dns.GetHostName();
 
-            var c = Request.ServerVariables["REMOTE_HOST"].ToString();
+            var remoteHost = Request.ServerVariables["REMOTE_HOST"].ToString();
 
-            var e = Environment.GetEnvironmentVariable("COMPUTERNAME");
+            var computerName = Environment.GetEnvironmentVariable("COMPUTERNAME");
 
-            var f = Server.MachineName;
+            var serverMachineName = Server.MachineName;
 
-            var g = Request.UserHostName;
+            var userHostName = Request.UserHostName;
 
-            var i = DetermineCompName(g);
+            var computerNameFromDns = DetermineCompName(userHostName);
 
-            return a + "; " + b + "; " + c + "; " + e + "; " + f + "; " + g + "; "+i;
+            return machineName + "; " + hostName + "; " + remoteHost + "; " + computerName + "; " + serverMachineName + "; " + userHostName + "; "+computerNameFromDns;
         }
 
         public string test10()
@@ -378,9 +378,9 @@ namespace AlvoFen.Controllers
                     res += item.PersonnelCode + ";";
                     continue;
                 }
-                foreach (var item2 in p)
+                foreach (var person in p)
                 {
-                    item2.OfficeDepartment = item.OfficeDepartment;
+                    person.OfficeDepartment = item.OfficeDepartment;
                 }
             }
             _db.SaveChanges();
@@ -411,12 +411,12 @@ namespace AlvoFen.Controllers
                 {
                     if (!_db.TblVehicleDrivers.Any(a => a.Person == p.Id && a.Vehicle == v.Id))
                     {
-                        var item2 = new TblVehicleDriver()
+                        var driver = new TblVehicleDriver()
                         {
                             Person = p.Id,
                             Vehicle = v.Id
                         };
-                        _db.TblVehicleDrivers.Add(item2);
+                        _db.TblVehicleDrivers.Add(driver);
                         _db.SaveChanges();
                     }
 
@@ -444,7 +444,7 @@ namespace AlvoFen.Controllers
                 }
                 else
                 {
-                    var item2 = new TblVehicle()
+                    var vehicle = new TblVehicle()
                     {
                         Capacity = 1,
                         Des = item.EdareEstefade,
@@ -455,7 +455,7 @@ namespace AlvoFen.Controllers
                         TypeText = item.NoeKhodro,
                         Office = 9
                     };
-                    _db.TblVehicles.Add(item2);
+                    _db.TblVehicles.Add(vehicle);
                     no++;
                 }
             }
@@ -475,17 +475,17 @@ namespace AlvoFen.Controllers
                 {
                     if (_db.TblPersons.Any(a => a.NationalCode == item.KodMelli1))
                     {
-                        var v = _db.TblPersons.First(a => a.NationalCode == item.KodMelli1);
-                        if (v.Name == "بی")
+                        var person = _db.TblPersons.First(a => a.NationalCode == item.KodMelli1);
+                        if (person.Name == "بی")
                         {
-                            v.Name = item.Rannade1;
-                            v.Family = "--";
+                            person.Name = item.Rannade1;
+                            person.Family = "--";
                         }
                         ok1++;
                     }
                     else
                     {
-                        var item2 = new TblPerson()
+                        var newPerson = new TblPerson()
                         {
                             BirthDate = DateTime.Now.AddYears(-50),
                             Disable = false,
@@ -499,7 +499,7 @@ namespace AlvoFen.Controllers
                             Name = item.Rannade1
 
                         };
-                        _db.TblPersons.Add(item2);
+                        _db.TblPersons.Add(newPerson);
                         no1++;
                     }
                     _db.SaveChanges();
@@ -513,18 +513,18 @@ namespace AlvoFen.Controllers
                 {
                     if (_db.TblPersons.Any(a => a.NationalCode == item.KodMelli2))
                     {
-                        var v = _db.TblPersons.First(a => a.NationalCode == item.KodMelli2);
-                        if (v.Name == "بی")
+                        var person = _db.TblPersons.First(a => a.NationalCode == item.KodMelli2);
+                        if (person.Name == "بی")
                         {
-                            v.Name = item.Rannade2;
-                            v.Family = "--";
+                            person.Name = item.Rannade2;
+                            person.Family = "--";
                         }
                         ok2++;
 
                     }
                     else
                     {
-                        var item2 = new TblPerson()
+                        var newPerson = new TblPerson()
                         {
                             BirthDate = DateTime.Now.AddYears(-50),
                             Disable = false,
@@ -538,7 +538,7 @@ namespace AlvoFen.Controllers
                             Name = item.Rannade2
 
                         };
-                        _db.TblPersons.Add(item2);
+                        _db.TblPersons.Add(newPerson);
                         no2++;
                     }
                     _db.SaveChanges();
@@ -557,12 +557,12 @@ namespace AlvoFen.Controllers
                 {
                     if (!_db.TblVehicleDrivers.Any(a => a.Person == p.Id && a.Vehicle == v.Id))
                     {
-                        var item2 = new TblVehicleDriver()
+                        var driver = new TblVehicleDriver()
                         {
                             Person = p.Id,
                             Vehicle = v.Id
                         };
-                        _db.TblVehicleDrivers.Add(item2);
+                        _db.TblVehicleDrivers.Add(driver);
                         _db.SaveChanges();
                     }
                 }
@@ -571,12 +571,12 @@ namespace AlvoFen.Controllers
                 {
                     if (!_db.TblVehicleDrivers.Any(a => a.Person == p2.Id && a.Vehicle == v.Id))
                     {
-                        var item2 = new TblVehicleDriver()
+                        var driver = new TblVehicleDriver()
                         {
                             Person = p2.Id,
                             Vehicle = v.Id
                         };
-                        _db.TblVehicleDrivers.Add(item2);
+                        _db.TblVehicleDrivers.Add(driver);
                         _db.SaveChanges();
                     }
                 }
@@ -628,12 +628,12 @@ namespace AlvoFen.Controllers
 
         public string test1()
         {
-            var iii1 = new int[] { 2, 3, 4, 5, 6 };
-            var iii2 = new int[] { 3, 4, 5, 7, 8, 9 };
-            var ss11 = iii1.Except(iii2);
-            var ss12 = iii2.Except(iii1);
-            var ss21 = iii1.Intersect(iii2);
-            var ss22 = iii2.Intersect(iii1);
+            var first = new int[] { 2, 3, 4, 5, 6 };
+            var second = new int[] { 3, 4, 5, 7, 8, 9 };
+            var onlyInFirst = first.Except(second);
+            var onlyInSecond = second.Except(first);
+            var commonInFirst = first.Intersect(second);
+            var commonInSecond = second.Intersect(first);
 
 
 

@@ -38,13 +38,13 @@ namespace AlvoFen.Controllers
             var searchValue = Request["search[value]"];
             var draw = Request["draw"];
 
-            var orderByFiledName = "";
+            var orderByFieldName = "";
             foreach (var str in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if (str.EndsWith("[column]"))
-                    orderByFiledName += $"{Request[$"columns[{Request[str]}][name]"]} ";
+                    orderByFieldName += $"{Request[$"columns[{Request[str]}][name]"]} ";
                 else if (str.EndsWith("[dir]"))
-                    orderByFiledName += $"{Request[str]},";
+                    orderByFieldName += $"{Request[str]},";
             }
 
             //تعداد رکورد در هر جدول مقدار دهی پیشفرض
@@ -54,12 +54,12 @@ namespace AlvoFen.Controllers
             var tableRelated = $"{nameof(TblUserMessage.TblUser1)}.{nameof(TblUser.TblPerson)}";
 
             //مقدار دهی پیشفرض مرتب سازی
-            orderByFiledName = string.IsNullOrEmpty(orderByFiledName) ? "Id desc" : orderByFiledName.Substring(0, orderByFiledName.Length - 1);
+            orderByFieldName = string.IsNullOrEmpty(orderByFieldName) ? "Id desc" : orderByFieldName.Substring(0, orderByFieldName.Length - 1);
 
             var repository = _unitOfWork.GetRepository<TblUserMessage>();
             var (query, recordsFiltered, total) = string.IsNullOrEmpty(searchValue)
-                ? repository.GetOrderedSync(a => a.User == userid, orderByFiledName, tableRelated, length, start)
-                : repository.GetOrderedSync(a => a.User == userid && a.Title.Contains(searchValue), orderByFiledName, tableRelated, length, start);
+                ? repository.GetOrderedSync(a => a.User == userid, orderByFieldName, tableRelated, length, start)
+                : repository.GetOrderedSync(a => a.User == userid && a.Title.Contains(searchValue), orderByFieldName, tableRelated, length, start);
 
             var data = query.Select(a => new
                 {
@@ -103,25 +103,25 @@ namespace AlvoFen.Controllers
             var searchValue = Request["search[value]"];
             var draw = Request["draw"];
 
-            var orderByFiledName = "";
+            var orderByFieldName = "";
             foreach (var str in Request.Form.AllKeys.Where(a => a.StartsWith("order")))
             {
                 if (str.EndsWith("[column]"))
-                    orderByFiledName += $"{Request[$"columns[{Request[str]}][name]"]} ";
+                    orderByFieldName += $"{Request[$"columns[{Request[str]}][name]"]} ";
                 else if (str.EndsWith("[dir]"))
-                    orderByFiledName += $"{Request[str]},";
+                    orderByFieldName += $"{Request[str]},";
             }
 
             //تعداد رکورد در هر جدول مقدار دهی پیشفرض
             length = length == 0 ? 10 : length;
 
             //مقدار دهی پیشفرض مرتب سازی
-            orderByFiledName = string.IsNullOrEmpty(orderByFiledName) ? "Id desc" : orderByFiledName.Substring(0, orderByFiledName.Length - 1);
+            orderByFieldName = string.IsNullOrEmpty(orderByFieldName) ? "Id desc" : orderByFieldName.Substring(0, orderByFieldName.Length - 1);
 
             var repository = _unitOfWork.GetRepository<TblUserMessage>();
             var (query, recordsFiltered, total) = string.IsNullOrEmpty(searchValue)
-                ? await repository.GetOrdered(null, orderByFiledName, "", length, start)
-                : await repository.GetOrdered(a => a.Title.Contains(searchValue), orderByFiledName, "", length, start);
+                ? await repository.GetOrdered(null, orderByFieldName, "", length, start)
+                : await repository.GetOrdered(a => a.Title.Contains(searchValue), orderByFieldName, "", length, start);
 
             var data = query.Select(a => new
                 {
@@ -206,7 +206,7 @@ namespace AlvoFen.Controllers
             }
             catch (Exception ex)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, ex.Message);
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, ex.Message);
             }
 
             return View(entity);
@@ -262,7 +262,7 @@ namespace AlvoFen.Controllers
             }
             catch (Exception ex)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, ex.Message);
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, ex.Message);
             }
 
             return View(entity);
@@ -309,7 +309,7 @@ namespace AlvoFen.Controllers
             }
             catch (Exception ex)
             {
-                TempData["errorMessage"] = TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, ex.Message);
+                TempData["errorMessage"] = string.Format(Resources.Public.ErrorMessage, ex.Message);
             }
 
             return RedirectToAction("Delete", new { id });

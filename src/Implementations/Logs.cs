@@ -13,8 +13,8 @@ namespace AlvoFen.Implementations
         public static void InsertLog(string title,string body,string type,bool result,int user)
         {
             var device = HttpContext.Current?.Request.UserHostAddress ?? "--";
-            using (var data = new logEntities())
-                data.InsertLog(Guid.NewGuid(),title, body,type,result,device,user,DateTime.Now);
+            using (var db = new logEntities())
+                db.InsertLog(Guid.NewGuid(),title, body,type,result,device,user,DateTime.Now);
         }
 
         public static async Task<bool> Log(string title, string body, string type, bool result, int user)
@@ -22,7 +22,7 @@ namespace AlvoFen.Implementations
             try
             {
                 var device = HttpContext.Current?.Request.UserHostAddress ?? "--";
-                using var data = new logEntities();
+                using var db = new logEntities();
 
                 var log = new Log
                 {
@@ -35,8 +35,8 @@ namespace AlvoFen.Implementations
                     Device = device,
                     Id = Guid.NewGuid()
                 };
-                data.Logs.Add(log);
-                await data.SaveChangesAsync();
+                db.Logs.Add(log);
+                await db.SaveChangesAsync();
                 return true;
             }
             catch

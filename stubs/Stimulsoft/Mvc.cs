@@ -49,22 +49,22 @@ namespace Stimulsoft.Report.Mvc
         static ActionResult Page(StiReport report)
         {
             // Only the characters HTML needs escaped (Mono's WebUtility would also turn Persian letters into entities).
-            string E(object value) => Convert.ToString(value, CultureInfo.InvariantCulture)
+            string Escape(object value) => Convert.ToString(value, CultureInfo.InvariantCulture)
                 .Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&#39;");
             var dir = StiOptions.Viewer.RightToLeft == StiRightToLeftType.Yes ? "rtl" : "ltr";
             var html = new StringBuilder();
             html.Append("<!DOCTYPE html>\n<html dir=\"").Append(dir).Append("\"><head><meta charset=\"utf-8\"><title>")
-                .Append(E(report.ReportName)).Append("</title></head>\n<body>\n<h1>").Append(E(report.ReportName)).Append("</h1>\n");
+                .Append(Escape(report.ReportName)).Append("</title></head>\n<body>\n<h1>").Append(Escape(report.ReportName)).Append("</h1>\n");
             foreach (var ds in report.DataStore)
                 foreach (DataTable table in ds.Tables)
                 {
-                    html.Append("<h2>").Append(E(table.TableName)).Append("</h2>\n<table border=\"1\">\n<tr>");
-                    foreach (DataColumn column in table.Columns) html.Append("<th>").Append(E(column.ColumnName)).Append("</th>");
+                    html.Append("<h2>").Append(Escape(table.TableName)).Append("</h2>\n<table border=\"1\">\n<tr>");
+                    foreach (DataColumn column in table.Columns) html.Append("<th>").Append(Escape(column.ColumnName)).Append("</th>");
                     html.Append("</tr>\n");
                     foreach (DataRow row in table.Rows)
                     {
                         html.Append("<tr>");
-                        foreach (var cell in row.ItemArray) html.Append("<td>").Append(E(cell)).Append("</td>");
+                        foreach (var cell in row.ItemArray) html.Append("<td>").Append(Escape(cell)).Append("</td>");
                         html.Append("</tr>\n");
                     }
                     html.Append("</table>\n");

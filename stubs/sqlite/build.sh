@@ -11,17 +11,17 @@ lib="$bin/libSQLite.Interop.so"
 cfg="$bin/System.Data.SQLite.dll.config"
 pkg="${NUGET_PACKAGES:-$HOME/.nuget/packages}/stub.system.data.sqlite.core.netstandard/1.0.115.5/lib/netstandard2.1/System.Data.SQLite.dll"
 
-# 1. the native library
+# the native library
 if [ ! -f "$lib" ] || [ "$here/interop.c" -nt "$lib" ]; then
     gcc -shared -fPIC -O2 -Wall -o "$lib.tmp" "$here/interop.c" -lsqlite3
     mv -f "$lib.tmp" "$lib"
 fi
 
-# 2. the Mono dllmap, with the absolute path of the library
+# the Mono dllmap, with the absolute path of the library
 sed "s|@SHIM@|$lib|g" "$here/dllmap.config.in" > "$cfg.tmp"
 if cmp -s "$cfg.tmp" "$cfg"; then rm -f "$cfg.tmp"; else mv -f "$cfg.tmp" "$cfg"; fi
 
-# 3. the managed assembly 1.0.115.5 (netstandard2.1 build)
+# the managed assembly 1.0.115.5 (netstandard2.1 build)
 if [ -f "$pkg" ]; then
     cmp -s "$pkg" "$bin/System.Data.SQLite.dll" || cp -f "$pkg" "$bin/System.Data.SQLite.dll"
 elif [ ! -f "$bin/System.Data.SQLite.dll" ]; then

@@ -28,8 +28,8 @@ namespace AlvoFen.Tests
         // A table as site.js fills it: the DataTables parameters plus the filter form's fields.
         private static async Task<JToken> Table(HttpClient client, string url, params (string, string)[] fields)
         {
-            var rows = await client.PostAsync(url, AppFixture.Form(fields.Concat(new[] { ("draw", "1"), ("start", "0"), ("length", "100"), ("columns[0][name]", "Id") }).ToArray()));
-            return (await AppFixture.Json(rows))["data"];
+            var response = await client.PostAsync(url, AppFixture.Form(fields.Concat(new[] { ("draw", "1"), ("start", "0"), ("length", "100"), ("columns[0][name]", "Id") }).ToArray()));
+            return (await AppFixture.Json(response))["data"];
         }
 
         private static async Task<string> Text(HttpClient client, string url)
