@@ -136,7 +136,7 @@ namespace AlvoFen.Areas.Store.Controllers
 
             var repository = _unitOfWork.GetRepository<TblEntryDocumentProduct>();
 
-            var (lines, filteredCount, totalCount) = string.IsNullOrEmpty(searchData) ? repository.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, skip) : repository.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, skip);
+            var (lines, _, totalCount) = string.IsNullOrEmpty(searchData) ? repository.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, skip) : repository.GetOrderedSync(a => a.Lading == id, order, "TblProduct,TblProduct.TblProductUnit", pageSize, skip);
             var rows = (from a in lines
                             select new
                             {

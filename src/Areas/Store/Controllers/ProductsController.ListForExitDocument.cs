@@ -51,7 +51,7 @@ namespace AlvoFen.Areas.Store.Controllers
             if (!Regex.IsMatch(order, @"^[\w.]+ (asc|desc)(,[\w.]+ (asc|desc))*$", RegexOptions.IgnoreCase))
                 order = "Id desc";
 
-            var (rows, filteredCount, totalCount) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
+            var (rows, filteredCount, _) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
                 order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
 
             var list = rows?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()
@@ -131,7 +131,7 @@ namespace AlvoFen.Areas.Store.Controllers
             if (!Regex.IsMatch(order, @"^[\w.]+ (asc|desc)(,[\w.]+ (asc|desc))*$", RegexOptions.IgnoreCase))
                 order = "Id desc";
 
-            var (rows, filteredCount, totalCount) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
+            var (rows, filteredCount, _) = _unitOfWork.GetRepository<TblEntryDocumentProduct>().GetOrderedSyncNoTracking(predicate,
                 order, "TblProduct.TblStore,TblProduct.TblCategory1,TblProduct.TblCategory2,TblProduct.TblProductUnit,TblProduct,TblEntryDocument", int.MaxValue, 0);
 
             var list = rows?.GroupBy(g => new { g.Product, g.Code }).Select(a => new ProductList()

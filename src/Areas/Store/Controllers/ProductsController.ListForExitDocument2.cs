@@ -65,7 +65,7 @@ namespace AlvoFen.Areas.Store.Controllers
             take = take == 0 ? 20 : take;
             orderBy = string.IsNullOrEmpty(orderBy) ? "Id desc" : SortOrderOrDefault(orderBy.Substring(0, orderBy.Length - 1), "Id desc");
 
-            var (lines, recordsFiltered, recordsTotal) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
+            var (lines, recordsFiltered, _) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
                 .GetOrderedSyncNoTracking(
                     filter,
                     orderBy,
@@ -150,7 +150,7 @@ namespace AlvoFen.Areas.Store.Controllers
             take = take == 0 ? 20 : take;
             orderBy = string.IsNullOrEmpty(orderBy) ? "Id desc" : SortOrderOrDefault(orderBy.Substring(0, orderBy.Length - 1), "Id desc");
 
-            var (lines, recordsFiltered, recordsTotal) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
+            var (lines, _, _) = _unitOfWork.GetRepository<TblEntryDocumentProduct>()
                 .GetOrderedSyncNoTracking(
                     filter,
                     orderBy,
