@@ -1,7 +1,7 @@
 -- AlvoFen main database (dbEntities): every mapped table, then the reference rows the code's literals point to.
 -- Each relationship the model maps, and a line's bill (Lading), is a foreign key (no cascade), but four columns the imports and exit documents
 -- fill with ids no row holds: TblEntryDocument.[User] (-1) and DocumentType (0), TblVehicle.Office (9), TblPerson.OfficeDepartment (86),
--- and two that PollSave and AddMealUser fill so: TblSurveyResponse.Restaurant (0 when none is chosen), TblMealUser.Meal (0 to 5).
+-- and two that PollSave and AddMealUser fill: TblSurveyResponse.Restaurant (0 when none is chosen: restaurant 0 below), TblMealUser.Meal (0 to 5).
 CREATE TABLE [TblAgent] (
     [Id] INTEGER PRIMARY KEY,
     [Title] nvarchar,
@@ -645,8 +645,9 @@ VALUES (-1, 'بدون پیمان', -1, '', '2000-01-01 00:00:00', '2000-01-01 00
 INSERT INTO TblStore (Id, Title, Des) VALUES (-2, 'اداره', ''), (-1, 'شخص', ''), (0, '-', '');
 INSERT INTO TblProductStatu (Id, Title) VALUES (1, 'سالم');
 
--- welfare: bed and room statuses, room types, the surveys the code names (1: a food reservation, Poll's 2, 4: travel);
+-- welfare: restaurant 0 (none chosen; inactive), bed and room statuses, room types, the surveys the code names (1: a food reservation, Poll's 2, 4: travel);
 -- one answer per user, survey, question, restaurant, meal and date (PollSave looks for "duplicate" in the refusal)
+INSERT INTO TblRestaurant (Id, Title, NumberOfRooms, Status, Type, ConfirmReservation) VALUES (0, 'بدون رستوران', 0, 0, 1, 0);
 INSERT INTO TblBedStatu (Id, Title, Des, Color) VALUES (1, 'آزاد', '', 'green'), (2, 'رزرو شده', '', 'blue'), (3, 'اشغال', '', 'red'),
 (4, 'در حال نظافت', '', 'orange'), (5, 'در انتظار تحویل', '', 'yellow'), (6, 'در دست تعمیر', '', 'gray'), (7, 'غیرقابل استفاده', '', 'black');
 INSERT INTO TblRoomStatu (Id, Title, Des, Color) VALUES (1, 'فعال', '', 'green'), (2, 'غیرفعال', '', 'gray'), (3, 'در دست تعمیر', '', 'orange');

@@ -208,7 +208,8 @@ namespace AlvoFen.Tests
                      "INSERT INTO TblSurveyQuestionOption (Id, Question, Title, Status) VALUES (5041, 5041, 'خوب ۵۰۴۱', 1), (5042, 5041, 'بد ۵۰۴۲', 1);" +
                      "INSERT INTO TblSurveyResponse (Id, [User], Time, Survey, Question, [Option], Answer, Restaurant, Meal, Date) VALUES " +
                      "(5041, 1, '2024-06-01 10:00:00', 2, 5041, 5041, 'الف', 5041, 2, '2024-06-01 00:00:00'), (5042, 1, '2024-06-10 10:00:00', 2, 5041, 5042, '', 5041, 3, '2024-06-10 00:00:00')," +
-                     "(5043, 1, '2024-06-01 10:00:00', 4, 5041, 5041, '', 5041, 2, '2024-06-02 00:00:00'), (5044, 1, '2024-06-01 10:00:00', 2, 5041, 5041, '', 5042, 2, '2024-06-03 00:00:00');");
+                     "(5043, 1, '2024-06-01 10:00:00', 4, 5041, 5041, '', 5041, 2, '2024-06-02 00:00:00'), (5044, 1, '2024-06-01 10:00:00', 2, 5041, 5041, '', 5042, 2, '2024-06-03 00:00:00')," +
+                     "(5045, 1, '2024-06-01 10:00:00', 2, 5041, 5041, '', 0, NULL, '2024-06-04 00:00:00');");
             var client = _app.SignIn();
             var page = await client.GetStringAsync("/Welfare/Survey/Responses");
             Assert.Contains("<option value=\"5041\">رستوران ۵۰۴۱</option>", page);
@@ -221,6 +222,9 @@ namespace AlvoFen.Tests
             Assert.Equal("رستوران ۵۰۴۲", (string)list["data"][2]["RestaurantTitle"]);
             Assert.Equal(new[] { "خوب ۵۰۴۱", "بد ۵۰۴۲" }, list["Titles"].Select(a => (string)a));
             Assert.Equal(new[] { 2, 1 }, list["GraphData"].Select(a => (int)a));
+            list = await List(("Survey", "2"), ("Question", "5041"));
+            Assert.Equal(new[] { 5041, 5042, 5044, 5045 }, list["data"].Select(a => (int)a["Id"]));
+            Assert.Equal(new[] { 3, 1 }, list["GraphData"].Select(a => (int)a));
             list = await List(("Restaurant", "5041"), ("StartDate", "2024-06-01"), ("EndDate", "2024-06-05"));
             Assert.Equal(new[] { 5041, 5043 }, list["data"].Select(a => (int)a["Id"]));
             list = await List(("Restaurant", "5041"), ("Meal", "3"));
@@ -231,7 +235,7 @@ namespace AlvoFen.Tests
             Assert.Equal("بد ۵۰۴۲", (string)(await List(("Restaurant", "5041"), ("Meal", "3")))["data"].Single()["OptionTitle"]);
 
             var options = await client.GetStringAsync("/Welfare/Survey/ResponseOption?question=5041&text=x");
-            Assert.Equal(4, Regex.Matches(options, "<tr><td>").Count);
+            Assert.Equal(5, Regex.Matches(options, "<tr><td>").Count);
             Assert.Contains("بد ۵۰۴۲", options);
         }
     }
